@@ -1,0 +1,36 @@
+using UnityEngine;
+
+/// <summary>
+/// Grows a bar's y scale linearly toward a target height.
+/// </summary>
+public class BarGraphBarScript : MonoBehaviour {
+
+	private float currentHeight;
+	private float newHeight;
+	
+	private float fullAt;
+	private float timeTo;
+	
+	public void SetHeight(float h, float t) {
+		newHeight = h;
+		fullAt = Time.time + t;
+		timeTo = t;
+	}
+
+	// Update is called once per frame
+	void Update () {
+		float targetHeight = 0;
+		if (Time.time>=fullAt) {
+			targetHeight = newHeight;
+		}
+		else {
+			// Example: t=5 with 2 s gone gives 0.4 of the target height.
+			targetHeight = (1- (fullAt-Time.time)/timeTo) * newHeight;
+		}
+		
+		Vector3 h = transform.localScale;
+		h.y = targetHeight;
+		transform.localScale = h;
+		
+	}
+}

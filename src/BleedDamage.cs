@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class BleedDamage : MonoBehaviour {
+
+	/// <summary>
+	/// Not read anywhere in this class.
+	/// </summary>
+	private float bleedPerSecond;
+
+	void Update()
+	{
+	}
+	
+}

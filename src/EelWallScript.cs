@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Adds nothing to WallScript.
+/// </summary>
+public class EelWallScript : WallScript {
+}

@@ -1,0 +1,78 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+/// <summary>
+/// On-screen keyboard that forwards every key to all registered inputs until Done clears them.
+/// </summary>
+public class GoBKeyboard : MonoBehaviour
+{
+	public GoBKeyboardKey[] keys;
+	public UIInteractivePanel panel;
+	
+	List<GobKeyboardInput> input;
+	public AudioClip keyClick;
+	public AudioClip backspace;
+	public AudioClip doneSound; 
+	static GoBKeyboard gobKeyboard;
+	
+	void Awake()
+	{
+		gobKeyboard = this;
+		input = new List<GobKeyboardInput>();
+	}
+	
+	/// <summary>
+	/// Each Show adds an input; showing the same one twice makes it receive each key twice.
+	/// </summary>
+	public void Show(GobKeyboardInput i)
+	{
+		input.Add(i);
+		audio.Play();
+		panel.BringIn();
+	}
+	
+	public void PressKey(char c)
+	{
+		audio.PlayOneShot(keyClick);
+		foreach(GobKeyboardInput inp in input)
+			inp.RecieveInput(c);
+	}
+	
+	public void Backspace()
+	{
+		audio.PlayOneShot(backspace);
+		foreach(GobKeyboardInput inp in input)
+			inp.Backspace();
+	}
+	
+	public void Done()
+	{
+		audio.PlayOneShot(doneSound);
+		foreach(GobKeyboardInput inp in input)
+			inp.Done();
+		input.Clear();
+		panel.Dismiss();
+	}
+	
+	public static GoBKeyboard GetGoBKeyboard()
+	{
+		return gobKeyboard;
+	}
+
+	void Update()
+	{		
+		// Physical keyboard typing feeds the same path as the on-screen keys.
+		string inp = Input.inputString;		
+		for(int i=0;i < inp.Length; i++)
+		{
+			char c = inp[i];
+			if(c == "\b"[0])
+				Backspace();
+			else if(c == "\n"[0] || c == "\r"[0])
+				Done();
+			else
+				PressKey(c);
+		}
+	}
+
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class ImpossibleObjective : BasicObjective {
+	
+	public override bool Completed () {
+		return false;
+	}
+}

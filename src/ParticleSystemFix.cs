@@ -1,0 +1,29 @@
+using UnityEngine;
+
+/// <summary>
+/// Detaches from the parent at start and then copies the parent's world pose every frame, so the
+/// object follows without being parented. The stored local offsets are not applied.
+/// </summary>
+public class ParticleSystemFix : MonoBehaviour {
+
+	private Transform p;
+	private Vector3 localPos;
+	private Quaternion localRot;
+	
+	void Start () {
+		p = transform.parent;
+		localPos = transform.localPosition;
+		localRot = transform.localRotation;
+		transform.parent = null;
+	}
+	
+	/// <summary>
+	/// Throws if the former parent has been destroyed.
+	/// </summary>
+	void Update () {
+		transform.position = Vector3.zero;
+		transform.position = Vector3.zero;
+		transform.position = p.transform.position;
+		transform.rotation = p.transform.rotation;
+	}
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+
+/// <summary>
+/// Turns the Animation component off at level 0 and on otherwise.
+/// </summary>
+public class PerformanceAnimation : PerformanceSetting {
+	
+	public override void SetPerformanceSetting(int performanceLevel) {
+		if(performanceLevel == 0) {
+			animation.enabled = false;
+		}
+		else {
+			animation.enabled = true;
+		}
+	}
+}

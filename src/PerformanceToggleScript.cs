@@ -1,0 +1,22 @@
+using UnityEngine;
+
+public class PerformanceToggleScript : PerformanceSetting {
+	public MonoBehaviour toToggle;
+
+
+	
+	/// <summary>
+	/// A missing target is skipped, so the script needs no target to be set.
+	/// </summary>
+	public override void SetPerformanceSetting(int performanceLevel) {
+		if(performanceLevel == 0) {
+			if(toToggle) {
+				toToggle.enabled = false;
+			}
+		}
+		else {
+			if(toToggle)
+				toToggle.enabled = true;
+		}
+	}
+}

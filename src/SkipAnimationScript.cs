@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class SkipAnimationScript : MonoBehaviour {
+    	void Start () {
+		
+	}
+	
+	void Update () {
+	
+	}
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Component with no members or behaviour of its own.
+/// </summary>
+public class WeaponDroppedScript : UnityEngine.MonoBehaviour
+{
+}
