@@ -1,0 +1,34 @@
+// Plain stand-in of the Unity engine (stubs/UnityEngine): the built-in components that scripts reach
+// through Component's shortcut properties.
+namespace UnityEngine
+{
+    public class AudioSource : Behaviour { }
+    public class Rigidbody : Component { }
+    public class Renderer : Component { }
+    public class Collider : Component { }
+    public class Animation : Behaviour { }
+    public class Camera : Behaviour { }
+    public class Light : Behaviour { }
+    public class Joint : Component { }
+    public class HingeJoint : Joint { }
+    public class ParticleSystem : Component { }
+    public class ParticleEmitter : Component { }
+}
+
+namespace UnityEngine
+{
+    public class Collision
+    {
+        public Collider collider { get; internal set; }
+        public GameObject gameObject { get; internal set; }
+        public Rigidbody rigidbody { get { return gameObject != null ? gameObject.GetComponent<Rigidbody>() : null; } }
+        public ContactPoint[] contacts { get; internal set; }
+        public Vector3 impactForceSum { get; internal set; }
+
+        // A contact with the named object, as the host's "send" delivers it.
+        internal static Collision With(GameObject other)
+        {
+            return new Collision { gameObject = other, collider = other.GetComponent<Collider>(), contacts = new[] { new ContactPoint(other.transform.position) } };
+        }
+    }
+}
