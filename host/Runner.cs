@@ -89,6 +89,10 @@ namespace Host
                 Input.AddTouch(Vec2(v), e.TryGetProperty("delta", out delta) ? Vec2(delta) : new Vector2(0, 0),
                     e.TryGetProperty("phase", out phase) ? (TouchPhase)Enum.Parse(typeof(TouchPhase), phase.GetString()) : TouchPhase.Began);
             }
+            if (e.TryGetProperty("location", out v)) Input.location.status = (LocationServiceStatus)Enum.Parse(typeof(LocationServiceStatus), v.GetString());
+            if (e.TryGetProperty("latitude", out v)) Input.location.lastData = new LocationInfo { latitude = v.GetSingle(), longitude = e.GetProperty("longitude").GetSingle() };
+            if (e.TryGetProperty("acceleration", out v)) Input.acceleration = (Vector3)SceneBuilder.Convert(v, typeof(Vector3));
+            if (e.TryGetProperty("keyboard", out v)) TouchScreenKeyboard.Type(v.GetString());
             if (e.TryGetProperty("send", out v)) SceneBuilder.SendMessage(v.GetString(), e.GetProperty("message").GetString(), e.TryGetProperty("args", out v) ? v : default(JsonElement));
         }
 

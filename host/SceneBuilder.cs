@@ -41,6 +41,7 @@ namespace Host
 
         public static void Build(JsonElement root)
         {
+            Engine.loadResource = name => prefabs.LastOrDefault(p => p && p.name == name);
             roots.RemoveAll(r => !r);
             List<KeyValuePair<object, JsonElement>> fields = new List<KeyValuePair<object, JsonElement>>();
             List<GameObject> created = new List<GameObject>();

@@ -33,7 +33,7 @@ public class DefensiveShieldScript : MonoBehaviour {
 		if(sword && sword.owner && sword.GetSwipeID() != lastHitSwipe)
 		{
 			HealthScript hs = sword.owner.GetComponent<HealthScript>();
-			if(hs && hs.enemyType != HealthScript.EnemyType.Enemy_Player && !hs.IsDead() && sword.IsSwiping())
+			if(hs && hs.enemyType != 0 && !hs.IsDead() && sword.IsSwiping())
 			{
                 // The sword breaks on any enemy swipe, but the shield only loses strength when the
                 // owner has ubp.
@@ -61,8 +61,8 @@ public class DefensiveShieldScript : MonoBehaviour {
     {
         
         HealthScript hs = other.gameObject.GetComponent<HealthScript>();
-        // Enum values above Enemy_Player are treated as enemies.
-        if (hs && hs.enemyType > HealthScript.EnemyType.Enemy_Player && hs.GetComponent<MovementScript>())
+        // Enemy types above 0 (the player's) are treated as enemies.
+        if (hs && hs.enemyType > 0 && hs.GetComponent<MovementScript>())
         {
             hs.GetComponent<MovementScript>().SetVelocity(-4.0f);
         }

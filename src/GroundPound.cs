@@ -32,7 +32,7 @@ public class GroundPound : Power {
 			
 			Instantiate (flyUpParticle, hs.gameObject.transform.position, Quaternion.identity);
 			
-			RagdollScript rag = hs.Hit (10.0f);
+			RagdollScript rag = hs.Hit (10.0f, 0, -1);
 			// Shakes the camera unless a SwordFollowerScript is below this object. This check runs
 			// once per target.
 			if (!(GetComponentInChildren<SwordFollowerScript>() != null))

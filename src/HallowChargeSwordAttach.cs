@@ -67,7 +67,7 @@ public class HallowChargeSwordAttach : MonoBehaviour {
 				transform.parent = null;
 				Destroy (gameObject, 1.0f);
 				//We are done.
-				RagdollScript ragScript = toHit.Hit(5.0f);
+				RagdollScript ragScript = toHit.Hit(5.0f, 0, -1);
 				if (ragScript)
 				{
 					ragScript.torso.AddExplosionForce(20000.0f, transform.position, 10.0f);	
@@ -103,7 +103,7 @@ public class HallowChargeSwordAttach : MonoBehaviour {
 		if (h && h.player == false && hitAmount > 0.0f)
 		{
 			didHit = true;
-			RagdollScript rs = h.Hit(hitAmount);
+			RagdollScript rs = h.Hit(hitAmount, 0, -1);
 			
 			if (hitSound)
 			{

@@ -44,7 +44,7 @@ public class MissionScript : PathNode {
 	}
 	
 	private void StartMission () {
-		TimeSlowManager.GetTimeSlowManager().SetLevelType(TimeSlowManager.LevelType.BOSS);
+		TimeSlowManager.GetTimeSlowManager().SetLevelType(TimeSlowManager.MISSION_LEVEL);
 		if (setGravity) {
 			Physics.gravity = gravity;
 		}

@@ -212,7 +212,7 @@ public class MovementScript : PathMover {
 				// An enemy that is already behind the player along its direction is killed
 				// outright.
 				if(closestDistComponent < 0 && closestEnemyHealth) {
-					closestEnem.GetComponent<HealthScript>().Hit(float.PositiveInfinity);
+					closestEnem.GetComponent<HealthScript>().Hit(float.PositiveInfinity, 0, -1);
 				}
 				
 				//within slowDownDist, stop directly forward

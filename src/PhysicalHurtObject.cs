@@ -40,7 +40,7 @@ public class PhysicalHurtObject : MonoBehaviour {
 					return;
 			}
 			if(hitAmount > 0) {
-				RagdollScript rs = hs.Hit(hitAmount);
+				RagdollScript rs = hs.Hit(hitAmount, 0, -1);
 				// A kill with attachOnKill carries the torso until releaseAfter seconds pass, and
 				// its speed trails are cleared.
 				if(attachOnKill && rs && rs.torso.rigidbody) {

@@ -5,6 +5,8 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
     public class GUISkin : Object { }
+    public class GUIStyle { }
+    public enum ScaleMode { StretchToFill }
 
     public static class GUI
     {
@@ -23,6 +25,7 @@ namespace UnityEngine
         }
 
         public static bool Button(Rect position, string text) { return pressed != null && pressed == text; }
+        public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode) { }
 
         internal static void Reset() { labels.Clear(); pressed = null; }
     }

@@ -86,6 +86,8 @@ namespace UnityEngine
             Dictionary<object, object> map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
             GameObject copy = CopyTree(source, null, map);
             copy.objectName = source.objectName + "(Clone)";
+            copy.transform.localPosition = source.transform.position;
+            copy.transform.localRotation = source.transform.rotation;
             foreach (KeyValuePair<object, object> pair in new List<KeyValuePair<object, object>>(map))
                 if (pair.Key is Component c && !(c is Transform)) CopyFields(c, pair.Value, map);
             if (position.HasValue) copy.transform.position = position.Value;

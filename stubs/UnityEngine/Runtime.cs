@@ -110,6 +110,7 @@ namespace UnityEngine
         }
         public static void Quit() { Engine.Print("quit", ""); Engine.quit = true; }
         public static void OpenURL(string url) { Engine.Print("url", url); }
+        public static void CaptureScreenshot(string filename, int superSize) { }
     }
 
     public class AsyncOperation : YieldInstruction

@@ -1,20 +1,5 @@
-// Plain stand-in of the Unity engine (stubs/UnityEngine): the built-in components that scripts reach
-// through Component's shortcut properties.
-namespace UnityEngine
-{
-    public class AudioSource : Behaviour { }
-    public class Rigidbody : Component { }
-    public class Renderer : Component { }
-    public class Collider : Component { }
-    public class Animation : Behaviour { }
-    public class Camera : Behaviour { }
-    public class Light : Behaviour { }
-    public class Joint : Component { }
-    public class HingeJoint : Joint { }
-    public class ParticleSystem : Component { }
-    public class ParticleEmitter : Component { }
-}
-
+// Plain stand-in of the Unity engine (stubs/UnityEngine): a physics contact, as scripts receive it
+// in OnCollisionEnter/Stay/Exit.
 namespace UnityEngine
 {
     public class Collision
