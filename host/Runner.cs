@@ -18,6 +18,7 @@ namespace Host
         public string platform = "WindowsPlayer";
         public int seed;
         public bool dump;
+        public bool debugBuild;
     }
 
     public static class Runner
@@ -30,6 +31,7 @@ namespace Host
             Engine.Out = output;
             UnityEngine.Random.seed = options.seed;
             Application.platform = (RuntimePlatform)Enum.Parse(typeof(RuntimePlatform), options.platform, true);
+            Debug.isDebugBuild = options.debugBuild;
             PlayerPrefs.Load(options.prefs);
             JCloudData.Load(options.prefs);
             string folder = Path.GetDirectoryName(Path.GetFullPath(scenePath));
@@ -93,6 +95,8 @@ namespace Host
             if (e.TryGetProperty("latitude", out v)) Input.location.lastData = new LocationInfo { latitude = v.GetSingle(), longitude = e.GetProperty("longitude").GetSingle() };
             if (e.TryGetProperty("acceleration", out v)) Input.acceleration = (Vector3)SceneBuilder.Convert(v, typeof(Vector3));
             if (e.TryGetProperty("keyboard", out v)) TouchScreenKeyboard.Type(v.GetString());
+            // Values a native plugin writes into PlayerPrefs before it calls the scripts back.
+            if (e.TryGetProperty("prefs", out v)) foreach (JsonProperty p in v.EnumerateObject()) PlayerPrefs.All[p.Name] = PlayerPrefs.FromJson(p.Value);
             if (e.TryGetProperty("send", out v)) SceneBuilder.SendMessage(v.GetString(), e.GetProperty("message").GetString(), e.TryGetProperty("args", out v) ? v : default(JsonElement));
         }
 
@@ -101,7 +105,9 @@ namespace Host
             foreach (GameObject go in Engine.SceneObjects())
             {
                 Vector3 p = go.transform.position;
-                output.WriteLine(string.Format(CultureInfo.InvariantCulture, "object: {0} active={1} position=({2:0.###}, {3:0.###}, {4:0.###})", Engine.PathOf(go), go.activeInHierarchy, p.x, p.y, p.z));
+                Animation a = go.GetComponent<Animation>();
+                string playing = a != null && a.isPlaying ? " playing=" + string.Join(",", a.Cast<AnimationState>().Where(s => s.playing).Select(s => s.name)) : "";
+                output.WriteLine(string.Format(CultureInfo.InvariantCulture, "object: {0} active={1} position=({2:0.###}, {3:0.###}, {4:0.###}){5}", Engine.PathOf(go), go.activeInHierarchy, p.x, p.y, p.z, playing));
             }
             foreach (KeyValuePair<string, object> pair in PlayerPrefs.All.OrderBy(p => p.Key, StringComparer.Ordinal))
                 output.WriteLine("pref: " + pair.Key + " = " + PlayerPrefs.Format(pair.Value));

@@ -68,7 +68,8 @@ namespace Host
             if (spec.TryGetProperty("tag", out v)) go.tag = v.GetString();
             if (spec.TryGetProperty("layer", out v)) go.layer = v.GetInt32();
             if (spec.TryGetProperty("active", out v)) go.activeSelf = v.GetBoolean();
-            if (parent != null) go.transform.parent = parent;
+            // A child starts at its parent's place (the parent setter keeps the world place of the origin).
+            if (parent != null) { go.transform.parent = parent; go.transform.localPosition = Vector3.zero; go.transform.localRotation = Quaternion.identity; }
             if (spec.TryGetProperty("position", out v)) go.transform.localPosition = (Vector3)Convert(v, typeof(Vector3));
             if (spec.TryGetProperty("rotation", out v)) go.transform.localRotation = (Quaternion)Convert(v, typeof(Quaternion));
             if (spec.TryGetProperty("scale", out v)) go.transform.localScale = (Vector3)Convert(v, typeof(Vector3));
@@ -103,12 +104,13 @@ namespace Host
             }
         }
 
-        // "@a/b/c": the object at that path from a root (scene object or prefab); a last part that
+        // "@a/b/c": the object at that path from a root (scene object, prefab or run-time copy); a last part that
         // names no child but a component type gives that component.
         public static object Resolve(string path, Type type)
         {
             string[] parts = path.TrimStart('@').Split('/');
-            GameObject go = roots.LastOrDefault(r => r && r.name == parts[0]);
+            // A root of the scene file, else an object made at run time (an Instantiate copy).
+            GameObject go = roots.LastOrDefault(r => r && r.name == parts[0]) ?? GameObject.Find(parts[0]);
             if (go == null) throw new ArgumentException("no object " + path);
             for (int i = 1; i < parts.Length; i++)
             {

@@ -170,9 +170,7 @@ public class ChallengesCustomizationScreen : MonoBehaviour {
 				lastSelectedHelmet = current;
 				UIScrollList list = helmetSelect;
 				for ( int i = 0; i < list.Count; i++ ){
-					if ( i != current ) {
-						list.GetItem( i ).gameObject.SetActiveRecursively( false );
-					}
+					list.GetItem( i ).gameObject.SetActiveRecursively( i == current );
 				}
 				UpdateChallengerInfo();
 			}

@@ -77,6 +77,7 @@ public class ChallengesListScript : ChallengeListener {
 					ChallengesListItem newItem = Instantiate ( item ) as ChallengesListItem;
 					ChallengerInfo d = new ChallengerInfo();
 					d.playerID = user.id;
+					d.level = -1;
 					newItem.SetData( d, true );
 					newItem.gameObject.SetActiveRecursively(true);
 					// New friends go to the front of the list.
@@ -144,13 +145,8 @@ public class ChallengesListScript : ChallengeListener {
 		if ( scroll.SnappedItem != null ) {
 			lastScroll = scroll.SnappedItem.Index;
 		}
-		if ( sendUI ) {
-			// In send mode items persist in listItems, so the clear argument differs between the
-			// two modes.
-			scroll.ClearList(true);
-		} else {
-			scroll.ClearList(false);
-		}
+		// Items persist in listItems in both modes, so they are only taken out of the list.
+		scroll.ClearList(false);
 		for ( int i = 0; i < listItems.Count; i++ ) {
 			scroll.AddItem( listItems[i].gameObject );
 		}

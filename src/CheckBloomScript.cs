@@ -8,7 +8,7 @@ public class CheckBloomScript : MonoBehaviour {
 	void Start () {
 		// A missing key counts as off, so bloom is enabled only when the setting is stored as
 		// exactly 1.
-		if (PlayerPrefs.HasKey("fancyGraphics") && PlayerPrefs.GetInt("fancyGraphics") == 1) {
+		if (PlayerPrefs.HasKey("FancyGraphics") && PlayerPrefs.GetInt("FancyGraphics") == 1) {
 			bloom.enabled = true;
 		}
 		else {

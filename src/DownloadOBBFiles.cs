@@ -32,8 +32,6 @@ public class DownloadOBBFiles : MonoBehaviour
 		
 		GUI.skin = skin;
 		
-		// OnGUI runs many times per frame, so this branch can start more than one loading
-		// coroutine before downloading becomes true.
 		if (downloading == false) 
 		{
 		
@@ -59,6 +57,7 @@ public class DownloadOBBFiles : MonoBehaviour
 				if(mainPath == null) { 
 					GooglePlayDownloader.FetchOBB();
 				}
+				downloading = true;
 				StartCoroutine(CoroutineLoadLevel());
 			}
 			
@@ -69,7 +68,7 @@ public class DownloadOBBFiles : MonoBehaviour
 	}
 	
 	protected IEnumerator CoroutineLoadLevel() {
-		if(downloading == false){
+		{
 			
 			//*****IMPORTANT: WAIT UNTIL THE Obb FILE EXISTS AT 'mainpath'.*******
 			while(mainPath == null)

@@ -339,6 +339,7 @@ public class LeaderboardTracker : MonoBehaviour
 
     public void ReportScore(ref long score, ref ulong context, ref int leaderbrdID)
     {
+        Social.ReportScore(score, GameCenterPlugin.leaderboards[leaderbrdID], ConfirmProgressReported);
     }
 
     public void ResetChallengeList(int leaderboardID, string objectToCallback)

@@ -47,7 +47,6 @@ public class MapDetail : MonoBehaviour {
 		if (bgTransition) {
 			if (tempBookTextureDeleteLater) {
 				bgTransition.TransitionTo (tempBookTextureDeleteLater);
-				bgTransition.TransitionTo (tempBookTextureDeleteLater);
 			} else {
 				bgTransition.TransitionTo ();
 			}
@@ -184,7 +183,7 @@ public class MapDetail : MonoBehaviour {
 	}
 	
 	public void SelectMission (MissionDescriptor selection) {
-		
+		scroll.ScrollToItem (selection.GetComponent<UIListItemContainer>(), 0.2f);
 	}
 	
 	/// <summary>

@@ -12,7 +12,7 @@ public class OptionsMenuScript : MonoBehaviour {
 		}
 		foursquaredist.Text = "" + PlayerPrefs.GetInt ("foursquaredist");
 		// An absent key means fancy graphics are off. "x" shows on and "-" shows off.
-		if (PlayerPrefs.HasKey ("fancyGraphics") && PlayerPrefs.GetInt ("fancyGraphics") == 1) {
+		if (PlayerPrefs.HasKey ("FancyGraphics") && PlayerPrefs.GetInt ("FancyGraphics") == 1) {
 			fancy.Text = "x";
 		} else {
 			fancy.Text = "-";
@@ -30,12 +30,12 @@ public class OptionsMenuScript : MonoBehaviour {
 	}
 	
 	public void ToggleFancy () {
-		if (PlayerPrefs.HasKey ("fancyGraphics") && PlayerPrefs.GetInt ("fancyGraphics") == 1) {
+		if (PlayerPrefs.HasKey ("FancyGraphics") && PlayerPrefs.GetInt ("FancyGraphics") == 1) {
 			fancy.Text = "-";
-			PlayerPrefs.SetInt ("fancyGraphics", 0);
+			PlayerPrefs.SetInt ("FancyGraphics", 0);
 		} else {
 			fancy.Text = "x";
-			PlayerPrefs.SetInt ("fancyGraphics", 1);
+			PlayerPrefs.SetInt ("FancyGraphics", 1);
 		}
 	}
 }

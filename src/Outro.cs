@@ -7,11 +7,10 @@ public class Outro : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Reloads the current scene with the next mission number, so this works only when both
-	/// missions share that scene.
+	/// Reloads the current scene for the next mission, whose number the results screen has
+	/// already set, so this works only when both missions share that scene.
 	/// </summary>
 	public void StartNextMission () {
-		PlayerPrefs.SetInt ("currentMission", PlayerPrefs.GetInt ("currentMission") + 1);
 		Application.LoadLevel (Application.loadedLevelName);
 	}
 }

@@ -65,9 +65,8 @@ public class PerformanceOptions : MonoBehaviour  {
 
 	public int GetDefaultPerformanceLevel() {
 		bool isOldPhone = false;
-#if UNITY_IPHONE || UNITY_ANDROID || UNITY_WP8
-		isOldPhone = true;	//for testing purposes, all mobile devices run the low performance level
-#endif
+		RuntimePlatform p = Application.platform;
+		isOldPhone = p == RuntimePlatform.IPhonePlayer || p == RuntimePlatform.Android || p == RuntimePlatform.WP8Player;	//for testing purposes, all mobile devices run the low performance level
 		
 		if(isOldPhone) {
 			//do low performance stuff
@@ -79,7 +78,7 @@ public class PerformanceOptions : MonoBehaviour  {
 	}
 	
 	public int GetPerformanceLevel() {
-		currentPerformanceLevel = GetDefaultPerformanceLevel();
+		if(currentPerformanceLevel < 0) currentPerformanceLevel = GetDefaultPerformanceLevel();
 		return currentPerformanceLevel;
 	}
 	

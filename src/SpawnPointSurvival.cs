@@ -48,14 +48,13 @@ public class SpawnPointSurvival : MonoBehaviour
             }
 
             spawner.SetActive(true);
-            // Reset must come before the new toSpawn is assigned; afterwards the wave's prefabs
-            // are used directly, not copied.
-            spawner.Reset();
 
             spawner.toSpawn = waves[wave].toSpawn;
             spawner.fireBuffSpawn = waves[wave].fireBuff;
             spawner.maxSpawn = waves[wave].maxSpawn;
             spawner.maxTotalSpawn = waves[wave].maxTotalSpawn;
+            // Reset after the new toSpawn is assigned, so the wave's own prefabs are copied.
+            spawner.Reset();
         }
     }
 

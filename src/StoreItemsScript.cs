@@ -49,8 +49,8 @@ public class StoreItemsScript : UnityEngine.MonoBehaviour
 			weaponIds.Add(swords[i].weaponIndex) ;
 		}
 		
-		// Preselects the row whose position equals the equipped weapon index.
-		list.SetSelectedItem(UnityEngine.PlayerPrefs.GetInt("equippedWeapon")) ;
+		// Preselects the row of the equipped weapon.
+		list.SetSelectedItem(weaponIds.IndexOf(UnityEngine.PlayerPrefs.GetInt("equippedWeapon"))) ;
 	}
 	
 	private void  Update (){

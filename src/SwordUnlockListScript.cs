@@ -340,7 +340,7 @@ public class SwordUnlockListScript : MonoBehaviour
         }
 
         if (Input.GetButton("Jump")) {
-            Select(scroll.GetItem(selection).gameObject.GetComponent<WeaponDescriptor>().weaponIndex);
+            Select(scroll.SnappedItem.gameObject.GetComponent<WeaponDescriptor>().weaponIndex);
         }
     }
 

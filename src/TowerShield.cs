@@ -141,6 +141,7 @@ public class TowerShield : Power {
 
 	void Update()
 	{
+		if(Time.time > endPowerAt) Destroy(gameObject);
 		if(owner && owner.transform.parent)
 		{
 			transform.position = owner.transform.parent.position;

@@ -18,8 +18,7 @@ public class Untouchable : GOBAchievement {
 	}
 	
 	public override void RegisterHurt(float time, int enemyType, int swipeID, XPBooster booster) {
-		// Reset to -1, so after a hit one extra kill is needed to reach the same total.
-		numKills = -1;
+		numKills = 0;
 	}
 	
 	// Update is called once per frame

@@ -45,6 +45,8 @@ public class UIManager : MonoBehaviour { }
 public abstract class UIPanelBase : MonoBehaviour
 {
     public int index;
+    // The plugin's setting; off, a dismissed panel only moves out of view and stays active.
+    public bool deactivateAllOnDismiss = true;
 
     public virtual void BringIn() { StartTransition(UIPanelManager.SHOW_MODE.BringInForward); }
     public virtual void Dismiss() { StartTransition(UIPanelManager.SHOW_MODE.DismissForward); }
@@ -52,7 +54,8 @@ public abstract class UIPanelBase : MonoBehaviour
     // Bringing in shows the panel, dismissing hides it (the transition is instant here).
     public virtual void StartTransition(UIPanelManager.SHOW_MODE mode)
     {
-        gameObject.SetActive(mode == UIPanelManager.SHOW_MODE.BringInForward || mode == UIPanelManager.SHOW_MODE.BringInBack);
+        bool show = mode == UIPanelManager.SHOW_MODE.BringInForward || mode == UIPanelManager.SHOW_MODE.BringInBack;
+        if (show || deactivateAllOnDismiss) gameObject.SetActive(show);
     }
 }
 

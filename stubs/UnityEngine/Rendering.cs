@@ -81,9 +81,15 @@ namespace UnityEngine
         public Color color { get; set; } = Color.white;
     }
 
+    // Prints its text when it changes, as SpriteText does.
     public class TextMesh : Component
     {
-        public string text { get; set; } = "";
+        string value = "";
+        public string text
+        {
+            get { return value; }
+            set { if (this.value != value) Engine.Print("text", Engine.PathOf(gameObject) + " = \"" + (this.value = value) + "\""); }
+        }
     }
 
     public static class RenderSettings

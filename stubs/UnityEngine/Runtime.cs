@@ -121,7 +121,7 @@ namespace UnityEngine
 
     public static class Debug
     {
-        public static bool isDebugBuild { get { return false; } }
+        public static bool isDebugBuild { get; internal set; }
         public static void Log(object message) { Engine.Print("log", message == null ? "Null" : message.ToString()); }
     }
 

@@ -1,3 +1,7 @@
+using System;
+using System.IO;
+using Host;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
@@ -11,14 +15,115 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void BootOnAndroidReadsTheExpansionFileOrRequestsItOnce()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "obb-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            try
+            {
+                Environment.SetEnvironmentVariable("EXPANSION_FILES_PATH", folder);
+                string empty = HostRun.Scene("J1/boot.json", 30, "Android");
+                Assert.Single(empty.Split('\n'), l => l.Contains("expansion file requested"));
+                Assert.DoesNotContain("load:", empty);
+                File.WriteAllText(Path.Combine(folder, "main.1.game.obb"), "data");
+                string present = HostRun.Scene("J1/boot.json", 5, "Android");
+                Assert.Contains("load: startscreen 1", present);
+                Assert.DoesNotContain("requested", present);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("EXPANSION_FILES_PATH", null);
+                Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
         public void LoadingScreenLoadsToLoadAndSavesLastLocation()
         {
             string run = HostRun.Scene("J2/loading.json", 5);
             Assert.Contains("prefs: lastLocation = mapscene", run);
             Assert.Contains("load: mapscene", run);
+            Assert.Contains("destroy: /NamelessKing", run);
+            Assert.Matches("text: /Tip = \"(Block with your shield.|Swipe to strike.)\"", run);
             string sphere = HostRun.Scene("J2/sphere.json", 5);
             Assert.Contains("load: sword_sphere", sphere);
             Assert.DoesNotContain("lastLocation", sphere);
+            string none = HostRun.Scene("J2/default.json", 5);
+            Assert.Contains("load: startscreen 1", none);
+            Assert.Contains("destroy: /WhisperingLady", none);
+        }
+
+        [Fact]
+        public void OptionsSaveTheSettingsThatTheGameApplies()
+        {
+            string run = HostRun.Scene("J4/options.json", 12);
+            Assert.Contains("prefs: foursquaredist = 200", run);
+            Assert.Contains("f3 prefs: foursquaredist = 0", run);
+            Assert.Contains("f4 prefs: foursquaredist = 0", run);
+            Assert.Contains("f5 text: /Fancy = \"x\"\nf5 prefs: FancyGraphics = 1\nf6 prefs: FancyGraphics = 0", run.Replace("\r", ""));
+            Assert.Contains("f7 prefs: buttonSide = 0", run);
+            Assert.Contains("f9 prefs: musicVolume = 0.5", run);
+            Assert.Equal(0.5f, GameObject.Find("Music").audio.volume);
+            Assert.Equal(0f, AudioListener.volume);
+            string hud = HostRun.Scene("J4/hud.json", 3, dump: true);
+            Assert.Contains("object: /HUD/PowerButton active=True position=(0, 0, 0)", hud);
+            Assert.Equal(0.25f, GameObject.Find("Music").audio.volume);
+            Assert.Equal(0.5f, AudioListener.volume);
+        }
+
+        [Fact]
+        public void PauseMenuPausesResumesAndLeaves()
+        {
+            string open = HostRun.Scene("J6/pause.json", 3, dump: true);
+            Assert.Equal(0f, Time.timeScale);
+            Assert.Contains("object: /Menu/Panel active=True", open);
+            string closed = HostRun.Scene("J6/pause.json", 30, dump: true);
+            Assert.Equal(0f, Time.timeScale);
+            Assert.Contains("object: /Menu/Panel active=False", closed);
+            HostRun.Scene("J6/pause.json", 60);
+            Assert.Equal(1f, Time.timeScale);
+            string background = HostRun.Scene("J6/pause.json", 71, dump: true);
+            Assert.Equal(0f, Time.timeScale);
+            Assert.Contains("object: /Menu/Panel active=True", background);
+            string map = HostRun.Scene("J6/pause.json", 80);
+            Assert.Contains("f71 prefs: toLoad = mapscene\nf72 load: loadingscene", map.Replace("\r", ""));
+            string yes = HostRun.Scene("J6/mission.json", 60);
+            Assert.Contains("text: /Outro/Status", yes);
+            Assert.Contains("f39 prefs: toLoad = startscreen 1\nf40 load: loadingscene", yes.Replace("\r", ""));
+        }
+
+        [Fact]
+        public void PauseMenuStaysShutOnceThePlayerIsDead()
+        {
+            string dead = HostRun.Scene("J6/dead.json", 5, dump: true);
+            Assert.Contains("text: /Outro/Status", dead);
+            Assert.Contains("object: /Menu/Panel active=False", dead);
+            string run = HostRun.Scene("J6/dead.json", 20);
+            Assert.Contains("f5 prefs: toLoad = dead\nf6 load: loadingscene", run.Replace("\r", ""));
+        }
+
+        [Fact]
+        public void PerformanceLevelFollowsThePlatformAndCycles()
+        {
+            StringWriter output = new StringWriter();
+            Runner.Run(Path.Combine(AppContext.BaseDirectory, "Scenes", "J5/perf.json"), new Options { frames = 20, platform = "Android", debugBuild = true }, output);
+            string android = output.ToString();
+            Assert.Contains("f0 log: setting low performance", android);
+            Assert.Contains("destroy: /Sparks", android);
+            Assert.False(GameObject.Find("Mesh").renderer.enabled);
+            Assert.False(GameObject.Find("Wall").collider.enabled);
+            Assert.False(GameObject.Find("Lamp").GetComponent<Light>().enabled);
+            Assert.Equal("Low (Instance)", GameObject.Find("Statue").renderer.material.name);
+            Assert.Equal("Mobile/Diffuse", GameObject.Find("Glow").renderer.material.shader.name);
+            Assert.Equal(Water.WaterMode.Simple, GameObject.Find("Lake").GetComponent<Water>().m_WaterMode);
+            Assert.False(GameObject.Find("Fountain").GetComponent<Water>().enabled);
+            float fps = GameObject.Find("GameManager").GetComponent<FPSManager>().GetFPS();
+            Assert.Contains("text: /FPS/Text = \"" + fps + "\"", android);
+            string desktop = HostRun.Scene("J5/perf.json", 40);
+            Assert.Contains("f0 log: setting high performance\nf29 log: setting low performance\nf30 destroy: /Sparks\nf31 log: setting high performance", desktop.Replace("\r", ""));
+            Assert.True(GameObject.Find("Mesh").renderer.enabled);
+            Assert.True(GameObject.Find("Fountain").GetComponent<Water>().enabled);
+            Assert.DoesNotContain("/FPS/Text", desktop);
         }
     }
 }
