@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text.Json;
 using UnityEngine;
 
@@ -28,6 +29,7 @@ namespace Host
         public static void Run(string scenePath, Options options, TextWriter output)
         {
             Engine.Reset();
+            ResetStatics();
             Engine.Out = output;
             UnityEngine.Random.seed = options.seed;
             Application.platform = (RuntimePlatform)Enum.Parse(typeof(RuntimePlatform), options.platform, true);
@@ -70,6 +72,22 @@ namespace Host
             JCloudData.Save(options.prefs);
             if (options.dump) Dump(output);
         }
+
+        // Each run starts as a new process would: the scripts' static fields get their first values back.
+        static List<KeyValuePair<FieldInfo, object>> statics;
+        static void ResetStatics()
+        {
+            if (statics == null)
+            {
+                statics = new List<KeyValuePair<FieldInfo, object>>();
+                foreach (Type t in typeof(PlayerStats).Assembly.GetTypes())
+                    if (!t.ContainsGenericParameters)
+                        foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                            if (!f.IsLiteral && !f.IsInitOnly) statics.Add(new KeyValuePair<FieldInfo, object>(f, Copy(f.GetValue(null))));
+            }
+            foreach (KeyValuePair<FieldInfo, object> pair in statics) pair.Key.SetValue(null, Copy(pair.Value));
+        }
+        static object Copy(object value) { return value is Array a ? a.Clone() : value; }
 
         static Vector2 Vec2(JsonElement a) { return new Vector2(a[0].GetSingle(), a[1].GetSingle()); }
 

@@ -78,6 +78,7 @@ namespace Host
                 {
                     string type = c.ValueKind == JsonValueKind.String ? c.GetString() : c.GetProperty("type").GetString();
                     Component component = go.AddComponent(FindType(type));
+                    Cloner.FillDefaults(component, 0);
                     if (c.ValueKind == JsonValueKind.Object) fields.Add(new KeyValuePair<object, JsonElement>(component, c));
                 }
             if (spec.TryGetProperty("children", out v))
@@ -109,8 +110,10 @@ namespace Host
         public static object Resolve(string path, Type type)
         {
             string[] parts = path.TrimStart('@').Split('/');
-            // A root of the scene file, else an object made at run time (an Instantiate copy).
-            GameObject go = roots.LastOrDefault(r => r && r.name == parts[0]) ?? GameObject.Find(parts[0]);
+            // A root of the scene file, else an object made at run time (an Instantiate copy): the
+            // first of that name under which the rest of the path is found.
+            GameObject go = roots.LastOrDefault(r => r && r.name == parts[0]) ?? Engine.SceneObjects().FirstOrDefault(g => g.activeInHierarchy
+                && g.name == parts[0] && (parts.Length < 3 || g.transform.Find(string.Join("/", parts, 1, parts.Length - 2)) != null));
             if (go == null) throw new ArgumentException("no object " + path);
             for (int i = 1; i < parts.Length; i++)
             {
@@ -162,6 +165,7 @@ namespace Host
                 return asset;
             }
             object value = Activator.CreateInstance(type, true);
+            Cloner.FillDefaults(value, 0);
             SetFields(value, v);
             return value;
         }

@@ -66,7 +66,11 @@ namespace UnityEngine
                 foreach (Component c in go.components)
                     if (type.IsInstanceOfType(c) && !c.destroyed) found.Add(c);
             }
-            return found.ToArray();
+            // An array of the type asked for, as the engine gives, so (T[]) casts of it hold.
+            if (!typeof(Object).IsAssignableFrom(type)) return found.ToArray();
+            Object[] typed = (Object[])Array.CreateInstance(type, found.Count);
+            found.CopyTo(typed);
+            return typed;
         }
         public static Object[] FindSceneObjectsOfType(Type type) { return FindObjectsOfType(type); }
     }
@@ -150,6 +154,27 @@ namespace UnityEngine
             }
             fieldCache[type] = list;
             return list;
+        }
+
+        // A scene's scripts come out of the engine's serializer: their null serialized strings, arrays,
+        // lists and plain serializable classes are empty ones.
+        internal static void FillDefaults(object target, int depth)
+        {
+            foreach (FieldInfo f in SerializedFields(target.GetType()))
+            {
+                Type t = f.FieldType;
+                string assembly = f.DeclaringType.Assembly.GetName().Name;
+                if (depth > 7 || f.GetValue(target) != null || assembly == "UnityEngine" || assembly == "Plugins") continue;
+                if (t == typeof(string)) f.SetValue(target, "");
+                else if (t.IsArray) f.SetValue(target, Array.CreateInstance(t.GetElementType(), 0));
+                else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(target, Activator.CreateInstance(t));
+                else if (t.IsClass && t.IsSerializable && !t.IsAbstract && !typeof(Object).IsAssignableFrom(t) && !typeof(Delegate).IsAssignableFrom(t))
+                {
+                    object value = Activator.CreateInstance(t, true);
+                    FillDefaults(value, depth + 1);
+                    f.SetValue(target, value);
+                }
+            }
         }
 
         static void CopyFields(object from, object to, Dictionary<object, object> map)

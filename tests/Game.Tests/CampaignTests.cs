@@ -23,6 +23,7 @@ namespace Game.Tests
             foreach (string m in new[] { "Mission1", "Mission2", "Mission3" })
                 Assert.Contains("object: /Select/List/" + m + "(Clone) active=True", open);
             Assert.DoesNotContain("Mission4(Clone)", open);
+            Assert.DoesNotContain("Mission5(Clone)", open);
             Assert.Contains("object: /Dots/DotLocked(Clone) active=True position=(-2, 0, 0)", open);
             Assert.Contains("object: /Dots/DotOn(Clone) active=True position=(4, 0, 0)", open);
             string run = HostRun.Scene("J7/mapscene.json", 60);
@@ -46,6 +47,16 @@ namespace Game.Tests
             Assert.Contains("f92 prefs: currentMission = 2", run);
             Assert.Contains("f92 prefs: toLoad = mission2", run);
             Assert.Contains("f92 load: loadingscene", run);
+            string crowd = HostRun.Scene("J9/massive.json", 70, dump: true);
+            Assert.Contains("object: /Crowd/Brute/Rig/Anim active=True position=(6, 0, 0) playing=Run", crowd);
+            Assert.DoesNotContain("object: /Crowd/Acolyte/Rig/Anim active=True position=(4, 0, 0) playing", crowd);
+            Assert.Contains("object: /Dragon active=True position=(0, 0, 0) playing=Rise", crowd);
+            Assert.Contains("object: /Fire active=True", crowd);
+            Assert.Contains("object: /Card active=True", crowd);
+            string deaths = HostRun.Scene("J9/massive.json", 310);
+            Assert.Contains("f301 destroy: /Beast", deaths);
+            Assert.Contains("f97 destroy: /Crowd/Acolyte", deaths);
+            Assert.Contains("f100 destroy: /Crowd/Brute", deaths);
         }
 
         [Fact]
@@ -78,6 +89,53 @@ namespace Game.Tests
             string sphere = HostRun.Scene("J11/sphere.json", 10);
             Assert.Contains("f2 prefs: toSwordSphereFromMission = 1", sphere);
             Assert.Contains("f2 prefs: toLoad = sword_sphere", sphere);
+            Assert.Contains("f17 prefs: toLoad = retry", HostRun.Scene("J11/retry.json", 30));
+        }
+
+        [Fact]
+        public void StoryMissionSpawnsInOrderAndItsCompletionRaisesLastMission()
+        {
+            string mid = HostRun.Scene("J8/mission.json", 150, dump: true);
+            Assert.Contains("f120 destroy: /Guard", mid);
+            Assert.Contains("object: /Captain active=True position=(10, 0, 0)", mid);
+            Assert.Contains("object: /HUD/Progress/Bar/Icon active=True position=(188.833, 0, 0)", mid);
+            Assert.Contains("object: /Mission3 active=False", mid);
+            Assert.DoesNotContain("Stranger", mid);
+            string run = HostRun.Scene("J8/mission.json", 240);
+            Assert.Contains("f160 destroy: /Captain", run);
+            Assert.Contains("f221 cloud: lastMission = 3", run);
+            Assert.Contains("f221 prefs: currentMission = 3", run);
+            Assert.Contains("f221 text: /Outro/Status = \"Chapter complete\"", run);
+            string end = HostRun.Scene("J8/end.json", 300);
+            Assert.Contains("f30 prefs: enableMapTrail = 1", end);
+            Assert.Contains("f30 cloud: lastMission = 5", end);
+            Assert.Contains("f30 prefs: currentMission = 5", end);
+            Assert.Contains("f151 prefs: toLoad = cinematic5", end);
+            Assert.Contains("f151 load: loadingscene", end);
+        }
+
+        [Fact]
+        public void TutorialLessonsAdvanceOnThePlayersMovesAndItsEndLoadsOn()
+        {
+            string firstHit = HostRun.Scene("J10/tutorial.json", 360, dump: true);
+            Assert.Contains("object: /Tutorial/Dots/DotOn(Clone) active=True position=(1, 0, 0)", firstHit);
+            Assert.Contains("object: /Tutorial/Dots/DotOff(Clone) active=True position=(-1, 0, 0)", firstHit);
+            string run = HostRun.Scene("J10/tutorial.json", 1400);
+            Assert.Contains("f0 cloud: weaponUnlock3 = 0", run);
+            Assert.Contains("f0 prefs: currentMission = 1", run);
+            Assert.Contains("f0 prefs: equippedWeapon = 3", run);
+            int at = 0;
+            foreach (string line in new[] { "f61 text: /Tutorial/Left/Text = \"Welcome, slayer\"", "f330 text: /Tutorial/Progress = \"Downswing\"",
+                "f465 text: /Tutorial/Progress = \"Upswing\"", "f595 text: /Tutorial/Progress = \"Spinning Slash\"",
+                "f766 text: /Tutorial/Progress = \"Parry\"", "f1062 text: /Tutorial/Progress = \"Power\"",
+                "f1232 text: /Tutorial/Progress = \"\"", "f1317 destroy: /Shade", "f1318 cloud: lastMission = 2",
+                "f1318 prefs: currentMission = 2", "f1378 prefs: toLoad = mapscene", "f1378 load: loadingscene" })
+            {
+                int next = run.IndexOf(line, at, System.StringComparison.Ordinal);
+                Assert.True(next >= 0, "missing in order: " + line);
+                at = next;
+            }
+            Assert.DoesNotContain("error:", run);
         }
     }
 }

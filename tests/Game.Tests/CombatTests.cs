@@ -31,5 +31,76 @@ namespace Game.Tests
             Assert.Contains("f160 destroy: /Enemy", run);
             Assert.DoesNotContain("error", run);
         }
+    
+
+        [Fact]
+        public void PowerButtonFiresOnlyWhenFull()
+        {
+            // Presses at f130 (still filling) and f175 (just used) do nothing; the f170 press and
+            // the power key (f201) fire the power, whose copy goes 2 s later.
+            string run = HostRun.Scene("J16/power.json", 300, dump: true);
+            Assert.Contains("f230 destroy: /Charge(Clone)", run);
+            Assert.Contains("f261 destroy: /Charge(Clone)", run);
+            Assert.Equal(2, run.Split("destroy: /Charge(Clone)").Length - 1);
+            Assert.Contains("object: /Ready(Clone)", run);
+        }
+
+        [Fact]
+        public void PlayerRunsAlongThePathAndStopsBeforeTheEnemy()
+        {
+            string run = HostRun.Scene("J14/path.json", 300, dump: true);
+            Assert.Contains("object: /Path/Node0/Player active=True position=(17.716, 0, 0)", run);
+            Assert.Contains("object: /Path/Node0/Player/Camera active=True position=(14, 3, -10)", run);
+            Assert.Contains("object: /Grounds/Ground1 active=True position=(20, 0, 0)", run);
+            Assert.Contains("object: /Terrain/T1 active=True position=(16, 0, 0)", run);
+        }
+    
+
+        [Fact]
+        public void SwordHitsKillTheEnemyAndThePlayersDeathBringsTheOutro()
+        {
+            // 10 health, 5 a hit: the repeated contact at f127 is in the same swipe, so the kill
+            // comes with the second swipe at f170; the orb then kills the player.
+            string run = HostRun.Scene("J13/death.json", 300, dump: true);
+            Assert.Contains("f170 destroy: /Marauder", run);
+            Assert.Contains("object: /Ragdoll(Clone) active=True", run);
+            Assert.Contains("f170 text: /Score/Boost(Clone) = \"Marauder 100\"", run);
+            Assert.Contains("f173 text: /Outro/Status = \"A Fierce Gambit\"", run);
+            Assert.Contains("f173 text: /Outro/Score = \"100\"", run);
+            Assert.DoesNotContain("error", run);
+        }
+    
+
+        [Fact]
+        public void EnemiesSwipeShieldsArmourOrbsAndBossesReact()
+        {
+            string run = HostRun.Scene("J15/enemies.json", 420, dump: true);
+            // The frozen warrior shatters under the downward strike; its ice effect goes 2 s later.
+            Assert.Contains("destroy: /Frozen/Head", run);
+            Assert.Contains("f213 destroy: /Ice(Clone)", run);
+            // The reaver swipes at the player in range; the shield breaks its swiping sword and
+            // loses its part.
+            Assert.Contains("f380 destroy: /Reaver/Sword/EnemyBlade(Clone)", run);
+            Assert.Contains("object: /Reaver/Sword/BrokenBlade(Clone)", run);
+            Assert.Contains("object: /Part active=True", run);
+            // The orb exploded at the passing player and threw its carrier back; the strider walks.
+            Assert.Contains("object: /Sorcerer active=True position=(1.2, 0, -76.5)", run);
+            Assert.Contains("object: /Strider active=True position=(20, 0, 26)", run);
+            // The emissary's plate fell at the hit and came back.
+            Assert.Contains("object: /Plate1 active=True", HostRun.Scene("J15/enemies.json", 160, dump: true));
+            Assert.Contains("object: /Emissary/Plate1 active=True", run);
+
+            string chosen = HostRun.Scene("J15/void.json", 300, dump: true);
+            Assert.Contains("f8 text: /FlyIn/EnemyName = \"Kaelor\"", chosen);
+            Assert.Contains("object: /Kaelor active=True position=(-0, 0, -12.989)", chosen);
+
+            // The king spins, points and fires an orb that the player takes; killed, he rises as
+            // the second phase.
+            string king = HostRun.Scene("J15/king.json", 1000, dump: true);
+            Assert.Contains("f850 destroy: /KingOrb(Clone)", king);
+            Assert.Contains("f903 destroy: /King", king);
+            Assert.Contains("object: /The Sable King active=True", king);
+            Assert.DoesNotContain("error", run + chosen + king);
+        }
     }
 }

@@ -6,6 +6,30 @@ namespace Game.Tests
     public class OtherTests
     {
         [Fact]
+        public void VersusPadsStrikeBlockAndTheWinnerIsNamed()
+        {
+            string round = HostRun.Scene("J31/versus.json", 33, dump: true);
+            Assert.Contains("object: /Slayer2/Body/Anim active=True position=(2, 0, 0) playing=SwipeDown", round);
+            Assert.Contains("object: /VersusCamera active=True position=(0, 2, 10)", round);
+            float[] health = new float[2], bar = new float[2];
+            for (int i = 0; i < 2; i++)
+            {
+                health[i] = GameObject.Find("Slayer" + (i + 1)).GetComponent<HealthScript>().health;
+                bar[i] = GameObject.Find("Bar" + (i + 1)).transform.Find("Fill").localScale.x;
+            }
+            Assert.Equal(new[] { 20f, 10f }, health);
+            Assert.Equal(new[] { 2 / 3f, 1 / 3f }, bar);
+            Assert.StartsWith("redSkin", GameObject.Find("Slayer2").transform.Find("Skin").renderer.material.name);
+            Assert.DoesNotContain("redSkin", GameObject.Find("Slayer1").transform.Find("Skin").renderer.material.name ?? "");
+            string run = HostRun.Scene("J31/versus.json", 300);
+            Assert.Contains("text: /Results/Status = \"Slayer 1 wins!\"", run);
+            Assert.Contains("f62 destroy: /Ripple(Clone)", run);
+            Assert.Contains("f131 destroy: /Slayer2", run);
+            Assert.Contains("f280 load: versus", run);
+            Assert.DoesNotContain("error:", run);
+        }
+
+        [Fact]
         public void TiltPanAndLookMoveWithinTheirRange()
         {
             string run = HostRun.Scene("J32/tilt.json", 60, dump: true);
@@ -15,6 +39,7 @@ namespace Game.Tests
             Vector3 push = GameObject.Find("Ball").rigidbody.velocity;
             Assert.True(push.x > 0 && push.y < 0 && push.x < -push.y / 5, push.ToString());
             Assert.Contains("object: /LookCamera/Aim active=True position=(0, 0.866, 0.5)", HostRun.Scene("J32/tilt.json", 60, "Android", true));
+            Assert.Contains("object: /TiltCamera active=True position=(-2, 0.5, 0)", HostRun.Scene("J32/keys.json", 5, dump: true));
         }
 
         [Fact]

@@ -9,6 +9,12 @@ namespace Game.Tests
     {
         static T Get<T>(string path) where T : Component { return GameObject.Find(path).GetComponent<T>(); }
 
+        // Whether a line printed after that frame mentions what.
+        static bool After(string run, int frame, string what)
+        {
+            return System.Array.Exists(run.Split('\n'), l => l.Contains(what) && int.Parse(l.Substring(1, l.IndexOf(' ') - 1)) > frame);
+        }
+
         [Fact]
         public void GroundPoundHitsEveryEnemyForTenThrowsRagdollsUpAndSlowsTime()
         {
@@ -72,7 +78,7 @@ namespace Game.Tests
             string run = HostRun.Scene("J17/hallowcharge.json", 10);
             Assert.Contains("text: /KnightBar/Text = \"90 / 100\"", run);
             Assert.Equal("root", GameObject.Find("Charge(Clone)").transform.parent.name);
-            Assert.True(Get<Rigidbody>("Charge(Clone)/Release/root").isKinematic);
+            Assert.True(GameObject.Find("Charge(Clone)").transform.Find("Release/root").GetComponent<Rigidbody>().isKinematic);
             run = HostRun.Scene("J17/hallowcharge.json", 70);
             Assert.Contains("f35 text: /KnightBar/Text = \"85 / 100\"", run);
             Assert.Contains("destroy: /Charge(Clone)", run);
@@ -87,6 +93,105 @@ namespace Game.Tests
             string run = HostRun.Scene("J17/towershield.json", 260);
             Assert.Contains("f244 destroy: /Power(Clone)", run);
             Assert.False(Get<UpperBodyPhysics>("Knight/Rig").forceSpeedModifier);
+        }
+
+        [Fact]
+        public void TrilonadeStickyBombIsReleasedSticksToABodyPartAndExplodes()
+        {
+            HostRun.Scene("J17/trilonade.json", 5);
+            Assert.Null(GameObject.Find("Trilonade").transform.parent);
+            Assert.False(Get<Rigidbody>("Trilonade").isKinematic);
+            HostRun.Scene("J17/trilonade.json", 10);
+            Assert.Equal("root", GameObject.Find("Trilonade").transform.parent.name);
+            Assert.True(Get<Rigidbody>("Knight/Rig/root/Trilonade").isKinematic);
+            string run = HostRun.Scene("J17/trilonade.json", 40);
+            Assert.Contains("f35 text: /KnightBar/Text = \"80 / 100\"", run);
+            Assert.Contains("f35 destroy: /Knight/Rig/root/Trilonade", run);
+        }
+
+        [Fact]
+        public void LightningStrikeBoltsHitNearEnemiesForThreeForEighteenSeconds()
+        {
+            string run = HostRun.Scene("J17/lightningstrike.json", 700);
+            Assert.Contains("f80 text: /KnightBar/Text = \"97 / 100\"", run);
+            Assert.Contains("f159 destroy: /Squire", run);
+            Assert.Contains("f539 text: /KnightBar/Text = \"73 / 100\"", run);
+            Assert.False(After(run, 550, "Bolt") || After(run, 545, "KnightBar"));
+            Assert.False(Get<Light>("Blade/Mesh/Glow").enabled);
+            Assert.False(GameObject.Find("Vignette"));
+        }
+
+        [Fact]
+        public void MagmaSprayThrowsThreeBallsPerNewSwipeForThreeSecondsThatStickAndBurn()
+        {
+            string run = HostRun.Scene("J17/magmaspray.json", 200);
+            Assert.Equal(6, run.Split("destroy: /").Length - 1 - run.Split("destroy: /Power").Length + 1);
+            Assert.Contains("f24 text: /KnightBar/Text = \"98 / 100\"", run);
+            Assert.Contains("f155 text: /KnightBar/Text = \"85 / 100\"", run);
+            Assert.Contains("f157 destroy: /Knight/Rig/root/Ball(Clone)", run);
+            Assert.False(After(run, 167, "Ball"));
+        }
+
+        [Fact]
+        public void RapacityWormsBurnAnEnemyThenReturnAndHealThePlayer()
+        {
+            string run = HostRun.Scene("J17/rapacity.json", 240);
+            Assert.Contains("f9 text: /KnightBar/Text = \"99 / 100\"", run);
+            Assert.Contains("f201 text: /KnightBar/Text = \"93 / 100\"", run);
+            Assert.Contains("f228 destroy: /Worm(Clone)", run);
+            Assert.Equal(41.25f, Get<HealthScript>("Player").health);
+        }
+
+        [Fact]
+        public void CastigateThrowsThreeBatsAtTheEnemyThreeSecondsApartThenGoes()
+        {
+            HostRun.Scene("J17/castigate.json", 95);
+            Object[] bombs = Object.FindObjectsOfType(typeof(StickyBombScript));
+            Assert.Equal(3, bombs.Length);
+            Assert.Equal(2, System.Array.FindAll(bombs, b => ((StickyBombScript)b).rigidbody.isKinematic).Length);
+            Assert.True(Get<Rigidbody>("Bat(Clone)/mantabird_root/Bomb").velocity.x > 0);
+            string run = HostRun.Scene("J17/castigate.json", 460);
+            Assert.Contains("f130 text: /KnightBar/Text = \"90 / 100\"", run);
+            Assert.Contains("f220 text: /KnightBar/Text = \"80 / 100\"", run);
+            Assert.Contains("f309 text: /KnightBar/Text = \"70 / 100\"", run);
+            Assert.Contains("f454 destroy: /Power(Clone)", run);
+        }
+
+        [Fact]
+        public void ShowAndHideHelpersSwitchTheirObjects()
+        {
+            string run = HostRun.Scene("J19/switches.json", 20, dump: true);
+            Assert.Contains("object: /Banner active=True", run);
+            Assert.Contains("object: /Intro/Caption active=False", run);
+            Assert.Contains("object: /Door active=False", run);
+            Assert.Contains("object: /Fence active=False", run);
+            Assert.True(Get<MeshRenderer>("Sign").enabled);
+            Assert.Equal("Untagged", GameObject.Find("Lantern").tag);
+            Assert.False(Get<MeshRenderer>("Gate").enabled);
+            HostRun.Scene("J19/switches.json", 45);
+            Assert.True(Get<MeshRenderer>("Gate").enabled);
+            HostRun.Scene("J19/switches.json", 110);
+            Assert.False(Get<MeshRenderer>("Gate").enabled);
+            Assert.Equal(0f, Time.timeScale);
+        }
+
+        [Fact]
+        public void HazardsEruptHurtPullFloatAndMoveAsTheySay()
+        {
+            string run = HostRun.Scene("J19/hazards.json", 300, dump: true);
+            Assert.Contains("f4 text: /KnightBar/Text = \"80 / 100\"", run);
+            Assert.DoesNotContain("60 / 100", run);
+            Assert.Contains("f242 destroy: /FireBall(Clone)", run);
+            Assert.Equal(8, run.Split("object: /FireBall(Clone) active=True position=(10, 0, 0)").Length - 1);
+            Assert.True(Get<Rigidbody>("FireBall(Clone)/Core").velocity.y > 0);
+            Assert.True(Vector3.Distance(GameObject.Find("Boulder").transform.up, new Vector3(0, -1, 0)) < 0.01f);
+            Vector3 pull = Get<Rigidbody>("Crate").velocity;
+            Assert.True(pull.x < 0 && pull.y > 0 && pull.magnitude <= 20.01f);
+            Assert.Equal(new Vector3(2, 0, 0), Get<Rigidbody>("Barrel").velocity);
+            Assert.Contains("destroy: /Splash(Clone)", run);
+            Assert.Contains("object: /Temple active=True position=(-0, 0, -10)", run);
+            Assert.Contains("object: /Whale active=True position=(171.845, 1036.948, 1739.843) playing=dive", run);
+            Assert.Contains("object: /Manta active=False", run);
         }
     }
 }

@@ -69,6 +69,7 @@ namespace Game.Tests
             Assert.Contains("object: /HUD/PowerButton active=True position=(0, 0, 0)", hud);
             Assert.Equal(0.25f, GameObject.Find("Music").audio.volume);
             Assert.Equal(0.5f, AudioListener.volume);
+            Assert.True(GameObject.Find("Camera").GetComponent<BloomAndLensFlares>().enabled);
         }
 
         [Fact]
@@ -124,6 +125,46 @@ namespace Game.Tests
             Assert.True(GameObject.Find("Mesh").renderer.enabled);
             Assert.True(GameObject.Find("Fountain").GetComponent<Water>().enabled);
             Assert.DoesNotContain("/FPS/Text", desktop);
+        }
+
+        [Fact]
+        public void StartScreenMovesBetweenItsScreens()
+        {
+            const string scene = "J3/startscreen 1.json";
+            string menu = HostRun.Scene(scene, 31, dump: true);
+            Assert.Contains("object: /Panels/Menu active=True", menu);
+            Assert.Contains("object: /Chaos active=True", menu);
+            string credits = HostRun.Scene(scene, 60, dump: true);
+            Assert.Contains("object: /Panels/Options active=True", credits);
+            Assert.Contains("object: /OptionsSub active=False", credits);
+            Assert.Contains("object: /Credits active=True position=(0, 0.733, 0)", credits);
+            string options = HostRun.Scene(scene, 115, dump: true);
+            Assert.Contains("object: /OptionsSub active=True", options);
+            Assert.Contains("object: /Credits active=False", options);
+            Assert.Contains("object: /Panels/Menu active=True", HostRun.Scene(scene, 125, dump: true));
+            string libraries = HostRun.Scene(scene, 190, dump: true);
+            Assert.Contains("object: /Main Camera active=True position=(0, 0, 100)", libraries);
+            Assert.Contains("object: /Libraries active=True", libraries);
+            Assert.Contains("object: /Back active=True", libraries);
+            string main = HostRun.Scene(scene, 240, dump: true);
+            Assert.Contains("object: /Main Camera active=True position=(0, 0, 0)", main);
+            Assert.Contains("object: /MainArea active=True", main);
+            Assert.Contains("object: /Libraries active=False", main);
+            Assert.Contains("f264 prefs: toLoad = mapscene\nf264 load: loadingscene", HostRun.Scene(scene, 300).Replace("\r", ""));
+        }
+
+        [Fact]
+        public void StartScreenButtonsLoadTheirScenes()
+        {
+            string sphere = HostRun.Scene("J3/sphere.json", 3, dump: true);
+            Assert.Contains("f1 prefs: jumpToLoreseeker deleted", sphere);
+            Assert.Contains("object: /Main Camera active=True position=(0, 0, 100)", sphere);
+            Assert.Contains("object: /Libraries active=True", sphere);
+            Assert.Contains("f40 prefs: toLoad = sword_sphere\nf40 load: loadingscene", HostRun.Scene("J3/sphere.json", 60).Replace("\r", ""));
+            string xbox = HostRun.Scene("J3/xbox.json", 60);
+            Assert.Contains("f37 prefs: toLoad = eternal\nf37 load: loadingscene", xbox.Replace("\r", ""));
+            string dev = HostRun.Scene("J3/dev1.json", 60).Replace("\r", "");
+            Assert.Contains("f2 load: dev2\nf4 load: dev3\nf6 load: dev4\nf37 load: dev5\nf38 prefs: toLoad = eel_cave\nf39 load: loadingscene", dev);
         }
     }
 }

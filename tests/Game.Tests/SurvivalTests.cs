@@ -17,7 +17,9 @@ namespace Game.Tests
             Assert.DoesNotContain("text:", king);
             Assert.DoesNotContain("survival_mode_cave_of_memory", king);
             Assert.Contains("prefs: jumpToLoreseeker = 1", king);
-            Assert.Contains("prefs: toLoad = startscreen 1", HostRun.Scene("J20/back.json", 10));
+            // Back from the map menu returns to the heroes; back again leaves for the start screen.
+            Assert.DoesNotContain("load:", HostRun.Scene("J20/back.json", 85));
+            Assert.Contains("prefs: toLoad = startscreen 1", HostRun.Scene("J20/back.json", 100));
         }
 
         [Fact]
@@ -27,16 +29,28 @@ namespace Game.Tests
             Assert.DoesNotContain("error:", run);
             string[] inOrder = { "/HUD/Wave = \"Wave 1\"", "/HUD/Mult = \"x2\"", "\"Acolyte 50\"", "/HUD/Mult = \"x3\"",
                 "\"Wave 2\"", "\"Bonus 100\"", "/HUD/Wave = \"Wave 2\"", "/HUD/Mult = \"\"", "\"Grinder 250\"",
-                "\"Bonus 200\"", "cloud: eternalHighScore = 1200", "log: SUCCESS survival1000: 1200" };
+                "\"Bonus 200\"", "cloud: eternalHighScore = 1200", "social: progress survival1000 = 100" };
             int at = 0;
             foreach (string line in inOrder)
             {
                 at = run.IndexOf(line, at);
                 Assert.True(at >= 0, line);
             }
-            string fixedWaves = HostRun.Scene("J21/fixed.json", 300);
+            // The fixed waves: each wave's own enemies are made ready (an inactive copy) and spawned.
+            string fixedWaves = HostRun.Scene("J21/fixed.json", 300, dump: true);
             Assert.Contains("/HUD/Wave = \"Wave 2\"", fixedWaves);
             Assert.Contains("\"Marauder 100\"", fixedWaves);
+            Assert.Contains("object: /MarauderPrefab active=False", fixedWaves);
+        }
+
+        [Fact]
+        public void ScoreStaysUnderTheChallengersScore()
+        {
+            string run = HostRun.Scene("J21/challenge.json", 300);
+            Assert.Contains("\"Challenger 15000\"", run);
+            Assert.Contains("/HUD/Score = \"399\"", run);
+            Assert.DoesNotContain("/HUD/Score = \"4", run);
+            Assert.Contains("cloud: eternalHighScore = 399", run);
         }
     }
 }
