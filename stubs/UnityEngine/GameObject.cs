@@ -97,10 +97,7 @@ namespace UnityEngine
         {
             Component c = (Component)Activator.CreateInstance(type, true);
             c.owner = this;
-            // The engine's serializer gives every serialized array or list field an empty one, never null.
-            foreach (System.Reflection.FieldInfo f in Cloner.SerializedFields(type))
-                if (f.GetValue(c) == null && (f.FieldType.IsArray || typeof(System.Collections.IList).IsAssignableFrom(f.FieldType) && f.FieldType.IsGenericType))
-                    f.SetValue(c, f.FieldType.IsArray ? Array.CreateInstance(f.FieldType.GetElementType(), 0) : Activator.CreateInstance(f.FieldType));
+            Cloner.FillDefaults(c, 0);
             components.Add(c);
             if (inScene && !Engine.loading) Engine.Awaken(c);
             return c;

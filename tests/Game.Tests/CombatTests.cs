@@ -34,14 +34,17 @@ namespace Game.Tests
     
 
         [Fact]
-        public void PowerButtonFiresOnlyWhenFull()
+        public void PowerButtonFiresOnlyWhenFullAndNotWhilePaused()
         {
-            // Presses at f130 (still filling) and f175 (just used) do nothing; the f170 press and
-            // the power key (f201) fire the power, whose copy goes 2 s later.
-            string run = HostRun.Scene("J16/power.json", 300, dump: true);
-            Assert.Contains("f230 destroy: /Charge(Clone)", run);
-            Assert.Contains("f261 destroy: /Charge(Clone)", run);
+            // Presses at f130 (still filling), f165 (paused by Escape, resumed by the menu) and
+            // f235 (just used) do nothing; the f230 press and the power key (f241) fire the power,
+            // whose copy goes 2 s later. The pause holds game time: the intro's effect goes at f269,
+            // not f214.
+            string run = HostRun.Scene("J16/power.json", 320, dump: true);
+            Assert.Contains("f290 destroy: /Charge(Clone)", run);
+            Assert.Contains("f301 destroy: /Charge(Clone)", run);
             Assert.Equal(2, run.Split("destroy: /Charge(Clone)").Length - 1);
+            Assert.Contains("f269 destroy: /New Game Object", run);
             Assert.Contains("object: /Ready(Clone)", run);
         }
 
@@ -67,6 +70,11 @@ namespace Game.Tests
             Assert.Contains("f170 text: /Score/Boost(Clone) = \"Marauder 100\"", run);
             Assert.Contains("f173 text: /Outro/Status = \"A Fierce Gambit\"", run);
             Assert.Contains("f173 text: /Outro/Score = \"100\"", run);
+            // The guard's shield takes both hits: its pieces fall, then it breaks off, and the
+            // guard lives.
+            Assert.Contains("object: /P1 active=True", run);
+            Assert.Contains("object: /Shield active=True", run);
+            Assert.Contains("object: /Guard active=True", run);
             Assert.DoesNotContain("error", run);
         }
     

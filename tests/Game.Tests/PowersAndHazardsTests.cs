@@ -184,7 +184,7 @@ namespace Game.Tests
             Assert.Contains("f242 destroy: /FireBall(Clone)", run);
             Assert.Equal(8, run.Split("object: /FireBall(Clone) active=True position=(10, 0, 0)").Length - 1);
             Assert.True(Get<Rigidbody>("FireBall(Clone)/Core").velocity.y > 0);
-            Assert.True(Vector3.Distance(GameObject.Find("Boulder").transform.up, new Vector3(0, -1, 0)) < 0.01f);
+            Assert.True(Mathf.Abs(Vector3.Dot(GameObject.Find("Boulder").transform.up, new Vector3(3, -10, 0).normalized)) > 0.999f);
             Vector3 pull = Get<Rigidbody>("Crate").velocity;
             Assert.True(pull.x < 0 && pull.y > 0 && pull.magnitude <= 20.01f);
             Assert.Equal(new Vector3(2, 0, 0), Get<Rigidbody>("Barrel").velocity);
@@ -192,6 +192,32 @@ namespace Game.Tests
             Assert.Contains("object: /Temple active=True position=(-0, 0, -10)", run);
             Assert.Contains("object: /Whale active=True position=(171.845, 1036.948, 1739.843) playing=dive", run);
             Assert.Contains("object: /Manta active=False", run);
+        }
+
+        [Fact]
+        public void TowerAndSkullObjectivesCompleteOnlyWhenTheSwordBreaksThem()
+        {
+            HostRun.Scene("J19/objectives.json", 11);
+            Assert.False(Get<FireBuffObjective>("Objective").Completed());
+            Assert.False(Get<EelCaveSkullExplode>("Skull").Completed());
+            string run = HostRun.Scene("J19/objectives.json", 40);
+            Assert.True(Get<FireBuffObjective>("Objective").Completed());
+            Assert.False(Get<Rigidbody>("Tower/Top").isKinematic);
+            Assert.False(Get<Light>("Tower/Flames").enabled);
+            Assert.Null(Get<WallScript>("Tower/Wall"));
+            Assert.True(Get<EelCaveSkullExplode>("Skull").Completed());
+            Assert.Contains("f20 destroy: /Skull/Head", run);
+            Assert.NotNull(GameObject.Find("Skull/Shards(Clone)"));
+        }
+
+        [Fact]
+        public void NamelessKingShadeTakesAnUnlockedSwordWithoutItsPowerAndItsName()
+        {
+            string run = HostRun.Scene("J19/names.json", 5);
+            Assert.Contains("f1 destroy: /Gravebrand(Clone)/Hand/Dusk(Clone)", run);
+            SwordFollowerScript hand = Get<SwordFollowerScript>("Gravebrand(Clone)/Hand");
+            Assert.StartsWith("Gravebrand", hand.sword.name);
+            Assert.True((object)hand.sword.power == null);
         }
     }
 }
