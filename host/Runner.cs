@@ -30,6 +30,7 @@ namespace Host
         {
             Engine.Reset();
             ResetStatics();
+            SceneBuilder.Clear();
             Engine.Out = output;
             UnityEngine.Random.seed = options.seed;
             Application.platform = (RuntimePlatform)Enum.Parse(typeof(RuntimePlatform), options.platform, true);

@@ -39,6 +39,8 @@ namespace Host
             throw new ArgumentException("no type " + name);
         }
 
+        internal static void Clear() { roots.Clear(); prefabs.Clear(); }
+
         public static void Build(JsonElement root)
         {
             Engine.loadResource = name => prefabs.LastOrDefault(p => p && p.name == name);
@@ -78,7 +80,6 @@ namespace Host
                 {
                     string type = c.ValueKind == JsonValueKind.String ? c.GetString() : c.GetProperty("type").GetString();
                     Component component = go.AddComponent(FindType(type));
-                    Cloner.FillDefaults(component, 0);
                     if (c.ValueKind == JsonValueKind.Object) fields.Add(new KeyValuePair<object, JsonElement>(component, c));
                 }
             if (spec.TryGetProperty("children", out v))

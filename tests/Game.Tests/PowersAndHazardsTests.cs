@@ -125,7 +125,7 @@ namespace Game.Tests
         public void MagmaSprayThrowsThreeBallsPerNewSwipeForThreeSecondsThatStickAndBurn()
         {
             string run = HostRun.Scene("J17/magmaspray.json", 200);
-            Assert.Equal(6, run.Split("destroy: /").Length - 1 - run.Split("destroy: /Power").Length + 1);
+            Assert.Equal(6, run.Split("Ball(Clone)").Length - 1);
             Assert.Contains("f24 text: /KnightBar/Text = \"98 / 100\"", run);
             Assert.Contains("f155 text: /KnightBar/Text = \"85 / 100\"", run);
             Assert.Contains("f157 destroy: /Knight/Rig/root/Ball(Clone)", run);
@@ -191,7 +191,7 @@ namespace Game.Tests
             Assert.Contains("destroy: /Splash(Clone)", run);
             Assert.Contains("object: /Temple active=True position=(-0, 0, -10)", run);
             Assert.Contains("object: /Whale active=True position=(171.845, 1036.948, 1739.843) playing=dive", run);
-            Assert.Contains("object: /Manta active=False", run);
+            Assert.Contains("object: /Manta active=False position=(0, 0, 0) playing=swoop", run);
         }
 
         [Fact]
@@ -218,6 +218,41 @@ namespace Game.Tests
             SwordFollowerScript hand = Get<SwordFollowerScript>("Gravebrand(Clone)/Hand");
             Assert.StartsWith("Gravebrand", hand.sword.name);
             Assert.True((object)hand.sword.power == null);
+        }
+
+        [Fact]
+        public void MiniMassiveStatueAdvancesStopsShortOfTheTowerAndExplodesNearIt()
+        {
+            string run = HostRun.Scene("J19/minimassive.json", 150, dump: true);
+            Assert.Contains("object: /Statue active=True position=(44.955, 0, 0)", run);
+            Assert.True(Get<MeshRenderer>("Warning").enabled);
+            run = HostRun.Scene("J19/minimassive.json", 400, dump: true);
+            Assert.Contains("object: /Statue active=True position=(70.005, 0, 0)", run);
+            Assert.False(Get<MeshRenderer>("Warning").enabled);
+            Assert.False(Get<MeshRenderer>("Statue/Boom").enabled);
+            HostRun.Scene("J19/minimassive.json", 412);
+            Assert.True(Get<MeshRenderer>("Statue/Boom").enabled);
+        }
+
+        [Fact]
+        public void SpawnedEnemiesGetNamePlatesDepletingTheirSpawnBreaksTheTowerAndTheSwordDropsAStalactite()
+        {
+            HostRun.Scene("J19/wave.json", 90);
+            Assert.True(Get<Rigidbody>("Stalag/Top").isKinematic);
+            string run = HostRun.Scene("J19/wave.json", 150);
+            Assert.False(Get<Rigidbody>("Stalag/Top").isKinematic);
+            Assert.Contains("f120 destroy: /Ysolde", run);
+            Assert.Equal(new Vector3(8, 0, 0), GameObject.Find("Tower/Rope/End").transform.position);
+            Assert.False(Get<WizardTowerBreakScript>("Tower").Broken());
+            HostRun.Scene("J19/wave.json", 210);
+            Assert.Equal(0.3f, Time.timeScale);
+            run = HostRun.Scene("J19/wave.json", 450);
+            Assert.Contains("f200 destroy: /Marrow", run);
+            Assert.True(Get<WizardTowerBreakScript>("Tower").Broken());
+            Assert.False(Get<Rigidbody>("Tower/Stone").isKinematic);
+            Assert.False(Get<PyroBurst>("Tower/Vent").enabled);
+            Assert.Contains("f428 destroy: /Tower/Rope", run);
+            Assert.Equal(1f, Time.timeScale);
         }
     }
 }
