@@ -135,6 +135,9 @@ public class InGameMenuScript : MonoBehaviour
 		
 	public void StartNextMission()
 	{
+		// The results screen has already raised currentMission; the level reloads for it.
+		PlayerPrefs.SetString("toLoad", Application.loadedLevelName);
+		Application.LoadLevel("loadingscene");
 	}
 	
 	public void GoToMap()

@@ -122,7 +122,6 @@ namespace UnityEngine
                 if (go.activeInHierarchy && go.tag == tag) return go;
             return null;
         }
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
         public static GameObject[] FindGameObjectsWithTag(string tag)
         {
             return Engine.SceneObjects().FindAll(go => go.activeInHierarchy && go.tag == tag).ToArray();

@@ -136,7 +136,6 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId { get; internal set; }
         public Vector2 position { get; internal set; }
         public Vector2 deltaPosition { get; internal set; }
         public TouchPhase phase { get; internal set; }
@@ -167,7 +166,7 @@ namespace UnityEngine
         internal static void SetAxis(string name, float value) { axes[name] = value; }
         internal static void AddTouch(Vector2 position, Vector2 delta, TouchPhase phase)
         {
-            touches.Add(new Touch { fingerId = touches.Count, position = position, deltaPosition = delta, phase = phase });
+            touches.Add(new Touch { position = position, deltaPosition = delta, phase = phase });
         }
         internal static void EndFrame()
         {
