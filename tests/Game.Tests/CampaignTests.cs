@@ -69,6 +69,27 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void CinematicTwoStepsAtItsTimesAsTheTextFadesAndTheCameraHandsBack()
+        {
+            System.Func<int, string> run = n => { var w = new System.IO.StringWriter(); Host.Runner.Run(System.IO.Path.Combine(System.AppContext.BaseDirectory, "Scenes", "J9/two.json"), new Host.Options { frames = n, fps = 5, dump = true }, w); return w.ToString(); };
+            string start = run(5);
+            Assert.False(Get<Light>("Sun").enabled);
+            Assert.True(Get<Camera>("Shot").enabled);
+            Assert.InRange(Get<SpriteText>("Text").Color.a, 0.43f, 0.45f);
+            Assert.Contains("object: /Knight active=True position=(0, 0, 0) playing=Run", start);
+            string mid = run(360);
+            Assert.True(Get<Light>("Sun").enabled);
+            Assert.True(Get<AudioSource>("Cam").isPlaying);
+            Assert.False(Get<Camera>("Shot").enabled);
+            Assert.Equal(0.75f, Get<SpriteText>("Text").Color.a, 3);
+            Assert.Contains("object: /Shot active=True position=(0, 0, 0)", mid);
+            Assert.Contains("object: /Bulgha active=True position=(0, 0, 0) playing=Loom", mid);
+            Assert.Contains("object: /Knight active=True position=(0, 0, 0) playing=Kneel", mid);
+            Assert.DoesNotContain("playing=fadeinslow", mid);
+            Assert.Contains("object: /Fade active=True position=(0, 0, 0) playing=fadeinslow", run(380));
+        }
+
+        [Fact]
         public void ResultsScreenCountsUpGivesATokenAndLoadsOn()
         {
             string run = HostRun.Scene("J11/outro.json", 262);
