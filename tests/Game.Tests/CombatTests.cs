@@ -64,6 +64,9 @@ namespace Game.Tests
         {
             // 10 health, 5 a hit: the repeated contact at f127 is in the same swipe, so the kill
             // comes with the second swipe at f170; the orb then kills the player.
+            // The first hit (5 of 10) breaks the enemy bar to half.
+            HostRun.Scene("J13/death.json", 150);
+            Assert.Equal(0.5f, UnityEngine.GameObject.Find("EnemyBar").GetComponent<HealthBarScript>().shownFraction);
             string run = HostRun.Scene("J13/death.json", 300, dump: true);
             Assert.Contains("f170 destroy: /Marauder", run);
             Assert.Contains("object: /Ragdoll(Clone) active=True", run);
