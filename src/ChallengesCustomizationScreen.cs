@@ -150,6 +150,7 @@ public class ChallengesCustomizationScreen : MonoBehaviour {
 
 		if ( firstTime ) {
 			firstTime = false;
+			lastSelectedHelmet = -1;
 			UIScrollList scroll = playerRotate as UIScrollList;
 			scroll.ScrollToItem( 3, 1f );
 

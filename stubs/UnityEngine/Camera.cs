@@ -18,7 +18,7 @@ namespace UnityEngine
                 Object[] all = FindObjectsOfType(typeof(Camera));
                 foreach (Camera c in all)
                     if (c.enabled && c.gameObject.tag == "MainCamera") return c;
-                return all.Length > 0 ? (Camera)all[0] : null;
+                return null;
             }
         }
         public static Camera mainCamera { get { return main; } }

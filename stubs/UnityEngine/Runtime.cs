@@ -86,7 +86,19 @@ namespace UnityEngine
         internal static void SaveFile()
         {
             if (file == null) return;
-            File.WriteAllText(file, JsonSerializer.Serialize(values, new JsonSerializerOptions { WriteIndented = true }));
+            using (FileStream stream = File.Create(file))
+            using (Utf8JsonWriter w = new Utf8JsonWriter(stream, new JsonWriterOptions { Indented = true }))
+            {
+                w.WriteStartObject();
+                foreach (KeyValuePair<string, object> pair in values)
+                {
+                    w.WritePropertyName(pair.Key);
+                    if (pair.Value is string s) w.WriteStringValue(s);
+                    else if (pair.Value is int i) w.WriteNumberValue(i);
+                    else { string f = Format(pair.Value); w.WriteRawValue(f.Contains(".") || f.Contains("E") ? f : f + ".0"); }
+                }
+                w.WriteEndObject();
+            }
         }
     }
 

@@ -54,7 +54,7 @@ namespace Game.Tests
         {
             Environment.SetEnvironmentVariable("FOURSQUARE_URL", "file://" + Path.Combine(AppContext.BaseDirectory, "Scenes", "J25", "service", "checkins.json"));
             string run = HostRun.Scene("J25/libraries.json", 120);
-            Assert.Contains("f8 text: /Libraries/Found = \"Riverside Public Library\"", run);
+            Assert.Contains("f9 text: /Libraries/Found = \"Riverside Public Library\"", run);
             Assert.Contains("f19 prefs: 4sqcheckins = 1", run);
             Assert.Contains("f19 prefs: showLibraryUnlocks = 1", run);
             Assert.Contains("load: loreseeker_unlock", run);
