@@ -70,8 +70,8 @@ namespace Host
             if (spec.TryGetProperty("tag", out v)) go.tag = v.GetString();
             if (spec.TryGetProperty("layer", out v)) go.layer = v.GetInt32();
             if (spec.TryGetProperty("active", out v)) go.activeSelf = v.GetBoolean();
-            // A child starts at its parent's place (the parent setter keeps the world place of the origin).
-            if (parent != null) { go.transform.parent = parent; go.transform.localPosition = Vector3.zero; go.transform.localRotation = Quaternion.identity; }
+            // A child's place, rotation and scale are its own, relative to its parent.
+            if (parent != null) { go.transform.parentTransform = parent; parent.children.Add(go.transform); }
             if (spec.TryGetProperty("position", out v)) go.transform.localPosition = (Vector3)Convert(v, typeof(Vector3));
             if (spec.TryGetProperty("rotation", out v)) go.transform.localRotation = (Quaternion)Convert(v, typeof(Quaternion));
             if (spec.TryGetProperty("scale", out v)) go.transform.localScale = (Vector3)Convert(v, typeof(Vector3));

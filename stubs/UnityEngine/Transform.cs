@@ -12,6 +12,7 @@ namespace UnityEngine
         public Quaternion localRotation { get; set; } = Quaternion.identity;
         public Vector3 localScale { get; set; } = new Vector3(1, 1, 1);
 
+        Vector3 LossyScale { get { return parentTransform == null ? localScale : Scale(parentTransform.LossyScale, localScale); } }
         internal Transform Root { get { return parentTransform == null ? this : parentTransform.Root; } }
 
         public Transform parent
@@ -22,11 +23,13 @@ namespace UnityEngine
                 if (value == parentTransform) return;
                 Vector3 pos = position;
                 Quaternion rot = rotation;
+                Vector3 scale = LossyScale;
                 if (parentTransform != null) parentTransform.children.Remove(this);
                 parentTransform = value;
                 if (value != null) value.children.Add(this);
                 position = pos;
                 rotation = rot;
+                localScale = value == null ? scale : Unscale(scale, value.LossyScale);
             }
         }
 
