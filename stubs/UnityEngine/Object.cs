@@ -149,7 +149,7 @@ namespace UnityEngine
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     if (f.IsInitOnly || f.IsNotSerialized && !engineType) continue;
-                    if (engineType || f.IsPublic || f.IsDefined(typeof(SerializeField), false)) list.Add(f);
+                    if (engineType || (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && Serializable(f.FieldType)) list.Add(f);
                 }
             }
             fieldCache[type] = list;
@@ -175,6 +175,15 @@ namespace UnityEngine
                     f.SetValue(target, value);
                 }
             }
+        }
+
+        // The field types that the engine's serializer keeps.
+        static bool Serializable(Type t)
+        {
+            if (t.IsArray) t = t.GetElementType();
+            else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) t = t.GetGenericArguments()[0];
+            return t.IsValueType || t == typeof(string) || typeof(Object).IsAssignableFrom(t)
+                || t.IsSerializable && !t.IsGenericType && t.Assembly != typeof(object).Assembly && !typeof(Delegate).IsAssignableFrom(t);
         }
 
         static void CopyFields(object from, object to, Dictionary<object, object> map)
