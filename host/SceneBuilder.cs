@@ -14,7 +14,6 @@ namespace Host
     public static class SceneBuilder
     {
         static readonly List<GameObject> roots = new List<GameObject>();
-        static readonly Assembly[] assemblies = { typeof(Object).Assembly, Assembly.Load("Plugins"), Assembly.Load("Assembly-CSharp") };
         static readonly BindingFlags members = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 
         // prefs, cloud values and friends of the first scene.
@@ -29,15 +28,7 @@ namespace Host
                 foreach (JsonElement f in v.EnumerateArray()) Engine.friends.Add(f.GetString());
         }
 
-        public static Type FindType(string name)
-        {
-            foreach (Assembly a in assemblies)
-            {
-                Type t = a.GetType(name) ?? a.GetType("UnityEngine." + name);
-                if (t != null) return t;
-            }
-            throw new ArgumentException("no type " + name);
-        }
+        static Type FindType(string name) { return Engine.FindType(name) ?? throw new ArgumentException("no component type " + name); }
 
         internal static void Clear() { roots.Clear(); prefabs.Clear(); }
 
