@@ -1,5 +1,5 @@
 // The host program: does the engine's part for the game's scripts on the engine stand-in.
-// Usage: Host SCENE.json [--frames N] [--fps F] [--prefs FILE] [--platform NAME] [--seed N] [--dump] [--debug-build]
+// Usage: Host SCENE.json [--frames N] [--fps F] [--prefs FILE] [--platform NAME] [--seed N] [--dump] [--debug-build] [--editor]
 using System;
 using System.Globalization;
 
@@ -11,7 +11,7 @@ namespace Host
         {
             if (args.Length == 0)
             {
-                Console.Error.WriteLine("usage: Host SCENE.json [--frames N] [--fps F] [--prefs FILE] [--platform NAME] [--seed N] [--dump] [--debug-build]");
+                Console.Error.WriteLine("usage: Host SCENE.json [--frames N] [--fps F] [--prefs FILE] [--platform NAME] [--seed N] [--dump] [--debug-build] [--editor]");
                 return 2;
             }
             Options options = new Options();
@@ -27,6 +27,7 @@ namespace Host
                     case "--seed": options.seed = int.Parse(args[++i]); break;
                     case "--dump": options.dump = true; break;
                     case "--debug-build": options.debugBuild = true; break;
+                    case "--editor": options.editor = true; break;
                     default: scene = args[i]; break;
                 }
             }

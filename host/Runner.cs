@@ -20,6 +20,7 @@ namespace Host
         public int seed;
         public bool dump;
         public bool debugBuild;
+        public bool editor;
     }
 
     public static class Runner
@@ -35,6 +36,7 @@ namespace Host
             UnityEngine.Random.seed = options.seed;
             Application.platform = (RuntimePlatform)Enum.Parse(typeof(RuntimePlatform), options.platform, true);
             Debug.isDebugBuild = options.debugBuild;
+            Application.isEditor = options.editor;
             PlayerPrefs.Load(options.prefs);
             JCloudData.Load(options.prefs);
             string folder = Path.GetDirectoryName(Path.GetFullPath(scenePath));

@@ -107,7 +107,7 @@ namespace UnityEngine
     public static class Application
     {
         public static string loadedLevelName { get; internal set; } = "";
-        public static bool isEditor { get { return false; } }
+        public static bool isEditor { get; internal set; }
         public static RuntimePlatform platform { get; internal set; } = RuntimePlatform.WindowsPlayer;
         public static int targetFrameRate { get; set; }
         internal static List<string> levels = new List<string>();
@@ -122,7 +122,7 @@ namespace UnityEngine
         }
         public static void Quit() { Engine.Print("quit", ""); Engine.quit = true; }
         public static void OpenURL(string url) { Engine.Print("url", url); }
-        public static void CaptureScreenshot(string filename, int superSize) { }
+        public static void CaptureScreenshot(string filename, int superSize) { File.WriteAllBytes(filename, new byte[0]); }
     }
 
     public class AsyncOperation : YieldInstruction

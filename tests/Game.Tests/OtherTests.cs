@@ -56,9 +56,12 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void DevToolsDoNothingOffTheEditorAndRatingShowsItsStars()
+        public void ScreenshotToolCapturesInTheEditorAndRatingShowsItsStars()
         {
-            Assert.Equal("", HostRun.Scene("J33/tools.json", 10));
+            Assert.Contains("f2 log: Took screenshot to: ../screenshots/screen_", HostRun.Scene("J33/tools.json", 10, editor: true));
+            string[] folders = System.IO.Directory.GetDirectories("../screenshots");
+            System.Array.Sort(folders);
+            Assert.True(System.IO.File.Exists(folders[folders.Length - 1] + "/screencapture0.png"));
             Transform stars = GameObject.Find("Rating").transform;
             bool[] shown = new bool[5];
             for (int i = 0; i < 5; i++) shown[i] = stars.Find("S" + (i + 1)).renderer.enabled;
