@@ -109,7 +109,7 @@ public class UIListItemContainer : MonoBehaviour, IUIListObject
     public string Text { get { return text; } set { text = value; } }
 }
 
-// A list row that is a button: its Text is that of its label; a press selects it in its list.
+// A list row that is a button: its Text is that of its label.
 public class UIListItem : MonoBehaviour, IUIListObject
 {
     public string text = "";
@@ -119,12 +119,6 @@ public class UIListItem : MonoBehaviour, IUIListObject
     {
         get { SpriteText label = GetComponentInChildren<SpriteText>(); return label ? label.Text : text; }
         set { SpriteText label = GetComponentInChildren<SpriteText>(); if (label) label.Text = value; else text = value; }
-    }
-
-    void OnPress()
-    {
-        UIScrollList list = transform.parent ? transform.parent.GetComponent<UIScrollList>() : null;
-        if (list) list.SetSelectedItem(Index);
     }
 }
 
@@ -144,9 +138,6 @@ public static class UIList
 
 public class UIScrollList : MonoBehaviour
 {
-    public enum ORIENTATION { HORIZONTAL, VERTICAL }
-
-    public ORIENTATION orientation = ORIENTATION.HORIZONTAL;
     public float itemSpacing = 1f;
     public Vector2 viewableArea;
     public GameObject[] sceneItems = new GameObject[0];
@@ -167,14 +158,12 @@ public class UIScrollList : MonoBehaviour
     {
         float t = duration <= 0 ? 1f : Mathf.Clamp((Time.realtimeSinceStartup - startTime) / duration, 0f, 1f);
         at = from + (to - from) * t;
-        Vector3 axis = orientation == ORIENTATION.HORIZONTAL ? Vector3.right : Vector3.down;
-        foreach (IUIListObject item in items) item.gameObject.transform.localPosition = axis * ((item.Index - at) * itemSpacing);
+        foreach (IUIListObject item in items) item.gameObject.transform.localPosition = Vector3.right * ((item.Index - at) * itemSpacing);
     }
 
     internal bool OnScreen(int index)
     {
-        float extent = orientation == ORIENTATION.HORIZONTAL ? viewableArea.x : viewableArea.y;
-        return Mathf.Abs((index - at) * itemSpacing) <= extent / 2f;
+        return Mathf.Abs((index - at) * itemSpacing) <= viewableArea.x / 2f;
     }
 
     public int Count { get { return items.Count; } }

@@ -8,7 +8,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum WrapMode { Default = 0, Once = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+    public enum WrapMode { Default = 0, Loop = 2 }
 
     public class AnimationClip : Object
     {
@@ -31,16 +31,13 @@ namespace UnityEngine
 
         internal void Stop() { playing = false; time = 0; }
 
-        // Once/Default clips stop and rewind at their end (at 0 when played backwards); Loop and
-        // PingPong run on; ClampForever holds the end and keeps playing.
+        // Default clips stop and rewind at their end (at 0 when played backwards); Loop clips run on.
         internal void Advance(float dt)
         {
             if (!playing) return;
             time += dt * speed;
-            WrapMode mode = clip.wrapMode;
-            if (mode == WrapMode.Loop || mode == WrapMode.PingPong) return;
-            if (mode == WrapMode.ClampForever) time = Mathf.Clamp(time, 0f, length);
-            else if (speed > 0 && time >= length || speed < 0 && time <= 0) Stop();
+            if (clip.wrapMode == WrapMode.Loop) return;
+            if (speed > 0 && time >= length || speed < 0 && time <= 0) Stop();
         }
     }
 

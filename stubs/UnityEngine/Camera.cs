@@ -8,8 +8,7 @@ namespace UnityEngine
 
     public class Camera : Behaviour
     {
-        internal bool orthographic;
-        internal float orthographicSize = 5f, fieldOfView = 60f, nearClipPlane = 0.3f;
+        internal float fieldOfView = 60f, nearClipPlane = 0.3f;
 
         public static Camera main
         {
@@ -30,7 +29,7 @@ namespace UnityEngine
 
         public Vector3 ScreenToWorldPoint(Vector3 position)
         {
-            float h = orthographic ? orthographicSize : position.z * (float)Math.Tan(fieldOfView * 0.5f * Math.PI / 180.0);
+            float h = position.z * (float)Math.Tan(fieldOfView * 0.5f * Math.PI / 180.0);
             float aspect = (float)Screen.width / Screen.height;
             Vector3 local = new Vector3((position.x / Screen.width * 2f - 1f) * h * aspect, (position.y / Screen.height * 2f - 1f) * h, position.z);
             return transform.position + transform.rotation * local;
@@ -38,7 +37,7 @@ namespace UnityEngine
         public Ray ScreenPointToRay(Vector3 position)
         {
             Vector3 origin = ScreenToWorldPoint(new Vector3(position.x, position.y, nearClipPlane));
-            return new Ray(origin, orthographic ? transform.rotation * Vector3.forward : origin - transform.position);
+            return new Ray(origin, origin - transform.position);
         }
     }
 }

@@ -1,5 +1,4 @@
 // Plain stand-in of the Unity engine (stubs/UnityEngine): Component, Behaviour and MonoBehaviour.
-using System;
 using System.Collections;
 
 namespace UnityEngine
@@ -12,15 +11,13 @@ namespace UnityEngine
         internal override string Name { get { return owner != null ? owner.name : objectName; } set { if (owner != null) owner.name = value; else objectName = value; } }
         public GameObject gameObject { get { return owner; } }
         public Transform transform { get { return owner.transform; } }
-        public string tag { get { return owner.tag; } set { owner.tag = value; } }
-        public bool active { get { return owner.active; } set { owner.active = value; } }
+        public string tag { get { return owner.tag; } }
+        public bool active { get { return owner.active; } }
 
         public T GetComponent<T>() where T : Component { return owner.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return owner.GetComponent(type); }
         public T GetComponentInChildren<T>() where T : Component { return owner.GetComponentInChildren<T>(); }
         public T[] GetComponentsInChildren<T>() where T : Component { return owner.GetComponentsInChildren<T>(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component { return owner.GetComponentsInChildren<T>(includeInactive); }
-        public Component[] GetComponentsInChildren(Type type) { return owner.GetComponentsInChildren(type); }
 
         public AudioSource audio { get { return GetComponent<AudioSource>(); } }
         public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
@@ -31,7 +28,6 @@ namespace UnityEngine
         public Light light { get { return GetComponent<Light>(); } }
         public HingeJoint hingeJoint { get { return GetComponent<HingeJoint>(); } }
         public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
-        public ParticleEmitter particleEmitter { get { return GetComponent<ParticleEmitter>(); } }
     }
 
     public class Behaviour : Component

@@ -113,7 +113,7 @@ namespace UnityEngine
         public static GameObject Find(string name)
         {
             foreach (GameObject go in Engine.SceneObjects())
-                if (go.activeInHierarchy && (go.objectName == name || name.Contains("/") && Engine.PathOf(go).TrimStart('/') == name.TrimStart('/'))) return go;
+                if (go.activeInHierarchy && go.objectName == name) return go;
             return null;
         }
         public static GameObject FindGameObjectWithTag(string tag)

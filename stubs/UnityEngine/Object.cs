@@ -62,12 +62,10 @@ namespace UnityEngine
             foreach (GameObject go in Engine.SceneObjects())
             {
                 if (!go.activeInHierarchy) continue;
-                if (type.IsInstanceOfType(go)) found.Add(go);
                 foreach (Component c in go.components)
                     if (type.IsInstanceOfType(c) && !c.destroyed) found.Add(c);
             }
             // An array of the type asked for, as the engine gives, so (T[]) casts of it hold.
-            if (!typeof(Object).IsAssignableFrom(type)) return found.ToArray();
             Object[] typed = (Object[])Array.CreateInstance(type, found.Count);
             found.CopyTo(typed);
             return typed;
@@ -75,7 +73,6 @@ namespace UnityEngine
         public static Object[] FindSceneObjectsOfType(Type type) { return FindObjectsOfType(type); }
     }
 
-    [AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
     [AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
     [AttributeUsage(AttributeTargets.Class)] public class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }
 
@@ -149,7 +146,7 @@ namespace UnityEngine
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     if (f.IsInitOnly || f.IsNotSerialized && !engineType) continue;
-                    if (engineType || (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && Serializable(f.FieldType)) list.Add(f);
+                    if (engineType || f.IsPublic && Serializable(f.FieldType)) list.Add(f);
                 }
             }
             fieldCache[type] = list;

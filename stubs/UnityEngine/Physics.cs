@@ -16,7 +16,7 @@ namespace UnityEngine
         public bool isKinematic { get; set; }
         public bool useGravity { get; set; } = true;
         public bool detectCollisions { get; set; } = true;
-        public Vector3 position { get { return transform.position; } set { transform.position = value; } }
+        public Vector3 position { get { return transform.position; } }
         public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
 
         public void MovePosition(Vector3 position) { transform.position = position; }
@@ -67,7 +67,7 @@ namespace UnityEngine
         internal Quaternion rest = Quaternion.identity;
         public Vector3 anchor { get; set; }
         public Vector3 axis { get; set; } = new Vector3(1, 0, 0);
-        public Rigidbody connectedBody { get { return body; } set { body = value; rest = Relative(); } }
+        public Rigidbody connectedBody { set { body = value; rest = Relative(); } }
 
         // The connected body's rotation in this body's frame (the world's when none is connected).
         internal Quaternion Relative() { return Conjugate(transform.rotation) * (body ? body.rotation : Quaternion.identity); }

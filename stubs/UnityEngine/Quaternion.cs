@@ -52,7 +52,6 @@ namespace UnityEngine
                 }
                 return new Vector3(Deg360(ex), Deg360(ey), Deg360(ez));
             }
-            set { this = Euler(value); }
         }
         static float Deg360(double rad)
         {
@@ -163,8 +162,6 @@ namespace UnityEngine
             return point + t * rotation.w + Vector3.Cross(q, t);
         }
 
-        public static bool operator ==(Quaternion lhs, Quaternion rhs) { return Dot(lhs, rhs) > 0.999999f; }
-        public static bool operator !=(Quaternion lhs, Quaternion rhs) { return !(lhs == rhs); }
         public override bool Equals(object other) { return other is Quaternion q && x.Equals(q.x) && y.Equals(q.y) && z.Equals(q.z) && w.Equals(q.w); }
         public override int GetHashCode() { return x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2) ^ (w.GetHashCode() >> 1); }
         public override string ToString() { return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w); }

@@ -58,7 +58,6 @@ namespace UnityEngine
         public static void SetString(string key, string value) { Set(key, value); }
         public static int GetInt(string key) { return GetInt(key, 0); }
         public static int GetInt(string key, int defaultValue) { object v; return values.TryGetValue(key, out v) && v is int i ? i : defaultValue; }
-        public static float GetFloat(string key) { return GetFloat(key, 0f); }
         public static float GetFloat(string key, float defaultValue) { object v; return values.TryGetValue(key, out v) && v is float f ? f : defaultValue; }
         public static string GetString(string key) { return GetString(key, ""); }
         public static string GetString(string key, string defaultValue) { object v; return values.TryGetValue(key, out v) && v is string s ? s : defaultValue; }
@@ -102,7 +101,7 @@ namespace UnityEngine
         }
     }
 
-    public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer, WP8Player }
+    public enum RuntimePlatform { WindowsPlayer, IPhonePlayer, Android, WP8Player }
 
     public static class Application
     {
@@ -127,7 +126,6 @@ namespace UnityEngine
 
     public class AsyncOperation : YieldInstruction
     {
-        public bool isDone { get { return true; } }
         public float progress { get { return 1f; } }
     }
 
@@ -144,7 +142,7 @@ namespace UnityEngine
         public static int sleepTimeout { get; set; }
     }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began, Moved, Ended }
 
     public struct Touch
     {
@@ -206,9 +204,9 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None, Backspace, Tab, Return, Escape, Space, Minus, Equals, Semicolon, Comma, Period, Slash,
+        Escape, Space, Minus, Equals, Semicolon,
         Alpha0, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        UpArrow, DownArrow, RightArrow, LeftArrow
+        A, D, L, P, S, T, W,
+        UpArrow, DownArrow
     }
 }

@@ -1,8 +1,7 @@
 // Plain stand-in of the Unity engine (stubs/UnityEngine): Social and UnityEngine.SocialPlatforms, for
 // the game-center sign-in service. The local user signs in at once, its friends are the ids the scene
-// file lists, and reported scores and achievement progress are printed and kept.
+// file lists, and reported scores and achievement progress are printed.
 using System;
-using System.Collections.Generic;
 using System.Globalization;
 using UnityEngine.SocialPlatforms;
 
@@ -45,23 +44,19 @@ namespace UnityEngine
         }
 
         static LocalUser user = new LocalUser();
-        internal static readonly Dictionary<string, double> progress = new Dictionary<string, double>();
-        internal static readonly Dictionary<string, long> scores = new Dictionary<string, long>();
 
-        internal static void Reset() { user = new LocalUser(); progress.Clear(); scores.Clear(); }
+        internal static void Reset() { user = new LocalUser(); }
 
         public static ILocalUser localUser { get { return user; } }
 
         public static void ReportProgress(string achievementID, double progress, Action<bool> callback)
         {
-            Social.progress[achievementID] = progress;
             Engine.Print("social", "progress " + achievementID + " = " + progress.ToString(CultureInfo.InvariantCulture));
             if (callback != null) callback(true);
         }
 
         public static void ReportScore(long score, string board, Action<bool> callback)
         {
-            scores[board] = score;
             Engine.Print("social", "score " + board + " = " + score);
             if (callback != null) callback(true);
         }

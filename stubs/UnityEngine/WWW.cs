@@ -7,7 +7,6 @@ namespace UnityEngine
 {
     public class WWW
     {
-        public string url { get; private set; }
         public string error { get; private set; }
         public byte[] bytes { get; private set; }
         public bool isDone { get { return true; } }
@@ -15,7 +14,6 @@ namespace UnityEngine
 
         public WWW(string url)
         {
-            this.url = url;
             try
             {
                 if (url.StartsWith("file://")) bytes = File.ReadAllBytes(url.Substring(7));

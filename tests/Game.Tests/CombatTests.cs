@@ -16,9 +16,9 @@ namespace Game.Tests
         {
             Assert.Equal("SwipeUp", Playing("J12/strikes.json", 122));
             // The sword follows the strike.
-            Assert.True(UnityEngine.GameObject.Find("Player/Sword").GetComponent<SwordFollowerScript>().IsSwiping());
+            Assert.True(UnityEngine.GameObject.Find("Sword").GetComponent<SwordFollowerScript>().IsSwiping());
             HostRun.Scene("J12/strikes.json", 110);
-            Assert.False(UnityEngine.GameObject.Find("Player/Sword").GetComponent<SwordFollowerScript>().IsSwiping());
+            Assert.False(UnityEngine.GameObject.Find("Sword").GetComponent<SwordFollowerScript>().IsSwiping());
             // The stick held up, then pushed down without coming back under 0.25: no new strike.
             Assert.Equal("Run", Playing("J12/strikes.json", 176));
             Assert.Equal("SwipeDown", Playing("J12/strikes.json", 184));

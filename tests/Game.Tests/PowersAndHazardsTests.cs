@@ -7,7 +7,7 @@ namespace Game.Tests
     // (level hazards and set pieces). After a run the scene's objects stay readable until the next run.
     public class PowersAndHazardsTests
     {
-        static T Get<T>(string path) where T : Component { return GameObject.Find(path).GetComponent<T>(); }
+        static T Get<T>(string path) where T : Component { string[] p = path.Split('/', 2); Transform t = GameObject.Find(p[0]).transform; return (p.Length > 1 ? t.Find(p[1]) : t).GetComponent<T>(); }
 
         // Whether a line printed after that frame mentions what.
         static bool After(string run, int frame, string what)
@@ -46,10 +46,10 @@ namespace Game.Tests
             HostRun.Scene("J17/solarflare.json", 10);
             Assert.Equal(30f, Get<SwordDescription>("Blade").damage);
             Assert.True(Get<SwordDescription>("Blade").killDisappearImmediately);
-            Assert.True(Get<Light>("Blade/Mesh/SolarFlare_Root/Glow").enabled);
+            Assert.True(Get<Light>("SolarFlare_Root/Glow").enabled);
             HostRun.Scene("J17/solarflare.json", 200);
             Assert.Equal(10f, Get<SwordDescription>("Blade").damage);
-            Assert.False(Get<Light>("Blade/Mesh/SolarFlare_Root/Glow").enabled);
+            Assert.False(Get<Light>("SolarFlare_Root/Glow").enabled);
         }
 
         [Fact]
@@ -202,12 +202,12 @@ namespace Game.Tests
             Assert.False(Get<EelCaveSkullExplode>("Skull").Completed());
             string run = HostRun.Scene("J19/objectives.json", 40);
             Assert.True(Get<FireBuffObjective>("Objective").Completed());
-            Assert.False(Get<Rigidbody>("Tower/Top").isKinematic);
-            Assert.False(Get<Light>("Tower/Flames").enabled);
-            Assert.Null(Get<WallScript>("Tower/Wall"));
+            Assert.False(Get<Rigidbody>("Top").isKinematic);
+            Assert.False(Get<Light>("Flames").enabled);
+            Assert.Null(Get<WallScript>("Wall"));
             Assert.True(Get<EelCaveSkullExplode>("Skull").Completed());
             Assert.Contains("f20 destroy: /Skull/Head", run);
-            Assert.NotNull(GameObject.Find("Skull/Shards(Clone)"));
+            Assert.NotNull(Get<Transform>("Skull/Shards(Clone)"));
         }
 
         [Fact]
@@ -229,9 +229,9 @@ namespace Game.Tests
             run = HostRun.Scene("J19/minimassive.json", 400, dump: true);
             Assert.Contains("object: /Statue active=True position=(70.005, 0, 0)", run);
             Assert.False(Get<MeshRenderer>("Warning").enabled);
-            Assert.False(Get<MeshRenderer>("Statue/Boom").enabled);
+            Assert.False(Get<MeshRenderer>("Boom").enabled);
             HostRun.Scene("J19/minimassive.json", 412);
-            Assert.True(Get<MeshRenderer>("Statue/Boom").enabled);
+            Assert.True(Get<MeshRenderer>("Boom").enabled);
         }
 
         [Fact]
@@ -242,15 +242,15 @@ namespace Game.Tests
             string run = HostRun.Scene("J19/wave.json", 150);
             Assert.False(Get<Rigidbody>("Stalag/Top").isKinematic);
             Assert.Contains("f120 destroy: /Ysolde", run);
-            Assert.Equal(new Vector3(8, 0, 0), GameObject.Find("Tower/Rope/End").transform.position);
+            Assert.Equal(new Vector3(8, 0, 0), Get<Transform>("Tower/Rope/End").position);
             Assert.False(Get<WizardTowerBreakScript>("Tower").Broken());
             HostRun.Scene("J19/wave.json", 210);
             Assert.Equal(0.3f, Time.timeScale);
             run = HostRun.Scene("J19/wave.json", 450);
             Assert.Contains("f200 destroy: /Marrow", run);
             Assert.True(Get<WizardTowerBreakScript>("Tower").Broken());
-            Assert.False(Get<Rigidbody>("Tower/Stone").isKinematic);
-            Assert.False(Get<PyroBurst>("Tower/Vent").enabled);
+            Assert.False(Get<Rigidbody>("Stone").isKinematic);
+            Assert.False(Get<PyroBurst>("Vent").enabled);
             Assert.Contains("f428 destroy: /Tower/Rope", run);
             Assert.Equal(1f, Time.timeScale);
         }
