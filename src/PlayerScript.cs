@@ -250,7 +250,7 @@ public class PlayerScript : DeathListener
         SwordFollowerScript sword = GetComponentInChildren<SwordFollowerScript>();
         // Swipe type 4 tosses the head of a dying enemy, except ragdolls carrying
         // VoidChosenRagdollScript.
-        if (swipeType == 4 && !being.gameObject.GetComponent<VoidChosenRagdollScript>())
+        if (swipeType == 4 && being && !being.gameObject.GetComponent<VoidChosenRagdollScript>())
         {
             bool allow = true;
             if (allow)

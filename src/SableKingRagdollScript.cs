@@ -25,7 +25,7 @@ public class SableKingRagdollScript : MonoBehaviour {
     }
     
 	void FixedUpdate () {
-        if (Time.time > spawnAt && !spawned) {
+        if (Time.time > spawnAt && (object) spawned == null) {
             Vector3 pos = GetComponent<RagdollScript>().torso.position;
             // Only the torso's X position is kept, so the new king stands on this object's ground
             // height and depth.

@@ -67,12 +67,14 @@ namespace Game.Tests
         public void SwordHitsKillTheEnemyAndThePlayersDeathBringsTheOutro()
         {
             // 10 health, 5 a hit: the repeated contact at f127 is in the same swipe, so the kill
-            // comes with the second swipe at f170; the orb then kills the player.
+            // comes with the second swipe at f170; the orb then kills the player. The up-swipe
+            // also kills the Thug, who has no ragdoll, at f152.
             // The first hit (5 of 10) breaks the enemy bar to half.
             HostRun.Scene("J13/death.json", 150);
             Assert.Equal(0.5f, UnityEngine.GameObject.Find("EnemyBar").GetComponent<HealthBarScript>().shownFraction);
             string run = HostRun.Scene("J13/death.json", 300, dump: true);
             Assert.Contains("f170 destroy: /Marauder", run);
+            Assert.Contains("f152 text: /Score/Boost(Clone) = \" 0\"", run);
             Assert.Contains("object: /Ragdoll(Clone) active=True", run);
             Assert.Contains("f170 text: /Score/Boost(Clone) = \"Marauder 100\"", run);
             Assert.Contains("f173 text: /Outro/Status = \"A Fierce Gambit\"", run);
@@ -110,11 +112,12 @@ namespace Game.Tests
             Assert.Contains("object: /Kaelor active=True position=(-0, 0, -12.989)", chosen);
 
             // The king spins, points and fires an orb that the player takes; killed, he rises as
-            // the second phase.
+            // the second phase, once: that falls at once and does not rise again.
             string king = HostRun.Scene("J15/king.json", 1000, dump: true);
             Assert.Contains("f850 destroy: /KingOrb(Clone)", king);
             Assert.Contains("f903 destroy: /King", king);
-            Assert.Contains("object: /The Sable King active=True", king);
+            Assert.Contains("f963 destroy: /The Sable King", king);
+            Assert.DoesNotContain("object: /The Sable King", king);
             Assert.DoesNotContain("error", run + chosen + king);
         }
     }
