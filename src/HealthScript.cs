@@ -784,6 +784,12 @@ public class HealthScript : MonoBehaviour {
 				collider.enabled = false;
             }
         }
+        else if (GetComponent<PlayerControlledEnemy>())
+        {
+            // A fallen pad fighter ends the versus round: the other of the two controllers wins.
+            OutroScript outro = FindObjectOfType(typeof(OutroScript)) as OutroScript;
+            outro.BringIn(false, GetComponent<PlayerControlledEnemy>().controllerNumber - 3, UnityEngine.Random.Range(0, outro.versusMagazines.Length), 0);
+        }
 
         if (onDeath)
         {

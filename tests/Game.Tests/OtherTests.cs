@@ -22,7 +22,7 @@ namespace Game.Tests
             Assert.StartsWith("redSkin", GameObject.Find("Slayer2").transform.Find("Skin").renderer.material.name);
             Assert.DoesNotContain("redSkin", GameObject.Find("Slayer1").transform.Find("Skin").renderer.material.name ?? "");
             string run = HostRun.Scene("J31/versus.json", 300);
-            Assert.Contains("text: /Results/Status = \"Slayer 1 wins!\"", run);
+            Assert.Contains("f40 text: /Results/Status = \"Slayer 1 wins!\"", run);
             Assert.Contains("f62 destroy: /Ripple(Clone)", run);
             Assert.Contains("f131 destroy: /Slayer2", run);
             Assert.Contains("f280 load: versus", run);
