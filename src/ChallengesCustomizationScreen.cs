@@ -93,7 +93,7 @@ public class ChallengesCustomizationScreen : MonoBehaviour {
 	public void UpdateChallengerInfo () {
 		ch.color1 = color1.GetIndex();
 		ch.color2 = color2.GetIndex();
-		if ( helmetSelect.SnappedItem != null ) {
+		if ( !firstTime && helmetSelect.SnappedItem != null ) {
 			ch.helmetType = helmetSelect.SnappedItem.Index;
 		}
 		ch.helmetFeathers = helmetFeathers.GetEnabled();

@@ -48,9 +48,11 @@ public class ChallengesListScript : ChallengeListener {
 
 	public void Show () {
 		
-		// Calling Done first with nothing selected only plays the fail sound in send mode; in list
-		// mode it dismisses and resets the sword select.
-		Done();
+		// In list mode Done dismisses and resets the sword select; in send mode it would send to
+		// the friends still ticked, so only the send press calls it there.
+		if ( !sendUI ) {
+			Done();
+		}
 
 		foreach ( UIInteractivePanel panel in panels ) {
 			panel.BringIn();

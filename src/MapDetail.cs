@@ -212,6 +212,7 @@ public class MapDetail : MonoBehaviour {
 		missionDetails.Dismiss ();
 		dismissed = true;
 		bringInAt = Mathf.Infinity;
+		turnLightsOffAt = Mathf.Infinity;
 		missionSelect.Dismiss ();
 		bookCover.Dismiss ();
 	}

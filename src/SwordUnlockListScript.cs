@@ -386,14 +386,16 @@ public class SwordUnlockListScript : MonoBehaviour
         if (numTokens <= 0)
             return;
 
-        // The token is saved before the unlock so it is spent even if the rest of the step fails.
-        numTokens--;
-        PlayerPrefs.SetInt("numTokens", numTokens);
-
-        ZoomIn();
+        // Before the glow area shows its camera can't be found; Update zooms in once it shows.
+        if (glowArea.active)
+            ZoomIn();
+        else
+            viewMemory = true;
 
         int weaponIndex = toUnlock.weaponIndex;
         handler.UnlockWeapon(weaponIndex);
+        numTokens--;
+        PlayerPrefs.SetInt("numTokens", numTokens);
 
         selectionButtons.ResetButtons();
 

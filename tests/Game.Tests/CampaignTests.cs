@@ -27,9 +27,11 @@ namespace Game.Tests
             Assert.Contains("object: /Dots/DotLocked(Clone) active=True position=(-2, 0, 0)", open);
             Assert.Contains("object: /Dots/DotOn(Clone) active=True position=(4, 0, 0)", open);
             string run = HostRun.Scene("J7/mapscene.json", 60);
-            Assert.Contains("f39 prefs: toLoad = mission1", run);
-            Assert.Contains("f39 prefs: currentMission = 1", run);
-            Assert.Contains("f40 load: loadingscene", run);
+            Assert.Contains("f49 prefs: toLoad = mission1", run);
+            Assert.Contains("f49 prefs: currentMission = 1", run);
+            Assert.Contains("f50 load: loadingscene", run);
+            HostRun.Scene("J7/mapscene.json", 49);
+            Assert.True(Get<Light>("Sun").enabled);
             Assert.Contains("f5 prefs: toLoad = startscreen 1", HostRun.Scene("J7/escape.json", 10));
         }
 

@@ -18,13 +18,15 @@ namespace Game.Tests
             Assert.Contains("f13 prefs: revenantSaveData1 = 1154892379219038976", run);
             Assert.Contains("object: /Customize/Helmets/H1 active=True", run);
             Assert.Contains("f15 text: /Select/Card1/Name = \"KAT\"", run);
+            // Opening a slot keeps its saved helmet, not the one the last slot scrolled to.
+            Assert.Contains("f16 prefs: revenantSaveData0 = 1156581300614734336", run);
             // No keeps the slot, Yes deletes its keys.
             Assert.Contains("f17 text: /Confirm/Text = \"Delete this revenant?\"", run);
             Assert.Single(System.Text.RegularExpressions.Regex.Matches(run, "revenantSaveData0 deleted"));
             Assert.Contains("f23 prefs: revenantSaveData0 deleted", run);
             Assert.Contains("f23 text: /Select/Card0/Name = \"---\"", run);
             // The chosen revenant is built on the player: its helmet and hair stay, the rest goes.
-            Assert.Contains("f28 destroy: /Player/Helmet0", run);
+            Assert.Contains("f28 destroy: /Player/Helmet1", run);
             Assert.Contains("f28 destroy: /Player/Eyes", run);
             Assert.Contains("object: /Player/Hair active=True", run);
         }
@@ -43,7 +45,8 @@ namespace Game.Tests
             Assert.Contains("f18 text: /Send/Selected = \"2 Selected\"", run);
             Assert.Contains("f20 text: /Send/Selected = \"0 Selected\"", run);
             Assert.Contains("f25 log: Sending challenges to 2 players", run);
-            // Shown again, the friends' rows are kept, not destroyed.
+            // Shown again, the friends' rows are kept, not destroyed, and nothing is sent.
+            Assert.Single(System.Text.RegularExpressions.Regex.Matches(run, "Sending challenges"));
             Assert.DoesNotContain("destroy: /Send", run);
             Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(run, "object: /Send/Scroll/Item\\(Clone\\) active=True").Count);
         }

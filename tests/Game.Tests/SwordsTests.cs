@@ -22,18 +22,21 @@ namespace Game.Tests
         public void SwordSphereSpendsATokenOnTheSnappedSwordAndRefusesWithoutOne()
         {
             string run = HostRun.Scene("J23/sphere.json", 235, dump: true);
-            Assert.Contains("f1 text: /UI/XP/Tokens/Count = \"1\"", run);
+            Assert.Contains("f1 text: /UI/XP/Tokens/Count = \"2\"", run);
             Assert.Contains("f20 text: /UI/Confirm/Text = \"Remember Bright?\"", run);
-            Assert.Contains("f59 prefs: numTokens = 0", run);
+            Assert.Contains("f59 prefs: numTokens = 1", run);
             Assert.Contains("f59 cloud: weaponUnlock1 = 0", run);
+            Assert.Contains("f181 prefs: numTokens = 0", run);
+            Assert.Contains("f181 cloud: weaponUnlock2 = 0", run);
+            Assert.Contains("ZoomCam active=True position=(0, 0, -48.348) playing=zoom", run);
             Assert.Contains("log: REPORTED swords_all: 50", run);
             Assert.Equal(2, run.Split("object: /UI/Pips/PipOn(Clone)").Length - 1);
-            Assert.DoesNotContain("Remember Crimson", run);
-            Assert.DoesNotContain("weaponUnlock2", run);
             Assert.DoesNotContain("error:", run);
-            string library = HostRun.Scene("J23/sphere.json", 245);
-            Assert.Contains("f239 prefs: jumpToLoreseeker = 1", library);
-            Assert.Contains("f240 load: loadingscene", library);
+            string library = HostRun.Scene("J23/sphere.json", 345);
+            Assert.DoesNotContain("Remember Ashen", library);
+            Assert.DoesNotContain("weaponUnlock0", library);
+            Assert.Contains("f339 prefs: jumpToLoreseeker = 1", library);
+            Assert.Contains("f340 load: loadingscene", library);
         }
 
         [Fact]
