@@ -109,7 +109,7 @@ namespace Host
             if (e.TryGetProperty("touch", out v))
             {
                 JsonElement phase, delta;
-                Input.AddTouch(Vec2(v), e.TryGetProperty("delta", out delta) ? Vec2(delta) : new Vector2(0, 0),
+                Input.AddTouch(e.TryGetProperty("delta", out delta) ? Vec2(delta) : new Vector2(0, 0),
                     e.TryGetProperty("phase", out phase) ? (TouchPhase)Enum.Parse(typeof(TouchPhase), phase.GetString()) : TouchPhase.Began);
             }
             if (e.TryGetProperty("location", out v)) Input.location.status = (LocationServiceStatus)Enum.Parse(typeof(LocationServiceStatus), v.GetString());

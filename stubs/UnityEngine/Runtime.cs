@@ -146,7 +146,6 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public Vector2 position { get; internal set; }
         public Vector2 deltaPosition { get; internal set; }
         public TouchPhase phase { get; internal set; }
     }
@@ -174,9 +173,9 @@ namespace UnityEngine
             held[name] = Math.Max(1, frames);
         }
         internal static void SetAxis(string name, float value) { axes[name] = value; }
-        internal static void AddTouch(Vector2 position, Vector2 delta, TouchPhase phase)
+        internal static void AddTouch(Vector2 delta, TouchPhase phase)
         {
-            touches.Add(new Touch { position = position, deltaPosition = delta, phase = phase });
+            touches.Add(new Touch { deltaPosition = delta, phase = phase });
         }
         internal static void EndFrame()
         {

@@ -8,8 +8,7 @@ namespace UnityEngine
     public class WWW
     {
         public string error { get; private set; }
-        public byte[] bytes { get; private set; }
-        public bool isDone { get { return true; } }
+        byte[] bytes;
         public string text { get { return bytes == null ? "" : System.Text.Encoding.UTF8.GetString(bytes); } }
 
         public WWW(string url)
