@@ -81,8 +81,10 @@ public class Alacrity : Power {
 				}
 			}
 			
-			own.swordFollower.sword.damage = origDmg;
-			own.swordFollower.sword.swordDamage = origSwordDmg;
+			if (own && own.swordFollower){
+				own.swordFollower.sword.damage = origDmg;
+				own.swordFollower.sword.swordDamage = origSwordDmg;
+			}
 			
 			MainPlayerCameraScript mpCam = Camera.mainCamera.GetComponent<MainPlayerCameraScript>();
 			if (mpCam && mpCam.canMoveCamera)

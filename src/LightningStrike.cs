@@ -86,7 +86,7 @@ public class LightningStrike : Power
             if (currentHits != lastNumHits)
             {
                 // Force a lightning strike
-                int i = Random.Range(0, numBolts - 1);
+                int i = Random.Range(0, numBolts);
                 // NegativeInfinity marks the slot to lock onto the next enemy position found in
                 // the loop below.
                 timeToNextBolt[i] = float.NegativeInfinity;

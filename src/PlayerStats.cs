@@ -188,7 +188,7 @@ public class PlayerStats : MonoBehaviour
 		for (int i = 0; i < cappedScore.Count; i++)
 		{
 			if (cappedScore[i].challengeID == challengeID)
-				cappedScore.RemoveAt(i);
+				cappedScore.RemoveAt(i--);
 		}
 	}
 

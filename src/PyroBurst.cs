@@ -27,9 +27,8 @@ public class PyroBurst : MonoBehaviour {
 			GameObject theBall = (GameObject)Instantiate (ball, transform.position, Quaternion.identity);
 			theBall.transform.parent = null; //unparent
 			Vector3 tempShoot = shootAt.normalized;
-			// Only X is jittered, and it is taken from the raw shootAt, not from the normalized
-			// vector.
-			tempShoot.x = shootAt.x + Random.Range (-.22f, .22f); //accuracy
+			// Only X is jittered.
+			tempShoot.x = tempShoot.x + Random.Range (-.22f, .22f); //accuracy
 			float str = strength;
 			float rand = Random.value;
 			// Forty percent of shots use a strength varied from 0.8 to 1.2 times the base.

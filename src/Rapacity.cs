@@ -189,7 +189,7 @@ public class Rapacity : Power
 			Object[] results = Object.FindObjectsOfType(typeof(HealthScript));
 			foreach (HealthScript hps in results)
 			{
-				if (hps.name == "Player")
+				if (hps.name == "Player" || hps.IsDead())
 					continue;
 
 				attacking = hps;

@@ -101,7 +101,7 @@ public class XPBooster : UnityEngine.MonoBehaviour
 		if(currentScore < score && UnityEngine.Time.time > nextScoreIncrement){
 			// Steps by a tenth of the remaining gap, at least 50, never past score. From 0 toward
 			// 1000 the steps give 100, 190, 271.
-			currentScore = (long)UnityEngine.Mathf.Min(currentScore + UnityEngine.Mathf.Max(50 , (score - currentScore) / 10) , score) ;
+			currentScore = System.Math.Min(currentScore + System.Math.Max(50 , (score - currentScore) / 10) , score) ;
 			long cap = PlayerStats.GetPlayerStats().GetScoreCap() ;
 			// Above the player's cap, the shown score stops at the cap and the labels dim to 20%
 			// opacity.
@@ -178,9 +178,11 @@ public class XPBooster : UnityEngine.MonoBehaviour
 			// Replaces the multiplier rather than stacking it; ClearMultiplier resets it to 1.
 			scoreMultiplier = amount ;
 			
-			queue.Add(text + " x" + amount) ;
-			sizes.Add(1) ;
-			colors.Add(UnityEngine.Color.white) ;
+			if(queue != null){
+				queue.Add(text + " x" + amount) ;
+				sizes.Add(1) ;
+				colors.Add(UnityEngine.Color.white) ;
+			}
 			
 			
 			if(multiplier){
