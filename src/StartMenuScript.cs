@@ -231,6 +231,7 @@ public class StartMenuScript : MonoBehaviour {
 		
 		// From options this goes back to the start menu; from credits it goes back to options.
 		if(current == OPTIONS) {
+			current = START;
 			startMenu.MoveBack();
 			foreach(Animation anim in selectionButtons) {
 				anim.Play("fade_in_startmenu_buttons");

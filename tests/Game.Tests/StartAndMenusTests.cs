@@ -142,6 +142,8 @@ namespace Game.Tests
             Assert.Contains("object: /OptionsSub active=True", options);
             Assert.Contains("object: /Credits active=False", options);
             Assert.Contains("object: /Panels/Menu active=True", HostRun.Scene(scene, 125, dump: true));
+            // Back on the main menu, Escape quits and the controller's Jump starts survival again.
+            Assert.Equal(StartMenuScript.START, GameObject.Find("StartMenu").GetComponent<StartMenuScript>().current);
             string libraries = HostRun.Scene(scene, 190, dump: true);
             Assert.Contains("object: /Main Camera active=True position=(0, 0, 100)", libraries);
             Assert.Contains("object: /Libraries active=True", libraries);
