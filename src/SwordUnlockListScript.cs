@@ -365,6 +365,12 @@ public class SwordUnlockListScript : MonoBehaviour
     public void CancelUnlock()
     {
         bringInGlowAt = Mathf.Infinity;
+        // A puzzle unlock stops waiting for its word, so later typing spends nothing.
+        waitForPuzzle = false;
+        if (keyboard != null) {
+            keyboard.active = false;
+            puzzleText.Text = string.Empty;
+        }
         
         confirmWindow.Dismiss();
         xpRoot.BringIn();

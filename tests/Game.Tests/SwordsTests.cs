@@ -26,6 +26,7 @@ namespace Game.Tests
             Assert.Contains("f20 text: /UI/Confirm/Text = \"Remember Bright?\"", run);
             Assert.Contains("f59 prefs: numTokens = 1", run);
             Assert.Contains("f59 cloud: weaponUnlock1 = 0", run);
+            // A puzzle sword's word typed after a cancel unlocks nothing.
             Assert.Contains("f181 prefs: numTokens = 0", run);
             Assert.Contains("f181 cloud: weaponUnlock2 = 0", run);
             Assert.Contains("ZoomCam active=True position=(0, 0, -48.348) playing=zoom", run);
