@@ -68,8 +68,9 @@ public class HiResScreenShots : MonoBehaviour
 			
 			if(takeHiResShot || videoCapture)
 			{
-				// Limits captures to about one per 16 milliseconds of real time.
-				if(Time.realtimeSinceStartup - lastScreen > 0.016f)
+				// Limits shots to about one per 16 milliseconds of real time; a held V captures
+				// every frame.
+				if(videoCapture || Time.realtimeSinceStartup - lastScreen > 0.016f)
 				{
 					if(videoCapture)
 					{
