@@ -108,6 +108,7 @@ public class HiResScreenShots : MonoBehaviour
 						Destroy( rt );
 						
 						byte[] bytes = screenShot.EncodeToPNG();
+						Destroy( screenShot );
 						// The full-scale render is written beside the folder by timestamp, not
 						// inside it.
 						writeOut(bytes, resWidth, resHeight);
