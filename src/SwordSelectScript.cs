@@ -130,7 +130,7 @@ public class SwordSelectScript : MonoBehaviour
 		}
 		
 		
-		if (Input.GetButton("Jump"))
+		if (Input.GetButtonDown("Jump"))
 		{
 			Select(scroll.GetItem(selection).gameObject.GetComponent<WeaponDescriptor>().weaponIndex);
 		}

@@ -339,7 +339,7 @@ public class SwordUnlockListScript : MonoBehaviour
             camera.transform.rotation = Quaternion.Lerp(camera.transform.rotation, srw[myidx].cam.transform.rotation, Time.deltaTime * 2.0f);
         }
 
-        if (Input.GetButton("Jump")) {
+        if (Input.GetButtonDown("Jump")) {
             Select(scroll.SnappedItem.gameObject.GetComponent<WeaponDescriptor>().weaponIndex);
         }
     }
