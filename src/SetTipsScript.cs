@@ -9,10 +9,9 @@ public class SetTipsScript : MonoBehaviour {
     }
 
     private void SetText () {
-        // Each line is one tip, and a trailing newline gives an empty tip. Random.value can be 1,
-        // which would index past the end.
-        string[] tipsArray = tips.text.Split('\n');
-        text.Text = tipsArray[(int)(Random.value * tipsArray.Length)];
+        // Each line is one tip; empty lines, such as after a trailing newline, are skipped.
+        string[] tipsArray = tips.text.Split(new char[] { '\n' }, System.StringSplitOptions.RemoveEmptyEntries);
+        text.Text = tipsArray[Random.Range(0, tipsArray.Length)];
     }
 
     void Update() {
