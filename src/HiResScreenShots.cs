@@ -68,8 +68,9 @@ public class HiResScreenShots : MonoBehaviour
 			
 			if(takeHiResShot || videoCapture)
 			{
-				// Limits captures to about one per 16 milliseconds of real time.
-				if(Time.realtimeSinceStartup - lastScreen > 0.016f)
+				// Limits shots to about one per 16 milliseconds of real time; a held V captures
+				// every frame.
+				if(videoCapture || Time.realtimeSinceStartup - lastScreen > 0.016f)
 				{
 					if(videoCapture)
 					{
@@ -107,6 +108,7 @@ public class HiResScreenShots : MonoBehaviour
 						Destroy( rt );
 						
 						byte[] bytes = screenShot.EncodeToPNG();
+						Destroy( screenShot );
 						// The full-scale render is written beside the folder by timestamp, not
 						// inside it.
 						writeOut(bytes, resWidth, resHeight);

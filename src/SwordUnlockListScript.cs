@@ -339,7 +339,7 @@ public class SwordUnlockListScript : MonoBehaviour
             camera.transform.rotation = Quaternion.Lerp(camera.transform.rotation, srw[myidx].cam.transform.rotation, Time.deltaTime * 2.0f);
         }
 
-        if (Input.GetButton("Jump")) {
+        if (Input.GetButtonDown("Jump")) {
             Select(scroll.SnappedItem.gameObject.GetComponent<WeaponDescriptor>().weaponIndex);
         }
     }
@@ -365,6 +365,12 @@ public class SwordUnlockListScript : MonoBehaviour
     public void CancelUnlock()
     {
         bringInGlowAt = Mathf.Infinity;
+        // A puzzle unlock stops waiting for its word, so later typing spends nothing.
+        waitForPuzzle = false;
+        if (keyboard != null) {
+            keyboard.active = false;
+            puzzleText.Text = string.Empty;
+        }
         
         confirmWindow.Dismiss();
         xpRoot.BringIn();
