@@ -67,9 +67,8 @@ namespace Game.Tests
             for (int i = 0; i < 5; i++) shown[i] = stars.Find("S" + (i + 1)).renderer.enabled;
             Assert.Equal(new[] { true, true, true, false, false }, shown);
             // Held V captures every frame, however fast the frames come.
-            System.IO.StringWriter fast = new System.IO.StringWriter();
-            Host.Runner.Run(System.IO.Path.Combine(System.AppContext.BaseDirectory, "Scenes", "J33/tools.json"), new Host.Options { frames = 8, fps = 100, editor = true }, fast);
-            Assert.Equal(5, System.Text.RegularExpressions.Regex.Matches(fast.ToString(), "f[4-8] log: Took").Count);
+            string fast = HostRun.Scene("J33/tools.json", 8, editor: true, fps: 100);
+            Assert.Equal(5, System.Text.RegularExpressions.Regex.Matches(fast, "f[4-8] log: Took").Count);
         }
     }
 }
