@@ -34,11 +34,11 @@ public class LevelPath : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Nodes with pathIndex set are ordered by index, and the rest by x position truncated to whole
-	/// units, so nodes less than one unit apart compare equal.
+	/// Two nodes with pathIndex set are ordered by index, and any other pair by x position truncated
+	/// to whole units, so nodes less than one unit apart compare equal.
 	/// </summary>
 	int CompareControlPoints(PathNode leftMost, PathNode rightMost) {
-		if (leftMost.pathIndex > -1) {
+		if (leftMost.pathIndex > -1 && rightMost.pathIndex > -1) {
 			return leftMost.pathIndex - rightMost.pathIndex;
 		} else {
 			return (int) (leftMost.transform.position.x - rightMost.transform.position.x);
@@ -146,7 +146,7 @@ public class LevelPath : MonoBehaviour {
 				if (perc < -1) {
 					// For more than one whole interval, this steps a little over one interval,
 					// carrying the rest of the distance forward to the next loop.
-					float move = perc / (int) (perc + 1);
+					float move = perc / (int) perc;
 					u -= move / intervals;
 					distance += move * len;
 				} else if (perc > 1) {

@@ -113,11 +113,11 @@ public class MovementScript : PathMover {
 			
 			//set the dust
 			//make sure the kick dust isn't too high up
-			if(distance < dustDistanceMin && Mathf.Abs(GetVelocity()) > 0.5) {
+			if(dustKickL && distance < dustDistanceMin && Mathf.Abs(GetVelocity()) > 0.5) {
 				dustKickL.transform.position = leftFoot.transform.position;
 				dustKickL.particleEmitter.emit = true;
 			}
-			else {
+			else if(dustKickL) {
 				dustKickL.particleEmitter.emit = false;
 			}
 
@@ -133,11 +133,11 @@ public class MovementScript : PathMover {
 				resetRight = true;
 			}
 			//set the dust
-			if(distanceRight < dustDistanceMin && Mathf.Abs(GetVelocity()) > 0.5) {
+			if(dustKickR && distanceRight < dustDistanceMin && Mathf.Abs(GetVelocity()) > 0.5) {
 				dustKickR.transform.position = rightFoot.transform.position;
 				dustKickR.particleEmitter.emit = true;
 			}
-			else {
+			else if(dustKickR) {
 				dustKickR.particleEmitter.emit = false;
 			}
 		}

@@ -19,6 +19,9 @@ public class PathClearScript : MonoBehaviour {
 	void OnTriggerStay(Collider other) {
 		if(!other.rigidbody || other.rigidbody.isKinematic)
 			return;
+		// A body that entered while kinematic is timed from its first step here.
+		if(!collidingObjects.ContainsKey(other))
+			collidingObjects.Add(other, Time.time);
 		// A value of -1 marks an entry to skip.
 		if((float)collidingObjects[other] == -1)
 			return;

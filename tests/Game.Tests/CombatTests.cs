@@ -60,6 +60,9 @@ namespace Game.Tests
             Assert.Contains("object: /Path/Node0/Player/Camera active=True position=(14, 3, -10)", run);
             Assert.Contains("object: /Grounds/Ground1 active=True position=(20, 0, 0)", run);
             Assert.Contains("object: /Terrain/T1 active=True position=(16, 0, 0)", run);
+            Assert.DoesNotContain("error:", run);
+            // Two units back from 0.6 is more than one interval and less than two.
+            Assert.InRange(UnityEngine.GameObject.Find("Path").GetComponent<LevelPath>().GetPosition(0.6f, -2), 0.5f, 0.6f);
         }
     
 
