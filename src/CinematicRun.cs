@@ -22,8 +22,11 @@ public class CinematicRun : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		// Stagger starts within the first 5 seconds; the hit lands between 8 and 9.5 seconds.
-		randomTime = Random.value * 5;
-		randomHit = Random.value * 1.5f + 8;
+		randomTime = Time.time + Random.value * 5;
+		randomHit = Time.time + Random.value * 1.5f + 8;
+		if (dieAfter > 0) {
+			dieAfter += Time.time;
+		}
 	}
 	
 	// Update is called once per frame
@@ -53,7 +56,7 @@ public class CinematicRun : MonoBehaviour {
 			hitDone = true;
 		}
 		
-		// dieAfter is compared with absolute Time.time, so zero or negative disables the death.
+		// dieAfter counts from Start, and zero or negative disables the death.
 		if (dieAfter > 0 && Time.time > dieAfter) {
 			// die
 			RagdollScript result = GetComponent<HealthScript>().Hit(1000, 0, -1);

@@ -55,10 +55,13 @@ namespace Game.Tests
             Assert.Contains("object: /Dragon active=True position=(0, 0, 0) playing=Rise", crowd);
             Assert.Contains("object: /Fire active=True", crowd);
             Assert.Contains("object: /Card active=True", crowd);
-            string deaths = HostRun.Scene("J9/massive.json", 310);
+            string deaths = HostRun.Scene("J9/massive.json", 312, dump: true);
             Assert.Contains("f301 destroy: /Beast", deaths);
-            Assert.Contains("f97 destroy: /Crowd/Acolyte", deaths);
-            Assert.Contains("f100 destroy: /Crowd/Brute", deaths);
+            Assert.Contains("f98 destroy: /Crowd/Acolyte", deaths);
+            Assert.Contains("f101 destroy: /Crowd/Brute", deaths);
+            // Loaded again at f305, past ten seconds, the crowd times its stagger and death from the load.
+            Assert.DoesNotContain("f306 destroy", deaths);
+            Assert.DoesNotContain("/Crowd/Brute/Rig/Anim active=True position=(6, 0, 0) playing", deaths);
         }
 
         [Fact]
