@@ -23,16 +23,16 @@ public float scale;
 		if (acc.sqrMagnitude>1)
 			acc.Normalize();
 		
-		acc *= Time.deltaTime * scale;
+		Vector3 tilt = acc * Time.deltaTime * scale;
 		
-		float x = Input.GetAxis("Horizontal")*(scale/2) + acc.x;
-		float y = Input.GetAxis("Vertical")*(scale/2) + acc.y;
+		float x = Input.GetAxis("Horizontal")*(scale/2) + tilt.x;
+		float y = Input.GetAxis("Vertical")*(scale/2) + tilt.y;
 		
 		x *= rangeX - rangeX/2;
 		
 		Vector3 dir = new Vector3(x, y, 0);
 		
-		if (acc.magnitude>0) {
+		if (tilt.magnitude>0) {
 			dir += transform.localPosition;
 			dir.x = Mathf.Clamp(dir.x, -rangeX/2, rangeX/2);
 		}

@@ -49,6 +49,9 @@ public class CameraFocusVersus : MonoBehaviour {
 			
 		}
 
+		if (numObsts == 0) {
+			return;
+		}
 		// The average of every tagged object's x.
 		transform.position = new Vector3(xsum/numObsts, transform.position.y, transform.position.z);
 		

@@ -125,7 +125,7 @@ public class CinematicEndLevel : MonoBehaviour {
 		
 		// Scaled deadlines multiply by timeSlow, e.g. startNextLevelAfter 4 and timeSlow 0.25 give
 		// 1 scaled second, while the real-time guard stays 4 seconds.
-		knowRealTimeTransitionOn = Time.time + startNextLevelAfter;
+		knowRealTimeTransitionOn = Time.realtimeSinceStartup + startNextLevelAfter;
 		transitionAt = Time.time + startNextLevelAfter * timeSlow;
 		fadeInAt = Time.time + fadeInDelay * timeSlow;
 		

@@ -56,9 +56,8 @@ public class SpawnPointSurvivalMonitor : MonoBehaviour
     }
 
     /// <summary>
-    /// Box-Muller gives two standard normals. Their squares summed, minus 2, have mean 0 and
-    /// variance 4, so scaling by std/2 gives spread std around mean. The result is a shifted
-    /// chi-square, which is skewed, not a normal. If p is 0, Log gives infinity.
+    /// Box-Muller gives two standard normals; the first, scaled by std, gives spread std around
+    /// mean. If p is 0, Log gives infinity.
     /// </summary>
     public static float GetRandomNormal(float mean, float std)
     {
@@ -68,7 +67,7 @@ public class SpawnPointSurvivalMonitor : MonoBehaviour
         float z0 = Mathf.Sqrt(-2.0f * Mathf.Log(p)) * Mathf.Cos(2.0f * Mathf.PI * q);
         float z1 = Mathf.Sqrt(-2.0f * Mathf.Log(p)) * Mathf.Sin(2.0f * Mathf.PI * q);
 
-        return (z0 * z0 + z1 * z1 - 2) * (std / 2) + mean;
+        return z0 * std + mean;
     }
 
     void SetWave(int wave)

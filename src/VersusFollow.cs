@@ -36,7 +36,7 @@ public class VersusFollow : MonoBehaviour {
 					oldPos = gg.transform.position;
 					first = false;
 					// Each fighter is weighted 3 units behind it in its own frame.
-					avg += gg.transform.position + gg.transform.InverseTransformDirection(Vector3.back) * 3;
+					avg += gg.transform.position + gg.transform.TransformDirection(Vector3.back) * 3;
 					amt++;
 				}
 			}

@@ -23,7 +23,7 @@ public class jMouseLook : MonoBehaviour
 		else
 			tY = -Input.GetAxis("Mouse Y") * sensitivityY;
 		
-		float prevRotationY = rotationY;
+		float prevRotationY = transform.localEulerAngles.x;
 		
 		rotationY = transform.localEulerAngles.x + tY;
 		

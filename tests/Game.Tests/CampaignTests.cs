@@ -155,7 +155,7 @@ namespace Game.Tests
                 "f465 text: /Tutorial/Progress = \"Upswing\"", "f595 text: /Tutorial/Progress = \"Spinning Slash\"",
                 "f766 text: /Tutorial/Progress = \"Parry\"", "f1062 text: /Tutorial/Progress = \"Power\"",
                 "f1232 text: /Tutorial/Progress = \"\"", "f1317 destroy: /Shade", "f1318 cloud: lastMission = 2",
-                "f1318 prefs: currentMission = 2", "f1378 prefs: toLoad = mapscene", "f1378 load: loadingscene" })
+                "f1318 prefs: currentMission = 2", "f1379 prefs: toLoad = mapscene", "f1379 load: loadingscene" })
             {
                 int next = run.IndexOf(line, at, System.StringComparison.Ordinal);
                 Assert.True(next >= 0, "missing in order: " + line);
