@@ -280,7 +280,7 @@ public class HealthScript : MonoBehaviour {
         if (bleedTimeLeft > 0f && doBleed)
         {
             float bleedForThisFrame = bleedPerSecond * Time.deltaTime;
-            bleedTimeLeft -= bleedForThisFrame;
+            bleedTimeLeft -= Time.deltaTime;
 
             if (health - bleedForThisFrame < 0.4)
             {
@@ -579,7 +579,7 @@ public class HealthScript : MonoBehaviour {
                 audio.clip = armorHitSound;
                 audio.Play();
             }
-            if (plySword)
+            if (plySword && plySword.sword && plySword.sword.audio)
             {
                 plySword.sword.audio.Stop();
             }
@@ -676,7 +676,7 @@ public class HealthScript : MonoBehaviour {
                 audio.pitch = UnityEngine.Random.value + 0.5f;
                 audio.clip = hitClip;
             }
-            if (plySword && plySword.sword && plySword.audio)
+            if (plySword && plySword.sword && plySword.sword.audio)
             {
                 plySword.sword.audio.Stop();
             }

@@ -72,6 +72,8 @@ namespace Game.Tests
             // The first hit (5 of 10) breaks the enemy bar to half.
             HostRun.Scene("J13/death.json", 150);
             Assert.Equal(0.5f, UnityEngine.GameObject.Find("EnemyBar").GetComponent<HealthBarScript>().shownFraction);
+            // A bleed of 2 a second for 1 s takes 2 of the Thug's 5.
+            Assert.InRange(UnityEngine.GameObject.Find("Thug").GetComponent<HealthScript>().health, 2.9f, 3.1f);
             string run = HostRun.Scene("J13/death.json", 300, dump: true);
             Assert.Contains("f170 destroy: /Marauder", run);
             Assert.Contains("f152 text: /Score/Boost(Clone) = \" 0\"", run);
@@ -84,6 +86,7 @@ namespace Game.Tests
             Assert.Contains("object: /P1 active=True", run);
             Assert.Contains("object: /Shield active=True", run);
             Assert.Contains("object: /Guard active=True", run);
+            // The blade has no sound of its own (the sword follower has): the hits go on.
             Assert.DoesNotContain("error", run);
         }
     
