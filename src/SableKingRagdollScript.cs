@@ -35,7 +35,7 @@ public class SableKingRagdollScript : MonoBehaviour {
             spawned.name = "The Sable King";
             // Speeds up every animation of the new king by 1.5 times.
             foreach (AnimationState anim in spawned.GetComponentInChildren<UpperBodyPhysics>().animation) {
-                anim.normalizedSpeed = 1.5f;
+                anim.speed = 1.5f;
             }
 
             Destroy(sword);

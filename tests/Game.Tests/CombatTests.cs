@@ -116,6 +116,10 @@ namespace Game.Tests
 
             // The king spins, points and fires an orb that the player takes; killed, he rises as
             // the second phase, once: that falls at once and does not rise again.
+            // The second phase plays its clips at 1.5 times their speed.
+            HostRun.Scene("J15/king.json", 962);
+            foreach (UnityEngine.AnimationState clip in UnityEngine.GameObject.Find("The Sable King").GetComponentInChildren<UpperBodyPhysics>().animation)
+                Assert.Equal(1.5f, clip.speed);
             string king = HostRun.Scene("J15/king.json", 1000, dump: true);
             Assert.Contains("f850 destroy: /KingOrb(Clone)", king);
             Assert.Contains("f903 destroy: /King", king);
