@@ -226,23 +226,23 @@ public class SwordTriggerScript : MonoBehaviour {
   Hashtable physicalCollisions = new Hashtable();
 
   void OnCollisionEnter(Collision collision) {
-    physicalCollisions.Remove(collision.rigidbody);
+    physicalCollisions.Remove(collision.gameObject);
     // Remove before Add keeps the table's Add from failing on a duplicate key.
-    physicalCollisions.Add(collision.rigidbody, Time.time);
+    physicalCollisions.Add(collision.gameObject, Time.time);
   }
 
   void OnCollisionStay(Collision collision) {
-    object since = physicalCollisions[collision.rigidbody];
+    object since = physicalCollisions[collision.gameObject];
     // Being pressed against the same body for more than 0.5 s cancels the swipe and resets the
     // weapon.
     if (since != null && Time.time - (float)since > 0.5f) {
       swipeState = AT_REST;
-      physicalCollisions.Remove(collision.rigidbody);
+      physicalCollisions.Remove(collision.gameObject);
       ResetWeaponPosition();
     }
   }
 
   void OnCollisionExit(Collision collision) {
-    physicalCollisions.Remove(collision.rigidbody);
+    physicalCollisions.Remove(collision.gameObject);
   }
 }

@@ -30,7 +30,8 @@ namespace Game.Tests
         public void HingeSwordSwipesHitOncePerSwipeUntilTheEnemyDies()
         {
             // 12 health, 5 a hit: the repeated contact in the first swipe does not count, so the
-            // third swipe kills, and the body goes 3 s later.
+            // third swipe kills, and the body goes 3 s later. The arm then touches a body with no
+            // rigidbody.
             string run = HostRun.Scene("J18/swipe.json", 200);
             Assert.Contains("f160 destroy: /Enemy", run);
             Assert.DoesNotContain("error", run);
