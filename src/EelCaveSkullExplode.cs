@@ -35,9 +35,8 @@ public class EelCaveSkullExplode : BasicObjective {
 				GameObject g = (GameObject) Instantiate(broken, skull.transform.position, skull.transform.rotation);
 				g.transform.transform.parent = transform;
 				g.transform.localScale = skull.transform.localScale;
-				foreach (Rigidbody r in skull.GetComponentsInChildren<Rigidbody>()) {
-					// Explodes the rigidbodies still under the original skull, just before it is
-					// destroyed.
+				foreach (Rigidbody r in g.GetComponentsInChildren<Rigidbody>()) {
+					// Explodes the broken skull's pieces from where the original skull stood.
 					r.AddExplosionForce(1000, skull.transform.position, 100);
 				}
 				Destroy(skull);

@@ -207,7 +207,8 @@ namespace Game.Tests
             Assert.Null(Get<WallScript>("Wall"));
             Assert.True(Get<EelCaveSkullExplode>("Skull").Completed());
             Assert.Contains("f20 destroy: /Skull/Head", run);
-            Assert.NotNull(Get<Transform>("Skull/Shards(Clone)"));
+            // The blast throws the broken skull's pieces.
+            Assert.True(Get<Rigidbody>("Skull/Shards(Clone)/Piece").velocity.x > 0);
         }
 
         [Fact]
