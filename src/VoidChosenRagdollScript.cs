@@ -36,9 +36,10 @@ public class VoidChosenRagdollScript : MonoBehaviour {
 			GetComponent<RagdollScript>().torso.velocity = Vector3.zero;
 			GetComponent<RagdollScript>().torso.AddForce((transform.InverseTransformDirection(Vector3.forward)) * 80000 + (transform.InverseTransformDirection(Vector3.up) + transform.InverseTransformDirection(Vector3.left)) * 16000);
 		}
-		// After 1s normal speed returns. The 0.4s step moves state to 1, and the 0.5s step runs
-		// the blast only once because it increments state.
-		if (Time.time > startedAt + 1f) {
+		// After 1s normal speed returns, once. The 0.4s step moves state to 1, and the 0.5s step
+		// runs the blast only once because it increments state.
+		if (state == 2 && Time.time > startedAt + 1f) {
+			state++;
 			TimeSlowManager.GetTimeSlowManager().UnLock();
 			TimeSlowManager.GetTimeSlowManager().Reset();
 		}else if (state == 1 && Time.time > startedAt + 0.5f) {

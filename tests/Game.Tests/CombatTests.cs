@@ -114,6 +114,9 @@ namespace Game.Tests
             string chosen = HostRun.Scene("J15/void.json", 300, dump: true);
             Assert.Contains("f8 text: /FlyIn/EnemyName = \"Kaelor\"", chosen);
             Assert.Contains("object: /Kaelor active=True position=(-0, 0, -12.989)", chosen);
+            // A chosen one's blast gives time back once: the next one's blast still slows it.
+            HostRun.Scene("J15/void.json", 415);
+            Assert.Equal(0.2f, UnityEngine.Time.timeScale);
 
             // The king spins, points and fires an orb that the player takes; killed, he rises as
             // the second phase, once: that falls at once and does not rise again.
