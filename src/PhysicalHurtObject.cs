@@ -75,9 +75,9 @@ public class PhysicalHurtObject : MonoBehaviour {
 		if(attachOnKill && toAttach && toAttach.collider && Time.time < releaseAtTime) {
 			Vector3 v = attachPosition.position - toAttach.position;
 			
-			// Target velocity covers the gap in about half a step and cancels current velocity;
-			// the force then gives that change in one step.
-			Vector3 velo = 2 * v / Time.deltaTime - toAttach.velocity;
+			// Target velocity covers the gap in about half a step; the force then gives the
+			// change from the current velocity in one step.
+			Vector3 velo = 2 * v / Time.deltaTime;
 			
 			Vector3 accel = (velo - toAttach.velocity) / Time.deltaTime;
 			
