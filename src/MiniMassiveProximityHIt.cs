@@ -39,10 +39,11 @@ public class MiniMassiveProximityHIt : MonoBehaviour {
 			}
 			
 			hitAnim.enabled = true;
-			hitAnim.renderer.enabled = false;
+			hitAnim.renderer.enabled = true;
 			
 		}else{
 			GetComponent<TextureAtlasAnimation>().enabled = true;
+			GetComponent<MeshRenderer>().enabled = true;
 			hitAnim.renderer.enabled = false;
 			
 			hitAnim.enabled = false;

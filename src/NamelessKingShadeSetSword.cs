@@ -23,7 +23,7 @@ public class NamelessKingShadeSetSword : MonoBehaviour {
 	
 	private void LateUpdate () {
 		// The sword is handed over in the first LateUpdate and its copy is destroyed right after.
-		if (first) {
+		if (first && toSet) {
 			first = false;
 			GetComponent<SwordFollowerScript>().SetSword (toSet);
 			Destroy (toSet.gameObject);

@@ -155,7 +155,7 @@ public class SwordDescription : MonoBehaviour {
       }
       
       desc = root.GetComponent<SwordDescription>();
-      if (count++ == 3) {
+      if (!desc && count++ == 3) {
 	return null;
       }
     }
@@ -229,10 +229,10 @@ public class SwordDescription : MonoBehaviour {
       // A new swipe sound does not cut off one already playing.
       if (!audio.isPlaying) {
 	audio.Stop();
-	int index = (int)(Random.value * swipe.Length);
+	int index = Random.Range(0, swipe.Length);
         audio.pitch = Random.value * 0.5f + 0.5f;
 	if (powerSwipe.Length > 0 && owner.IsPowerActive()) {
-	  index = (int)(Random.value * powerSwipe.Length);
+	  index = Random.Range(0, powerSwipe.Length);
 	  audio.clip = powerSwipe[index];
 	} else {
 	  audio.clip = swipe[index];
@@ -249,7 +249,7 @@ public class SwordDescription : MonoBehaviour {
       // least 0.5 s apart.
       if (owner.owner.audio.clip == owner.owner.GetComponent<HealthScript>().hitClip && owner.owner.audio.isPlaying) {
       } else if (Time.time - lastClang > 0.5) {
-        int index = (int)(Random.value * clangs.Length);
+        int index = Random.Range(0, clangs.Length);
 	lastClang = Time.time;
         audio.pitch = Random.value * 0.5f + 0.75f;
         audio.clip = clangs[index];

@@ -75,7 +75,7 @@ public class SwordFollowerScript : MonoBehaviour {
 			string[] last = swordEnd.text.Split('\n');
 			// Picks one random line from each list and joins them; a trailing newline can yield an
 			// empty entry.
-			sword.name = first[(int)(Random.value * first.Length)] + last[(int)(Random.value * last.Length)];
+			sword.name = first[Random.Range(0, first.Length)] + last[Random.Range(0, last.Length)];
 		}
 		else if (replacedSwordName != string.Empty) {
 			sword.name = replacedSwordName;
@@ -460,7 +460,9 @@ public class SwordFollowerScript : MonoBehaviour {
 	}
 	
 	void OnDestroy () {
-		Destroy(sparks);
+		if (sparks) {
+			Destroy(sparks.gameObject);
+		}
 	}
 	
 	public void BreakSword () {

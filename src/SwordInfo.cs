@@ -21,7 +21,7 @@ public class SwordInfo : MonoBehaviour
 		string[] split1 = swordcomponent1.text.Split('\n');
 		string[] split2 = swordcomponent2.text.Split('\n');
 		if (uniqueName)
-			gameObject.name = split1[(int) (Random.value * split1.Length)] + " " + split2[(int) (Random.value * split2.Length)];
+			gameObject.name = split1[Random.Range(0, split1.Length)] + " " + split2[Random.Range(0, split2.Length)];
 	}
 	
 	public string collisionFlare = string.Empty;

@@ -43,6 +43,8 @@ public class TrailScript : MonoBehaviour {
     public void StopTrail()
     {
         trailUntil = -1;
+        trailPos.Clear();
+        trailRot.Clear();
 
         foreach (GameObject trailObj in trail)
         {

@@ -126,9 +126,7 @@ public class UpperBodyPhysics : MonoBehaviour {
 			
 			anims[4] = anims[3];
 			animSpeeds[4] = animSpeeds[3];
-			// This copies the speed, not the velocity, into the velocity slot: 0.2 here, so
-			// entering this swipe sets movement velocity to 0.2.
-			animVelo[4] = animSpeeds[3];
+			animVelo[4] = animVelo[3];
 			animAcc[4] = animAcc[3];
 			swordDamage[4] = swordDamage[3];
 		} else if (!canSwipeDown) {
@@ -139,7 +137,7 @@ public class UpperBodyPhysics : MonoBehaviour {
 			
 			anims[3] = anims[4];
 			animSpeeds[3] = animSpeeds[4];
-			animVelo[3] = animSpeeds[4];
+			animVelo[3] = animVelo[4];
 			animAcc[3] = animAcc[4];
 			swordDamage[3] = swordDamage[4];
 		}
