@@ -30,7 +30,8 @@ namespace Game.Tests
         public void HingeSwordSwipesHitOncePerSwipeUntilTheEnemyDies()
         {
             // 12 health, 5 a hit: the repeated contact in the first swipe does not count, so the
-            // third swipe kills, and the body goes 3 s later.
+            // third swipe kills, and the body goes 3 s later. The arm then touches a body with no
+            // rigidbody.
             string run = HostRun.Scene("J18/swipe.json", 200);
             Assert.Contains("f160 destroy: /Enemy", run);
             Assert.DoesNotContain("error", run);
@@ -75,6 +76,8 @@ namespace Game.Tests
             // The first hit (5 of 10) breaks the enemy bar to half.
             HostRun.Scene("J13/death.json", 150);
             Assert.Equal(0.5f, UnityEngine.GameObject.Find("EnemyBar").GetComponent<HealthBarScript>().shownFraction);
+            // A bleed of 2 a second for 1 s takes 2 of the Thug's 5.
+            Assert.InRange(UnityEngine.GameObject.Find("Thug").GetComponent<HealthScript>().health, 2.9f, 3.1f);
             string run = HostRun.Scene("J13/death.json", 300, dump: true);
             Assert.Contains("f170 destroy: /Marauder", run);
             Assert.Contains("f152 text: /Score/Boost(Clone) = \" 0\"", run);
@@ -87,6 +90,7 @@ namespace Game.Tests
             Assert.Contains("object: /P1 active=True", run);
             Assert.Contains("object: /Shield active=True", run);
             Assert.Contains("object: /Guard active=True", run);
+            // The blade has no sound of its own (the sword follower has): the hits go on.
             Assert.DoesNotContain("error", run);
         }
     
@@ -113,9 +117,16 @@ namespace Game.Tests
             string chosen = HostRun.Scene("J15/void.json", 300, dump: true);
             Assert.Contains("f8 text: /FlyIn/EnemyName = \"Kaelor\"", chosen);
             Assert.Contains("object: /Kaelor active=True position=(-0, 0, -12.989)", chosen);
+            // A chosen one's blast gives time back once: the next one's blast still slows it.
+            HostRun.Scene("J15/void.json", 415);
+            Assert.Equal(0.2f, UnityEngine.Time.timeScale);
 
             // The king spins, points and fires an orb that the player takes; killed, he rises as
             // the second phase, once: that falls at once and does not rise again.
+            // The second phase plays its clips at 1.5 times their speed.
+            HostRun.Scene("J15/king.json", 962);
+            foreach (UnityEngine.AnimationState clip in UnityEngine.GameObject.Find("The Sable King").GetComponentInChildren<UpperBodyPhysics>().animation)
+                Assert.Equal(1.5f, clip.speed);
             string king = HostRun.Scene("J15/king.json", 1000, dump: true);
             Assert.Contains("f850 destroy: /KingOrb(Clone)", king);
             Assert.Contains("f903 destroy: /King", king);
