@@ -78,6 +78,8 @@ namespace Game.Tests
             Assert.Equal(0.5f, UnityEngine.GameObject.Find("EnemyBar").GetComponent<HealthBarScript>().shownFraction);
             // A bleed of 2 a second for 1 s takes 2 of the Thug's 5.
             Assert.InRange(UnityEngine.GameObject.Find("Thug").GetComponent<HealthScript>().health, 2.9f, 3.1f);
+            // A log that kills carries the body toward it without stalling.
+            Assert.True(UnityEngine.GameObject.Find("Ragdoll(Clone)").transform.Find("Torso").rigidbody.velocity.y > 100);
             string run = HostRun.Scene("J13/death.json", 300, dump: true);
             Assert.Contains("f170 destroy: /Marauder", run);
             Assert.Contains("f152 text: /Score/Boost(Clone) = \" 0\"", run);
