@@ -253,10 +253,13 @@ public class SpawnPointScript : PathMover
         if (GetPath())
         {
             gameObject.transform.position = transform.position;
-            mover.SetPath(GetPath(), GetPosition());
-            mover.rotationOffset = rotationOffset;
-            mover.rotateOnPath = rotateOnPath;
-            mover.againstPath = true;
+            if (mover)
+            {
+                mover.SetPath(GetPath(), GetPosition());
+                mover.rotationOffset = rotationOffset;
+                mover.rotateOnPath = rotateOnPath;
+                mover.againstPath = true;
+            }
         }
         else
         {
