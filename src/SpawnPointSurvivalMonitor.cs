@@ -56,8 +56,8 @@ public class SpawnPointSurvivalMonitor : MonoBehaviour
     }
 
     /// <summary>
-    /// Box-Muller gives two standard normals; the first, scaled by std, gives spread std around
-    /// mean. If p is 0, Log gives infinity.
+    /// Box-Muller gives a standard normal; scaled by std, it gives spread std around mean. If p is
+    /// 0, Log gives infinity.
     /// </summary>
     public static float GetRandomNormal(float mean, float std)
     {
@@ -65,7 +65,6 @@ public class SpawnPointSurvivalMonitor : MonoBehaviour
         float q = Random.value;
 
         float z0 = Mathf.Sqrt(-2.0f * Mathf.Log(p)) * Mathf.Cos(2.0f * Mathf.PI * q);
-        float z1 = Mathf.Sqrt(-2.0f * Mathf.Log(p)) * Mathf.Sin(2.0f * Mathf.PI * q);
 
         return z0 * std + mean;
     }
