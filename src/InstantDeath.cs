@@ -78,11 +78,11 @@ public class InstantDeath : Power
 				}
 
 
-				Vector3 vect = voidParticle.transform.position - ragdoll.torso.rigidbody.position;
+				Vector3 gap = voidParticle.transform.position - ragdoll.torso.rigidbody.position;
 				// The target is a velocity that covers twice the gap in one step. For example, a
 				// gap of 1 over 0.02 s at rest gives 100.
-				Vector3 vel2 = (2 * vect / Time.deltaTime) - ragdoll.torso.rigidbody.velocity;
-				Vector3 acc = (vel2 - ragdoll.torso.rigidbody.velocity) / Time.deltaTime / 2;
+				Vector3 targetVelocity = (2 * gap / Time.deltaTime) - ragdoll.torso.rigidbody.velocity;
+				Vector3 acc = (targetVelocity - ragdoll.torso.rigidbody.velocity) / Time.deltaTime / 2;
 				// The pull is capped at 300 so that a tiny deltaTime cannot produce an extreme
 				// force.
 				float accScalar = Mathf.Min(acc.magnitude, 300);

@@ -62,11 +62,11 @@ public class LightningStrike : Power
     public override void UsePower(UpperBodyPhysics owner)
     {
         
-        GameObject obj = (GameObject)Instantiate(this.gameObject);
-        Destroy(obj, 22.0f);
-        LightningStrike l = obj.GetComponent<LightningStrike>();
-		l.owner = owner;
-        l.ApplyPower();
+        GameObject created = (GameObject)Instantiate(this.gameObject);
+        Destroy(created, 22.0f);
+        LightningStrike strike = created.GetComponent<LightningStrike>();
+		strike.owner = owner;
+        strike.ApplyPower();
     }
 	
 	void FixedUpdate ()
@@ -124,7 +124,7 @@ public class LightningStrike : Power
 						if((hps.transform.position - boltPos[i]).magnitude < 2)
 						{
 							hit = true;
-							RagdollScript rs = hps.Hit(3.0f, 0, -1, false);
+							hps.Hit(3.0f, 0, -1, false);
 
                             Camera.mainCamera.GetComponent<CameraShake>().Shake(0.2f, 0.5f);
 						}

@@ -27,11 +27,11 @@ public class MagmaSpray : Power
     public override void UsePower(UpperBodyPhysics owner)
     {
         
-        GameObject obj = (GameObject)Instantiate(this.gameObject);
-        Destroy(obj, 3.0f);
-        MagmaSpray l = obj.GetComponent<MagmaSpray>();
-		l.owner = owner;
-        l.ApplyPower();
+        GameObject created = (GameObject)Instantiate(this.gameObject);
+        Destroy(created, 3.0f);
+        MagmaSpray spray = created.GetComponent<MagmaSpray>();
+		spray.owner = owner;
+        spray.ApplyPower();
     }
 	
 	// Update is called once per frame
@@ -65,20 +65,20 @@ public class MagmaSpray : Power
 			timeToNextBall = -1;
 			for(int i=0; i < 3; i++)
 			{
-                GameObject obj = (GameObject)Instantiate(balls.gameObject, owner.swordFollower.sword.transform.position, Quaternion.Euler(Random.value * 180, Random.value * 180, 0));
+                GameObject ball = (GameObject)Instantiate(balls.gameObject, owner.swordFollower.sword.transform.position, Quaternion.Euler(Random.value * 180, Random.value * 180, 0));
 				// The ball's depth is flattened onto the owner's z plane.
-				obj.transform.position = new Vector3(obj.transform.position.x, obj.transform.position.y, owner.transform.position.z);
-				createdBalls.Add(obj);
+				ball.transform.position = new Vector3(ball.transform.position.x, ball.transform.position.y, owner.transform.position.z);
+				createdBalls.Add(ball);
 
-				Destroy(obj, 5);
+				Destroy(ball, 5);
 				// Collision with the sword's own colliders is ignored so the balls do not bounce
 				// off it as they spawn.
 				foreach(Collider c in owner.swordFollower.GetComponentsInChildren<Collider>())
 				{
-					Physics.IgnoreCollision(c, obj.collider);
+					Physics.IgnoreCollision(c, ball.collider);
 				}
 				// Launch speed is 10 to 25 forward in x, -2.5 to 2.5 in y, and nearly zero in z.
-				obj.rigidbody.velocity = new Vector3(Random.value * 15 + 10, Random.value * 5 - 2.5f, Random.value * 0.2f - 0.1f);
+				ball.rigidbody.velocity = new Vector3(Random.value * 15 + 10, Random.value * 5 - 2.5f, Random.value * 0.2f - 0.1f);
 			}
 		}
 

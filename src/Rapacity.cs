@@ -104,16 +104,16 @@ public class Rapacity : Power
 
 						// The target is the sword position led by one frame of player movement, so
 						// the worms home on where it will be.
-						Vector3 worm = owner.swordFollower.sword.mesh.transform.position +  Vector3.right * ms.GetVelocity() * Time.deltaTime
+						Vector3 toTarget = owner.swordFollower.sword.mesh.transform.position +  Vector3.right * ms.GetVelocity() * Time.deltaTime
 							- createdWorms[i].rigidbody.position;
 
 						createdWorms[i].rigidbody.rotation = Quaternion.Slerp(createdWorms[i].rigidbody.rotation, 
-                                                       Quaternion.LookRotation(worm, Vector3.down), 3f);
+                                                       Quaternion.LookRotation(toTarget, Vector3.down), 3f);
 
 						// Speed grows with the squared distance but stays between 3 and 10.
-						createdWorms[i].rigidbody.velocity = worm.normalized  * Mathf.Clamp(worm.sqrMagnitude, 3.0f, 10);
+						createdWorms[i].rigidbody.velocity = toTarget.normalized  * Mathf.Clamp(toTarget.sqrMagnitude, 3.0f, 10);
 
-						if(worm.magnitude < 0.5)
+						if(toTarget.magnitude < 0.5)
 						{
                             // Healing per worm is the damage it dealt, capped at 1.25.
                             owner.transform.parent.GetComponent<HealthScript>().AddHealth(Mathf.Min(createdWorms[i].totalHurt, 1.25f));
@@ -145,12 +145,12 @@ public class Rapacity : Power
 
 				if(createdWorms != null && createdWorms[i] && createdWorms[i].transform.parent == null)
 				{
-					Vector3 worm = attacking.transform.position + (Vector3.up  * 1.5f) - createdWorms[i].rigidbody.position;
+					Vector3 toTarget = attacking.transform.position + (Vector3.up  * 1.5f) - createdWorms[i].rigidbody.position;
 					
 					createdWorms[i].rigidbody.rotation = Quaternion.Slerp(createdWorms[i].rigidbody.rotation, 
-																  Quaternion.LookRotation(worm, Vector3.down), 3f);
+																  Quaternion.LookRotation(toTarget, Vector3.down), 3f);
 
-					createdWorms[i].rigidbody.AddForce(worm.normalized * 2000 * Time.deltaTime);
+					createdWorms[i].rigidbody.AddForce(toTarget.normalized * 2000 * Time.deltaTime);
 
 				}
 			}

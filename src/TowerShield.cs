@@ -71,19 +71,19 @@ public class TowerShield : Power {
 	{
 		// This is a per-frame damping factor; at 60 fps it is about 0.967. Frames longer than 0.5
 		// s would make it negative.
-		float std = 1 - Mathf.Max(Time.deltaTime * 2, 0);
+		float damping = 1 - Mathf.Max(Time.deltaTime * 2, 0);
 		MovementScript ms = other.GetComponent<MovementScript>();
 		if(ms && !ms.player)
 		{
-			ms.SetVelocity(ms.GetVelocity() * std);
+			ms.SetVelocity(ms.GetVelocity() * damping);
 			// Damage is one point per second in the field.
 			ms.GetComponent<HealthScript>().Hit(1.0f * Time.deltaTime, 0, -2, false, false, false);
 		}
 
 		if(other.rigidbody && !other.rigidbody.isKinematic)
 		{
-			other.rigidbody.velocity *= std;
-			other.rigidbody.angularVelocity *= std;
+			other.rigidbody.velocity *= damping;
+			other.rigidbody.angularVelocity *= damping;
 		}
 	}
 
@@ -157,10 +157,10 @@ public class TowerShield : Power {
     public override void UsePower(UpperBodyPhysics owner)
     {
         
-        GameObject obj = (GameObject)Instantiate(this.gameObject);
-        Destroy(obj, 15.0f);
-        TowerShield l = obj.GetComponent<TowerShield>();
-		l.owner = owner;
-        l.ApplyPower();
+        GameObject created = (GameObject)Instantiate(this.gameObject);
+        Destroy(created, 15.0f);
+        TowerShield shield = created.GetComponent<TowerShield>();
+		shield.owner = owner;
+        shield.ApplyPower();
     }
 }
