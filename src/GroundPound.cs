@@ -35,7 +35,7 @@ public class GroundPound : Power {
 			RagdollScript rag = hs.Hit (10.0f, 0, -1);
 			// Shakes the camera unless a SwordFollowerScript is below this object. This check runs
 			// once per target.
-			if (!(GetComponentInChildren<SwordFollowerScript>() != null))
+			if (GetComponentInChildren<SwordFollowerScript>() == null)
 				GameObject.Find("Main Camera").GetComponent<CameraShake>().Shake(0.2f, 0.5f);
 			if (rag)
 			{

@@ -108,11 +108,11 @@ public class PowerButton : MonoBehaviour
 
             if (powerSelect.owner)
             {
-                SelectStrikeScript sss = powerSelect.owner.GetComponent<SelectStrikeScript>();
+                SelectStrikeScript selectStrike = powerSelect.owner.GetComponent<SelectStrikeScript>();
                 // Tells the swipe reader that this touch pressed the button, so it is not also
                 // read as a swipe.
-                if (sss)
-                    sss.PressedPowerButton();
+                if (selectStrike)
+                    selectStrike.PressedPowerButton();
             }
         }
     }

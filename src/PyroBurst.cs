@@ -26,15 +26,14 @@ public class PyroBurst : MonoBehaviour {
 			lastErupt = Time.time;
 			GameObject theBall = (GameObject)Instantiate (ball, transform.position, Quaternion.identity);
 			theBall.transform.parent = null; //unparent
-			Vector3 tempShoot = shootAt.normalized;
+			Vector3 direction = shootAt.normalized;
 			// Only X is jittered.
-			tempShoot.x = tempShoot.x + Random.Range (-.22f, .22f); //accuracy
+			direction.x = direction.x + Random.Range (-.22f, .22f); //accuracy
 			float str = strength;
-			float rand = Random.value;
 			// Forty percent of shots use a strength varied from 0.8 to 1.2 times the base.
-			if (rand < .4f) //Rarely burst higher
+			if (Random.value < .4f) //Rarely burst higher
 				str = Random.Range (.8f, 1.2f)*strength;
-			theBall.GetComponentInChildren<Rigidbody>().AddForce (tempShoot*str);
+			theBall.GetComponentInChildren<Rigidbody>().AddForce (direction*str);
 			theBall.GetComponentInChildren<Rigidbody>().AddTorque (Random.insideUnitSphere*50000);
 			if (audio && shotFired) {
 				audio.pitch = Random.Range (shotFiredPitchLow, shotFiredPitchHigh);

@@ -58,22 +58,22 @@ public class StickyBombScript : AddToRagdollOnKill
 		
 		HealthScript health = null;
 		
-		GameObject obj = collision.collider.gameObject;
+		GameObject current = collision.collider.gameObject;
 		// Walk up the hierarchy to the first HealthScript; if the chain ends without one, nothing
 		// sticks.
-		while (obj != null)
+		while (current != null)
 		{
-			HealthScript tmp = obj.GetComponent<HealthScript>();
-			if (tmp)
+			HealthScript found = current.GetComponent<HealthScript>();
+			if (found)
 			{
-				health = tmp;
+				health = found;
 				break;
 			}
 			
-			if (!obj.transform.parent)
+			if (!current.transform.parent)
 				return;
 			
-			obj = obj.transform.parent.gameObject;
+			current = current.transform.parent.gameObject;
 		}
 		
 		if (health.gameObject.tag == "Player")
@@ -153,9 +153,9 @@ public class StickyBombScript : AddToRagdollOnKill
 			GameObject player = GameObject.FindGameObjectWithTag("Player");
 			// The death blast plays at the player, 1.5 units up, and follows the player for two
 			// seconds.
-			GameObject g = (GameObject) Object.Instantiate(explodeDead.gameObject, player.transform.position + Vector3.up * 1.5f, Quaternion.identity);
-			g.transform.parent = player.transform;
-			Destroy(g, 2);
+			GameObject blast = (GameObject) Object.Instantiate(explodeDead.gameObject, player.transform.position + Vector3.up * 1.5f, Quaternion.identity);
+			blast.transform.parent = player.transform;
+			Destroy(blast, 2);
 			Destroy(gameObject);
 		}
 	}
