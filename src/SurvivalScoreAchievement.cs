@@ -25,13 +25,13 @@ public class SurvivalScoreAchievement : GOBAchievement {
 		if (!didReport) {
 			if (TimeSlowManager.GetTimeSlowManager().IsGameOver()) {
 				
-				int sc = (int)player.GetScore();
+				int score = (int)player.GetScore();
 				
 				// Marked before the score check, so a low score is not re-checked.
 				didReport = true;
 				
-				if (sc>=scoreToAchieve) {
-					Debug.Log("SUCCESS " + achievementID + ": " + sc);
+				if (score>=scoreToAchieve) {
+					Debug.Log("SUCCESS " + achievementID + ": " + score);
 
 					if (Social.localUser.authenticated) {
 						Social.ReportProgress(achievementID, 100, null);

@@ -11,11 +11,11 @@ public class UnlockWeaponsAchievement : GOBTriggeredAchievement {
 	/// <summary>
 	/// Static, so every instance shares the first handler found.
 	/// </summary>
-	private static WeaponHandler weap;
+	private static WeaponHandler weaponHandler;
 	
 	public override void CheckNow() {
-		if (!weap) {
-			weap = GameObject.FindGameObjectWithTag("WeaponHandler").GetComponent<WeaponHandler>();
+		if (!weaponHandler) {
+			weaponHandler = GameObject.FindGameObjectWithTag("WeaponHandler").GetComponent<WeaponHandler>();
 		}
 		
 		float numUnlocked = 0;
@@ -27,11 +27,11 @@ public class UnlockWeaponsAchievement : GOBTriggeredAchievement {
 			toCheck = weaponsToCheck;
 		}
 		else {
-			toCheck = weap.allWeapons;
+			toCheck = weaponHandler.allWeapons;
 		}
 
-		foreach (WeaponDescriptor wep in toCheck) {
-			if (weap.IsWeaponAvailable(wep.weaponIndex)) {
+		foreach (WeaponDescriptor weapon in toCheck) {
+			if (weaponHandler.IsWeaponAvailable(weapon.weaponIndex)) {
 				numUnlocked++;
 			}
 		}

@@ -6,7 +6,7 @@ using System.Collections.Generic;
 /// </summary>
 public class XPBooster : UnityEngine.MonoBehaviour
 {
-	private static XPBooster stats ;
+	private static XPBooster instance ;
 	
 	public UnityEngine.GameObject boostItem ;
 	
@@ -32,7 +32,7 @@ public class XPBooster : UnityEngine.MonoBehaviour
 	
 	private int scoreMultiplier = 1 ;
 	
-	private float nextThing = 0 ;
+	private float nextTextAt = 0 ;
 	
 	private float startX ;
 	
@@ -41,7 +41,7 @@ public class XPBooster : UnityEngine.MonoBehaviour
 		sizes = new List<System.Single>() ;
 		colors = new List<UnityEngine.Color>() ;
 		createdText = new List<UnityEngine.GameObject>() ;
-		stats = this ;
+		instance = this ;
 		
 		ClearMultiplier() ;
 	}
@@ -64,7 +64,7 @@ public class XPBooster : UnityEngine.MonoBehaviour
 		
 		// At most one queued text is shown every 0.4 s of game time. The entry is still consumed
 		// when the eternalModeText pref hides texts.
-		if(queue.Count > 0 && UnityEngine.Time.time > nextThing){
+		if(queue.Count > 0 && UnityEngine.Time.time > nextTextAt){
 			
 			
 			if(UnityEngine.PlayerPrefs.GetInt("eternalModeText" , 1) == 1){
@@ -88,7 +88,7 @@ public class XPBooster : UnityEngine.MonoBehaviour
 				UnityEngine.Object.Destroy(newBoosted , 2.0f) ;
 			}
 			
-			nextThing = UnityEngine.Time.time + 0.4f ;
+			nextTextAt = UnityEngine.Time.time + 0.4f ;
 			
 			queue.RemoveAt(0) ;
 			sizes.RemoveAt(0) ;
