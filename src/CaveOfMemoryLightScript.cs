@@ -32,7 +32,7 @@ public class CaveOfMemoryLightScript : PerformanceSetting {
 	
 	public override void SetPerformanceSetting(int performanceLevel) {
 		// Level 0 disables blur; any other level allows it.
-		if (performanceLevel==0) {
+		if (performanceLevel == PerformanceOptions.LOW_PERFORMANCE) {
 			doBlur = false;
 		} else {
 			doBlur = true;

@@ -37,7 +37,7 @@ public class FPSScript : MonoBehaviour
 		
 		int level = perfOptions.GetPerformanceLevel();
 		// Green at performance level 0, red at any other level.
-		if(level == 0)
+		if(level == PerformanceOptions.LOW_PERFORMANCE)
 			fpsText.Color = new Color(0, 1, 0, 1);
 		else
 			fpsText.Color = new Color(1, 0, 0, 1);

@@ -6,7 +6,7 @@ using UnityEngine;
 public class PerformanceAnimation : PerformanceSetting {
 	
 	public override void SetPerformanceSetting(int performanceLevel) {
-		if(performanceLevel == 0) {
+		if(performanceLevel == PerformanceOptions.LOW_PERFORMANCE) {
 			animation.enabled = false;
 		}
 		else {

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class PerformanceParticleSystem : PerformanceSetting {
 	public override void SetPerformanceSetting(int performanceLevel) {
-		if(performanceLevel == 0) {
+		if(performanceLevel == PerformanceOptions.LOW_PERFORMANCE) {
 			particleSystem.enableEmission = false;
 			particleSystem.Clear();
 			particleSystem.Stop();

@@ -3,7 +3,7 @@ using UnityEngine;
 public class PerformanceSetLight : PerformanceSetting {
 	
 	public override void SetPerformanceSetting(int performanceLevel) {
-		if(performanceLevel == 0) {
+		if(performanceLevel == PerformanceOptions.LOW_PERFORMANCE) {
 			light.enabled = false;
 		}
 		else {

@@ -7,7 +7,7 @@ public class PerformanceSetMaterial : PerformanceSetting {
 	
 	public override void SetPerformanceSetting(int performanceLevel) {
 		switch(performanceLevel) {
-		case 0:
+		case PerformanceOptions.LOW_PERFORMANCE:
 			// Reading renderer.material gives an instance copy, so this compare can differ even
 			// when the same asset is set.
 			if(renderer.material != lowendEnd) {
@@ -21,7 +21,7 @@ public class PerformanceSetMaterial : PerformanceSetting {
 			break;
 		// Any level other than 0 falls through to the high-end material.
 		default:
-		case 1:
+		case PerformanceOptions.HIGH_PERFORMANCE:
 			if(renderer.material != highendEnd) {
 				renderer.material = highendEnd;
 			}

@@ -6,12 +6,12 @@ public class PerformanceSetShader : PerformanceSetting {
 	
 	public override void SetPerformanceSetting(int performanceLevel) {
 		switch(performanceLevel) {
-		case 0:
+		case PerformanceOptions.LOW_PERFORMANCE:
 			// Shader.Find takes the name string; a name that is not found yields null.
 			renderer.material.shader = Shader.Find(lowendShader);
 			break;
 		default:
-		case 1:
+		case PerformanceOptions.HIGH_PERFORMANCE:
 			renderer.material.shader = Shader.Find(highendShader);
 			break;
 		}

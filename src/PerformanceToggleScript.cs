@@ -9,7 +9,7 @@ public class PerformanceToggleScript : PerformanceSetting {
 	/// A missing target is skipped, so the script needs no target to be set.
 	/// </summary>
 	public override void SetPerformanceSetting(int performanceLevel) {
-		if(performanceLevel == 0) {
+		if(performanceLevel == PerformanceOptions.LOW_PERFORMANCE) {
 			if(toToggle) {
 				toToggle.enabled = false;
 			}

@@ -103,11 +103,11 @@ public class StartMenuScript : MonoBehaviour {
 		loreseekerButton.SetCoolDownPercentage(coolDown);
 		
 		if(Input.GetKeyDown(KeyCode.Escape)) {
-			if(current == 0) {
+			if(current == START) {
 				Application.Quit();
-			} else if (current == 1) {
+			} else if (current == LIBRARIES) {
 				GoToMainMenu();
-			} else if (current == 4 || current == 6) {
+			} else if (current == OPTIONS || current == CREDITS) {
 				BackToMain();
 			}
 		}
