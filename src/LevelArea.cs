@@ -30,11 +30,11 @@ public class LevelArea : MonoBehaviour {
 	private void Update() {
 		if(Time.time >= displayAt) {
 			displayAt = float.PositiveInfinity;
-			DetailMenuScript script = infoBar.GetComponent<DetailMenuScript>();
-			script.levelName.Text = levelName;
-			script.levelDetail.Text = levelDetail;
-			script.levelPreview.renderer.material.mainTexture = levelPreview;
-			script.scene.scene = sceneName;
+			DetailMenuScript detailMenu = infoBar.GetComponent<DetailMenuScript>();
+			detailMenu.levelName.Text = levelName;
+			detailMenu.levelDetail.Text = levelDetail;
+			detailMenu.levelPreview.renderer.material.mainTexture = levelPreview;
+			detailMenu.scene.scene = sceneName;
 			infoBar.GetComponent<UIInteractivePanel>().BringIn();
 		}
 	}

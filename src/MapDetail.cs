@@ -63,7 +63,7 @@ public class MapDetail : MonoBehaviour {
 		int lastMission = JCloudData.GetIntMax ("lastMission", 1);
 		int index = 1;
 		int closestTo = 1;
-		GameObject added = null;
+		GameObject preselected = null;
 		for (int i = 0; i < book.parts.Length; i++) {
 			PartDescriptor part = book.parts[i];
 			for (int j = 0; j < part.missions.Length; j++) {
@@ -81,22 +81,22 @@ public class MapDetail : MonoBehaviour {
 				// The mission last played wins over the newest unlocked one, and it keeps winning
 				// whatever comes after it in the loop.
 				if (PlayerPrefs.GetInt ("currentMission") == mission.missionIndex) {
-					added = missionObject;
-				} else if (added == null && mission.missionIndex == lastMission) {
-					added = missionObject;
+					preselected = missionObject;
+				} else if (preselected == null && mission.missionIndex == lastMission) {
+					preselected = missionObject;
 					closestTo = mission.missionIndex;
 				}
 			}
 		}
-		if (added) {
+		if (preselected) {
 			// The list index of the preselected item drives the chapter buttons and hides an arrow
 			// at either end of the list.
-			int removeIndex = added.GetComponent<UIListItemContainer>().Index;
-			currentSelection = added.GetComponent<MissionDescriptor>();
-			scroll.ScrollToItem (added.GetComponent<UIListItemContainer>(), 0.1f);
-			buttons.SetSelection (removeIndex);
-			arrowLeft.SetActiveRecursively (removeIndex > 0);
-			arrowRight.SetActiveRecursively (removeIndex < scroll.Count - 1);
+			int preselectedIndex = preselected.GetComponent<UIListItemContainer>().Index;
+			currentSelection = preselected.GetComponent<MissionDescriptor>();
+			scroll.ScrollToItem (preselected.GetComponent<UIListItemContainer>(), 0.1f);
+			buttons.SetSelection (preselectedIndex);
+			arrowLeft.SetActiveRecursively (preselectedIndex > 0);
+			arrowRight.SetActiveRecursively (preselectedIndex < scroll.Count - 1);
 		} else {
 			scroll.ScrollToItem (0, 0);
 		}

@@ -56,10 +56,10 @@ public class MissionCurrentChapter : MonoBehaviour {
 		
 		for (int i = 0; i < book.parts.Length; i++)
 		{
-			PartDescriptor part = book.parts[i] as PartDescriptor;
+			PartDescriptor part = book.parts[i];
 			for (int j = 0; j < part.missions.Length; j++)
 			{
-				MissionDescriptor mission = part.missions[j] as MissionDescriptor;
+				MissionDescriptor mission = part.missions[j];
 				missions.Add(mission);
 			}
 		}
@@ -83,13 +83,13 @@ public class MissionCurrentChapter : MonoBehaviour {
 		}
 	}
 	
-	private GameObject createButton(GameObject obj, int idx)
+	private GameObject createButton(GameObject prefab, int idx)
 	{
 		//Compute X value
 		float x = (missions.Count/2-idx)*spacing;
 		//Y and Z = 0
 		Vector3 pos = new Vector3(x, 0.0f, 0.0f);
-		GameObject created = Instantiate(obj) as GameObject;
+		GameObject created = Instantiate(prefab) as GameObject;
 		created.transform.parent = transform;
 		created.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
 		created.transform.localRotation = Quaternion.identity;
