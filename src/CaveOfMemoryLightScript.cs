@@ -14,8 +14,8 @@ public class CaveOfMemoryLightScript : PerformanceSetting {
 	void Start () {
 		light.enabled = false;
 
-		foreach (MissionScript script in enablePointLightMissions) {
-			if (PlayerPrefs.GetInt("currentMission") == script.missionNumber) {
+		foreach (MissionScript mission in enablePointLightMissions) {
+			if (PlayerPrefs.GetInt("currentMission") == mission.missionNumber) {
 				light.enabled = true;
 				break;
 			}

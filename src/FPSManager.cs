@@ -16,11 +16,11 @@ public class FPSManager : MonoBehaviour
 		fps[pos % fps.Length] = 1 / Time.deltaTime;
 		pos++;
 		
-		float f = 0;
+		float average = 0;
 		for(int i=0;i < fps.Length;i++)
-			f += fps[i];
-		f /= fps.Length;
-		currentFPS = f;
+			average += fps[i];
+		average /= fps.Length;
+		currentFPS = average;
 	}
 	
 	public float GetFPS()

@@ -26,12 +26,12 @@ public class FPSScript : MonoBehaviour
 		// The text refreshes at most twice per second, averaging the last 10 frames.
 		if(Time.time - lastDraw > 0.5f)
 		{
-			float f = 0;
+			float average = 0;
 			for(int i=0;i < fps.Length;i++)
-				f += fps[i];
-			f /= fps.Length;
+				average += fps[i];
+			average /= fps.Length;
 			lastDraw = Time.time;
-			fpsText.Text = "" + f;
+			fpsText.Text = "" + average;
 		}
 		
 		

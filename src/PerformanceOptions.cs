@@ -35,8 +35,8 @@ public class PerformanceOptions : MonoBehaviour  {
 	
 	private void Awake() {
 		PlayerPrefs.DeleteKey("performanceSetting");
-		int iPhoneNum = GetPerformanceLevel();
-		SetPerformanceLevel(iPhoneNum);
+		int performanceLevel = GetPerformanceLevel();
+		SetPerformanceLevel(performanceLevel);
 	}
 
 	public void SetPerformanceLevel(int performanceLevel) {
