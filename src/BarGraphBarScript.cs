@@ -11,10 +11,10 @@ public class BarGraphBarScript : MonoBehaviour {
 	private float fullAt;
 	private float timeTo;
 	
-	public void SetHeight(float h, float t) {
-		newHeight = h;
-		fullAt = Time.time + t;
-		timeTo = t;
+	public void SetHeight(float height, float duration) {
+		newHeight = height;
+		fullAt = Time.time + duration;
+		timeTo = duration;
 	}
 
 	// Update is called once per frame
@@ -24,13 +24,13 @@ public class BarGraphBarScript : MonoBehaviour {
 			targetHeight = newHeight;
 		}
 		else {
-			// Example: t=5 with 2 s gone gives 0.4 of the target height.
+			// Example: a duration of 5 with 2 s gone gives 0.4 of the target height.
 			targetHeight = (1- (fullAt-Time.time)/timeTo) * newHeight;
 		}
 		
-		Vector3 h = transform.localScale;
-		h.y = targetHeight;
-		transform.localScale = h;
+		Vector3 scale = transform.localScale;
+		scale.y = targetHeight;
+		transform.localScale = scale;
 		
 	}
 }

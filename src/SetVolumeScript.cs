@@ -57,17 +57,17 @@ public class SetVolumeScript : MonoBehaviour {
         if (changed) {
             changed = false;
             // Reverses the Awake mapping; for example, x = 0 gives a volume of 0.5.
-            float nVol = 1 - (slider.transform.localPosition.x + 115) / 230;
+            float volume = 1 - (slider.transform.localPosition.x + 115) / 230;
             if (setMusic) {
-                PlayerPrefs.SetFloat("musicVolume", nVol);
+                PlayerPrefs.SetFloat("musicVolume", volume);
                 for (int i = 0; i < music.Count; ++i) {
                     if (music[i]) {
-                        music[i].volume = initialMusic[i] * nVol;
+                        music[i].volume = initialMusic[i] * volume;
                     }
                 }
             } else {
-                PlayerPrefs.SetFloat("overallVolume", nVol);
-                AudioListener.volume = nVol;
+                PlayerPrefs.SetFloat("overallVolume", volume);
+                AudioListener.volume = volume;
             }
         }
 

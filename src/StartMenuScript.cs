@@ -45,7 +45,7 @@ public class StartMenuScript : MonoBehaviour {
 	
 	float goToSurvivalAt = float.PositiveInfinity;
 	float goToMapAt = float.PositiveInfinity;
-	float goToWarWraithMode = float.PositiveInfinity;
+	float goToWarWraithModeAt = float.PositiveInfinity;
 	
 	void Start () {
 		QualitySettings.SetQualityLevel(PlayerPrefs.GetInt("FancyGraphics", 0));
@@ -93,7 +93,7 @@ public class StartMenuScript : MonoBehaviour {
 			GoToSurvivalModeHelper();
 		}
 		
-		if(Time.realtimeSinceStartup > goToWarWraithMode) {
+		if(Time.realtimeSinceStartup > goToWarWraithModeAt) {
 			GoToWarWraithModeHelper();
 		}
 		
@@ -173,7 +173,7 @@ public class StartMenuScript : MonoBehaviour {
 	}
 	
 	public void GoToWarWraithMode() {
-		goToWarWraithMode = Time.realtimeSinceStartup + 0.5f;
+		goToWarWraithModeAt = Time.realtimeSinceStartup + 0.5f;
 	}
 	
 	void GoToWarWraithModeHelper() {
