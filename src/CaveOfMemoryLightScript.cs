@@ -14,8 +14,8 @@ public class CaveOfMemoryLightScript : PerformanceSetting {
 	void Start () {
 		light.enabled = false;
 
-		foreach (MissionScript script in enablePointLightMissions) {
-			if (PlayerPrefs.GetInt("currentMission") == script.missionNumber) {
+		foreach (MissionScript mission in enablePointLightMissions) {
+			if (PlayerPrefs.GetInt("currentMission") == mission.missionNumber) {
 				light.enabled = true;
 				break;
 			}
@@ -32,7 +32,7 @@ public class CaveOfMemoryLightScript : PerformanceSetting {
 	
 	public override void SetPerformanceSetting(int performanceLevel) {
 		// Level 0 disables blur; any other level allows it.
-		if (performanceLevel==0) {
+		if (performanceLevel == PerformanceOptions.LOW_PERFORMANCE) {
 			doBlur = false;
 		} else {
 			doBlur = true;

@@ -26,18 +26,18 @@ public class FPSScript : MonoBehaviour
 		// The text refreshes at most twice per second, averaging the last 10 frames.
 		if(Time.time - lastDraw > 0.5f)
 		{
-			float f = 0;
+			float average = 0;
 			for(int i=0;i < fps.Length;i++)
-				f += fps[i];
-			f /= fps.Length;
+				average += fps[i];
+			average /= fps.Length;
 			lastDraw = Time.time;
-			fpsText.Text = "" + f;
+			fpsText.Text = "" + average;
 		}
 		
 		
 		int level = perfOptions.GetPerformanceLevel();
 		// Green at performance level 0, red at any other level.
-		if(level == 0)
+		if(level == PerformanceOptions.LOW_PERFORMANCE)
 			fpsText.Color = new Color(0, 1, 0, 1);
 		else
 			fpsText.Color = new Color(1, 0, 0, 1);

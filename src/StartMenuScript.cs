@@ -45,7 +45,7 @@ public class StartMenuScript : MonoBehaviour {
 	
 	float goToSurvivalAt = float.PositiveInfinity;
 	float goToMapAt = float.PositiveInfinity;
-	float goToWarWraithMode = float.PositiveInfinity;
+	float goToWarWraithModeAt = float.PositiveInfinity;
 	
 	void Start () {
 		QualitySettings.SetQualityLevel(PlayerPrefs.GetInt("FancyGraphics", 0));
@@ -93,7 +93,7 @@ public class StartMenuScript : MonoBehaviour {
 			GoToSurvivalModeHelper();
 		}
 		
-		if(Time.realtimeSinceStartup > goToWarWraithMode) {
+		if(Time.realtimeSinceStartup > goToWarWraithModeAt) {
 			GoToWarWraithModeHelper();
 		}
 		
@@ -103,11 +103,11 @@ public class StartMenuScript : MonoBehaviour {
 		loreseekerButton.SetCoolDownPercentage(coolDown);
 		
 		if(Input.GetKeyDown(KeyCode.Escape)) {
-			if(current == 0) {
+			if(current == START) {
 				Application.Quit();
-			} else if (current == 1) {
+			} else if (current == LIBRARIES) {
 				GoToMainMenu();
-			} else if (current == 4 || current == 6) {
+			} else if (current == OPTIONS || current == CREDITS) {
 				BackToMain();
 			}
 		}
@@ -173,7 +173,7 @@ public class StartMenuScript : MonoBehaviour {
 	}
 	
 	public void GoToWarWraithMode() {
-		goToWarWraithMode = Time.realtimeSinceStartup + 0.5f;
+		goToWarWraithModeAt = Time.realtimeSinceStartup + 0.5f;
 	}
 	
 	void GoToWarWraithModeHelper() {
