@@ -151,10 +151,10 @@ public class ChallengesCustomizationScreen : MonoBehaviour {
 		if ( firstTime ) {
 			firstTime = false;
 			lastSelectedHelmet = -1;
-			UIScrollList scroll = playerRotate as UIScrollList;
+			UIScrollList scroll = playerRotate;
 			scroll.ScrollToItem( 3, 1f );
 
-			UIScrollList list = helmetSelect as UIScrollList;
+			UIScrollList list = helmetSelect;
 			for ( int i = 0; i < list.Count; i++ ){
 				// Only item 3 stays visible on first setup; the snapped-item check below then
 				// shows the chosen helmet.

@@ -92,16 +92,16 @@ public class ChallengesListItem : ConfirmScreenCaller {
 		// Waits for the flag key that marks friend leaderboards as loaded; runs once per item.
 		if ( !foundData && PlayerPrefs.HasKey( "gcLoadedFriendLeaderboards" ) ) {
 			foundData = true;
-			ChallengerInfo associatedInfo = new ChallengerInfo();
+			ChallengerInfo unpackedInfo = new ChallengerInfo();
 			int size = 0;
-			ulong packedStats = GameCenterPlugin.GetPlayerHighScoreContext(this.associatedInfo.playerID); 
-			long actualScore = GameCenterPlugin.GetPlayerHighScoreScore(this.associatedInfo.playerID);
+			ulong packedStats = GameCenterPlugin.GetPlayerHighScoreContext(associatedInfo.playerID); 
+			long actualScore = GameCenterPlugin.GetPlayerHighScoreScore(associatedInfo.playerID);
 			// Only board 1 holds packed revenant stats in the score context.
 			if ( GameCenterPlugin.currentLeaderboard == 1 ) {
-				LeaderboardTracker.Unpack(packedStats, ref size, ref associatedInfo);
-				associatedInfo.score = actualScore;
-				associatedInfo.playerID = this.associatedInfo.playerID;
-				ResetData(associatedInfo);
+				LeaderboardTracker.Unpack(packedStats, ref size, ref unpackedInfo);
+				unpackedInfo.score = actualScore;
+				unpackedInfo.playerID = associatedInfo.playerID;
+				ResetData(unpackedInfo);
 			} else {
 				name.Text = "Eternal High Score";
 				score.Text = actualScore.ToString("n0");

@@ -77,10 +77,10 @@ public class ChallengesListScript : ChallengeListener {
 				}
 				if ( found == false ) {
 					ChallengesListItem newItem = Instantiate ( item ) as ChallengesListItem;
-					ChallengerInfo d = new ChallengerInfo();
-					d.playerID = user.id;
-					d.level = -1;
-					newItem.SetData( d, true );
+					ChallengerInfo info = new ChallengerInfo();
+					info.playerID = user.id;
+					info.level = -1;
+					newItem.SetData( info, true );
 					newItem.gameObject.SetActiveRecursively(true);
 					// New friends go to the front of the list.
 					listItems.Insert ( 0, newItem );
@@ -115,9 +115,9 @@ public class ChallengesListScript : ChallengeListener {
 		if ( sendUI ) {
 			List<string> selectedPlayerIDs = new List<string>();
 
-			foreach ( ChallengesListItem item in listItems ) {
-				if ( item.IsSelected() ) {
-					selectedPlayerIDs.Add(item.associatedInfo.playerID);
+			foreach ( ChallengesListItem challenger in listItems ) {
+				if ( challenger.IsSelected() ) {
+					selectedPlayerIDs.Add(challenger.associatedInfo.playerID);
 				}
 			}		
 

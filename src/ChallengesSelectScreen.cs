@@ -58,8 +58,8 @@ public class ChallengesSelectScreen : ConfirmScreenCaller {
 	{
 	}
 
-	void Delete ( int num ) {
-		toDelete = num;
+	void Delete ( int slot ) {
+		toDelete = slot;
 		ConfirmScreenScript.Show ( "Delete this revenant?", this );
 	}
 
