@@ -227,12 +227,12 @@ public class CheckFoursquare : MonoBehaviour {
 		// long.Parse throw.
 		System.DateTime lastUnlockTime = System.DateTime.FromBinary(long.Parse(PlayerPrefs.GetString("lastLibraryUnlock")));
 		
-		System.TimeSpan timeRemaining = now.Subtract(lastUnlockTime);
+		System.TimeSpan timeElapsed = now.Subtract(lastUnlockTime);
 		
 		if(Application.isEditor) {
 			return 0;
 		}
-		return ((coolDownPeriodHours * 3600 * 1000) - (timeRemaining.TotalMilliseconds));
+		return ((coolDownPeriodHours * 3600 * 1000) - (timeElapsed.TotalMilliseconds));
 	}
 	
 	/// <summary>
