@@ -62,11 +62,11 @@ public class CurrentSwordSelectionButtons : MonoBehaviour {
 		}
 	}
 	
-	GameObject createButton(GameObject obj, int idx) {
-		float x_delta = (weapons.Count / 2 - idx) * spacing;
+	GameObject createButton(GameObject prefab, int index) {
+		float x_delta = (weapons.Count / 2 - index) * spacing;
 		Vector3 pos = new Vector3(x_delta, 0, 0);
 		
-		GameObject newButton = (GameObject)Instantiate(obj);
+		GameObject newButton = (GameObject)Instantiate(prefab);
 		newButton.transform.parent = transform;
 		newButton.transform.localScale = new Vector3(1, 1, 1);
 		newButton.transform.localRotation = Quaternion.identity;	

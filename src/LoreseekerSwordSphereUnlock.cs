@@ -13,20 +13,20 @@ public class LoreseekerSwordSphereUnlock : MonoBehaviour
     public Camera glowAreaCam;
 
     bool isLocked;
-    WeaponHandler weap;
+    WeaponHandler handler;
 
     bool returnToSphere;
     float leaveAt = float.PositiveInfinity;
 
     void Start()
     {
-        weap = GameObject.FindGameObjectWithTag("WeaponHandler").GetComponent<WeaponHandler>();
+        handler = GameObject.FindGameObjectWithTag("WeaponHandler").GetComponent<WeaponHandler>();
         // A parented instance does nothing once the library has no locked weapons left.
-        if (transform.parent && weap.GetLockedLibraryWeapons().Count == 0)
+        if (transform.parent && handler.GetLockedLibraryWeapons().Count == 0)
         {
             return;
         }
-        if (!weap.IsWeaponAvailable(weapon.weaponIndex))
+        if (!handler.IsWeaponAvailable(weapon.weaponIndex))
         {
             outlineEffect.Play();
             locked.enabled = false;
@@ -70,7 +70,7 @@ public class LoreseekerSwordSphereUnlock : MonoBehaviour
         {
             return;
         }
-        weap.UnlockWeapon(weapon.weaponIndex);
+        handler.UnlockWeapon(weapon.weaponIndex);
         PlayerPrefs.SetString("lastLibraryUnlock", System.DateTime.Now.ToBinary() + "");
         PlayerPrefs.DeleteKey("showLibraryUnlocks");
         leaveAt = Time.time + 1f;

@@ -35,14 +35,14 @@ public class StoreItemsScript : UnityEngine.MonoBehaviour
 	
 		weaponIds = new List<System.Int32>() ;
 	
-		WeaponHandler hand = UnityEngine.GameObject.FindGameObjectWithTag("WeaponHandler").GetComponent<WeaponHandler>() ;
-		List<WeaponDescriptor> lis = hand.GetAllWeapons() ;
+		WeaponHandler handler = UnityEngine.GameObject.FindGameObjectWithTag("WeaponHandler").GetComponent<WeaponHandler>() ;
+		List<WeaponDescriptor> allWeapons = handler.GetAllWeapons() ;
 		
-		swords.AddRange(lis) ;
+		swords.AddRange(allWeapons) ;
 		
 		for(var i = 0 ; i < swords.Count ; i++){
-			UnityEngine.GameObject obj = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(shopItem.gameObject) ;
-			list.AddItem(obj) ;
+			UnityEngine.GameObject row = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(shopItem.gameObject) ;
+			list.AddItem(row) ;
 		
 			list.GetItem(i).Text = swords[i].weapon.name ;
 			
@@ -76,15 +76,15 @@ public class StoreItemsScript : UnityEngine.MonoBehaviour
 		
 			int id = weaponIds[list.SelectedItem.Index] ;
 			
-			WeaponHandler hand = UnityEngine.GameObject.FindGameObjectWithTag("WeaponHandler").GetComponent<WeaponHandler>() ;
-			WeaponDescriptor found = hand.GetWeaponByID(id) ;
+			WeaponHandler handler = UnityEngine.GameObject.FindGameObjectWithTag("WeaponHandler").GetComponent<WeaponHandler>() ;
+			WeaponDescriptor found = handler.GetWeaponByID(id) ;
 			
 			// Buying needs at least the cost in xp, otherwise nothing happens. For example, 1200
 			// xp buying a 500 xp weapon leaves 700.
 			if(UnityEngine.PlayerPrefs.GetInt("xp") >= found.cost){
 				UnityEngine.PlayerPrefs.SetInt("xp" , UnityEngine.PlayerPrefs.GetInt("xp") - found.cost) ;
 				xplabel.Text = UnityEngine.PlayerPrefs.GetInt("xp") + "xp" ;
-				hand.UnlockWeapon(found.weaponIndex) ;
+				handler.UnlockWeapon(found.weaponIndex) ;
 			}
 			
 		}

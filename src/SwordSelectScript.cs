@@ -17,12 +17,12 @@ public class SwordSelectScript : MonoBehaviour
 		{
 			r.enabled = false;
 		}
-		WeaponHandler h = GameObject.FindGameObjectWithTag("WeaponHandler").GetComponent<WeaponHandler>();
+		WeaponHandler handler = GameObject.FindGameObjectWithTag("WeaponHandler").GetComponent<WeaponHandler>();
 		GameObject toSelect = null;
-		foreach (var weapon in h.GetAvailableWeapons())
+		foreach (var weapon in handler.GetAvailableWeapons())
 		{
-			GameObject g = (GameObject) Instantiate(weapon.gameObject);
-			scroll.AddItem(g);
+			GameObject item = (GameObject) Instantiate(weapon.gameObject);
+			scroll.AddItem(item);
 			
 			// Preselect the previously equipped weapon if it is still available; otherwise scroll
 			// to the first.
@@ -30,7 +30,7 @@ public class SwordSelectScript : MonoBehaviour
 			{
 				if (PlayerPrefs.GetInt("equippedWeapon") == weapon.weaponIndex)
 				{
-					toSelect = g; 
+					toSelect = item; 
 				}
 			}
 		}

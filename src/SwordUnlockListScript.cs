@@ -88,25 +88,25 @@ public class SwordUnlockListScript : MonoBehaviour
         // Each weapon is cloned into the scroll list; srw is indexed by weaponIndex, so it must
         // hold an entry for every index the handler returns.
         foreach (var weapon in handler.GetAllWeapons()) {
-            GameObject weap = (GameObject)Instantiate(weapon.gameObject);
-            scroll.AddItem(weap);
+            GameObject item = (GameObject)Instantiate(weapon.gameObject);
+            scroll.AddItem(item);
 
             bool unlocked = JCloudData.HasKey("weaponUnlock" + weapon.weaponIndex);
             srw[weapon.weaponIndex].SetActive(unlocked);
 
-            foreach (var ful in weap.GetComponent<WeaponDescriptor>().unlockMemory) {
+            foreach (var unlockRenderer in item.GetComponent<WeaponDescriptor>().unlockMemory) {
                 // The unlock prompt shows only for a locked weapon that can be paid for with a
                 // token or is unlocked through the library.
-                ful.enabled = (numTokens > 0 || weap.GetComponent<WeaponDescriptor>().isLibraryUnlock) && !unlocked;
-                var stext = ful.GetComponent<SpriteText>();
+                unlockRenderer.enabled = (numTokens > 0 || item.GetComponent<WeaponDescriptor>().isLibraryUnlock) && !unlocked;
+                var stext = unlockRenderer.GetComponent<SpriteText>();
                 if (stext)
-                    stext.enabled = ful.enabled;
+                    stext.enabled = unlockRenderer.enabled;
             }
 
-            weap.GetComponent<WeaponDescriptor>().viewMemory.renderer.enabled = unlocked;
+            item.GetComponent<WeaponDescriptor>().viewMemory.renderer.enabled = unlocked;
 
             if (PlayerPrefs.HasKey("equippedWeapon") && (PlayerPrefs.GetInt("equippedWeapon") == weapon.weaponIndex))
-                equipped = weap;
+                equipped = item;
         }
 
         // Opens on the equipped weapon if one is stored, otherwise on the first item.
@@ -135,11 +135,11 @@ public class SwordUnlockListScript : MonoBehaviour
 
             bool unlocked = JCloudData.HasKey("weaponUnlock" + weapon.weaponIndex);
 
-            foreach (var ful in weapon.unlockMemory) {
-                ful.enabled = (numTokens > 0 || weapon.isLibraryUnlock) && !unlocked;
-                var stext = ful.GetComponent<SpriteText>();
+            foreach (var unlockRenderer in weapon.unlockMemory) {
+                unlockRenderer.enabled = (numTokens > 0 || weapon.isLibraryUnlock) && !unlocked;
+                var stext = unlockRenderer.GetComponent<SpriteText>();
                 if (stext)
-                    stext.enabled = ful.enabled;
+                    stext.enabled = unlockRenderer.enabled;
             }
 
             weapon.viewMemory.renderer.enabled = unlocked;
@@ -198,16 +198,16 @@ public class SwordUnlockListScript : MonoBehaviour
     /// <summary>
     /// Arrows hide at the ends of the list so they never point past the first or last item.
     /// </summary>
-    void ScrollTo(IUIListObject itm, float tm)
+    void ScrollTo(IUIListObject item, float scrollTime)
     {
         if (audio && swooshSound) {
             audio.PlayOneShot(swooshSound);
         }
 
-        arrowLeft.SetActiveRecursively(itm.Index > 0);
-        arrowRight.SetActiveRecursively(itm.Index < scroll.Count - 1);
+        arrowLeft.SetActiveRecursively(item.Index > 0);
+        arrowRight.SetActiveRecursively(item.Index < scroll.Count - 1);
 
-        scroll.ScrollToItem(itm, tm);
+        scroll.ScrollToItem(item, scrollTime);
     }
 
     void Update()
@@ -408,11 +408,11 @@ public class SwordUnlockListScript : MonoBehaviour
         srw[weaponIndex].SetActive(true);
         srw[weaponIndex].SetCurrent(true);
 
-        foreach (var ful in toUnlock.unlockMemory) {
-            ful.enabled = false;
-            var stext = ful.GetComponent<SpriteText>();
+        foreach (var unlockRenderer in toUnlock.unlockMemory) {
+            unlockRenderer.enabled = false;
+            var stext = unlockRenderer.GetComponent<SpriteText>();
             if (stext)
-                stext.enabled = ful.enabled;
+                stext.enabled = unlockRenderer.enabled;
         }
 
         toUnlock.viewMemory.renderer.enabled = true;
@@ -480,9 +480,9 @@ public class SwordUnlockListScript : MonoBehaviour
 
         xpRoot.Dismiss();
 
-        foreach (var ful in toUnlock.unlockMemory) {
-            ful.enabled = (numTokens > 0 || toUnlock.isLibraryUnlock) && !unlocked;
-            var stext = ful.GetComponent<SpriteText>();
+        foreach (var unlockRenderer in toUnlock.unlockMemory) {
+            unlockRenderer.enabled = (numTokens > 0 || toUnlock.isLibraryUnlock) && !unlocked;
+            var stext = unlockRenderer.GetComponent<SpriteText>();
         }
 
         toUnlock.viewMemory.renderer.enabled = unlocked;

@@ -37,11 +37,11 @@ public class XPTokensChangeIcon : MonoBehaviour
 		SetMesh(numTokens > 0);
 	}
 
-	void SetMesh(bool b)
+	void SetMesh(bool visible)
 	{
 		foreach(AnimateInRealTime air in icon)
 			if(air && air.renderer)
-				air.renderer.enabled = b;
+				air.renderer.enabled = visible;
 	}
 	
 	public void UpdateTokens()
