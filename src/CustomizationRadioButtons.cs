@@ -35,12 +35,12 @@ public class CustomizationRadioButtons : MonoBehaviour {
 		return selected;
 	}
 
-	public void SetIndex ( int ind, int currentLevel ) {
-		selected = ind;
+	public void SetIndex ( int index, int currentLevel ) {
+		selected = index;
 
 		for ( int i = 0; i < buttons.Length; i++ ) {
 			// Passes the level so each button can apply its level lock.
-			buttons[i].SetValue(ind == i? 0:1, currentLevel);
+			buttons[i].SetValue(index == i? 0:1, currentLevel);
 		}
 	}
 }

@@ -9,7 +9,7 @@ public class GoBKeyboard : MonoBehaviour
 	public GoBKeyboardKey[] keys;
 	public UIInteractivePanel panel;
 	
-	List<GobKeyboardInput> input;
+	List<GobKeyboardInput> inputs;
 	public AudioClip keyClick;
 	public AudioClip backspace;
 	public AudioClip doneSound; 
@@ -18,15 +18,15 @@ public class GoBKeyboard : MonoBehaviour
 	void Awake()
 	{
 		gobKeyboard = this;
-		input = new List<GobKeyboardInput>();
+		inputs = new List<GobKeyboardInput>();
 	}
 	
 	/// <summary>
 	/// Each Show adds an input; showing the same one twice makes it receive each key twice.
 	/// </summary>
-	public void Show(GobKeyboardInput i)
+	public void Show(GobKeyboardInput receiver)
 	{
-		input.Add(i);
+		inputs.Add(receiver);
 		audio.Play();
 		panel.BringIn();
 	}
@@ -34,23 +34,23 @@ public class GoBKeyboard : MonoBehaviour
 	public void PressKey(char c)
 	{
 		audio.PlayOneShot(keyClick);
-		foreach(GobKeyboardInput inp in input)
-			inp.RecieveInput(c);
+		foreach(GobKeyboardInput receiver in inputs)
+			receiver.RecieveInput(c);
 	}
 	
 	public void Backspace()
 	{
 		audio.PlayOneShot(backspace);
-		foreach(GobKeyboardInput inp in input)
-			inp.Backspace();
+		foreach(GobKeyboardInput receiver in inputs)
+			receiver.Backspace();
 	}
 	
 	public void Done()
 	{
 		audio.PlayOneShot(doneSound);
-		foreach(GobKeyboardInput inp in input)
-			inp.Done();
-		input.Clear();
+		foreach(GobKeyboardInput receiver in inputs)
+			receiver.Done();
+		inputs.Clear();
 		panel.Dismiss();
 	}
 	
@@ -62,10 +62,10 @@ public class GoBKeyboard : MonoBehaviour
 	void Update()
 	{		
 		// Physical keyboard typing feeds the same path as the on-screen keys.
-		string inp = Input.inputString;		
-		for(int i=0;i < inp.Length; i++)
+		string typed = Input.inputString;		
+		for(int i=0;i < typed.Length; i++)
 		{
-			char c = inp[i];
+			char c = typed[i];
 			if(c == "\b"[0])
 				Backspace();
 			else if(c == "\n"[0] || c == "\r"[0])

@@ -20,9 +20,9 @@ public class SetChallengerName : GobKeyboardInput {
 	public void Clear()
 	{
 		initials = new List<char>();
-		foreach (SpriteText c in inits)
+		foreach (SpriteText letter in inits)
 		{
-			c.renderer.enabled = false;
+			letter.renderer.enabled = false;
 		}
 	}
 
@@ -64,9 +64,9 @@ public class SetChallengerName : GobKeyboardInput {
 	}
 
 	public override void Done() {
-		foreach (SpriteText s in inits)
+		foreach (SpriteText letter in inits)
 		{
-			s.renderer.enabled = false;
+			letter.renderer.enabled = false;
 		}
 		text.renderer.enabled = true;
 		// The name is always three characters, with a dash for each missing letter.
@@ -95,11 +95,11 @@ public class SetChallengerName : GobKeyboardInput {
 	{
 		for (int i = 0; i < 3; i++)
 		{
-			SpriteText t = inits[i];
+			SpriteText letter = inits[i];
 			// Seeds the edit letters from the current name; text must already hold at least three
 			// characters.
-			t.Text = string.Empty + text.Text[i];
-			t.renderer.enabled = true;
+			letter.Text = string.Empty + text.Text[i];
+			letter.renderer.enabled = true;
 		}
 		text.renderer.enabled = false;
 		GoBKeyboard.GetGoBKeyboard().Show(this);
