@@ -25,9 +25,9 @@ public class GameCenterPlugin
 		ShowGameCenter(view, currentLeaderboard);
 	}	
 	
-	public static void ShowGameCenter(int view, int leadeboardID)
+	public static void ShowGameCenter(int view, int leaderboardID)
 	{
-		Debug.Log("Showing UI for type: " + view + " -- with ID " + leadeboardID);
+		Debug.Log("Showing UI for type: " + view + " -- with ID " + leaderboardID);
 	}
 	
 	public static void LoadLeaderboardScores()
