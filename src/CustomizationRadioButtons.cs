@@ -25,7 +25,7 @@ public class CustomizationRadioButtons : MonoBehaviour {
 			if ( check == pressed ) {
 				selected = i;
 			} else {
-				check.SetValue(1);
+				check.SetValue(CustomizationToggleButton.OFF);
 			}
 		}
 
@@ -40,7 +40,7 @@ public class CustomizationRadioButtons : MonoBehaviour {
 
 		for ( int i = 0; i < buttons.Length; i++ ) {
 			// Passes the level so each button can apply its level lock.
-			buttons[i].SetValue(index == i? 0:1, currentLevel);
+			buttons[i].SetValue(index == i? CustomizationToggleButton.ON : CustomizationToggleButton.OFF, currentLevel);
 		}
 	}
 }
