@@ -176,19 +176,19 @@ public class ChallengesListScript : ChallengeListener {
 					}
 				}
 			}
-			string str = numSelected + " Selected";
-			if ( !string.Equals ( friendsSelected.Text, str ) ) {
-				friendsSelected.Text = str;
+			string selectedLabel = numSelected + " Selected";
+			if ( !string.Equals ( friendsSelected.Text, selectedLabel ) ) {
+				friendsSelected.Text = selectedLabel;
 			}
-			string dataStr = numSelected.ToString();
+			string countLabel = numSelected.ToString();
 			// Only rewritten when the count changes, so materials are not recolored every frame.
-			if ( !string.Equals ( dataStr, sendText.Text ) ) {
+			if ( !string.Equals ( countLabel, sendText.Text ) ) {
 				if ( numSelected == 0 ) {
 					sendText.gameObject.SetActiveRecursively(false);
 				} else {
 					sendText.gameObject.SetActiveRecursively(true);
 				}
-				sendText.Text = dataStr;
+				sendText.Text = countLabel;
 				foreach ( Renderer rend in sendText.gameObject.GetComponentsInChildren<Renderer>() ) {
 					rend.material.color = new Color(0.7294118f, 0.3803922f, 1f);
 				}
