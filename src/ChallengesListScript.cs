@@ -77,10 +77,10 @@ public class ChallengesListScript : ChallengeListener {
 				}
 				if ( found == false ) {
 					ChallengesListItem newItem = Instantiate ( item ) as ChallengesListItem;
-					ChallengerInfo d = new ChallengerInfo();
-					d.playerID = user.id;
-					d.level = -1;
-					newItem.SetData( d, true );
+					ChallengerInfo info = new ChallengerInfo();
+					info.playerID = user.id;
+					info.level = -1;
+					newItem.SetData( info, true );
 					newItem.gameObject.SetActiveRecursively(true);
 					// New friends go to the front of the list.
 					listItems.Insert ( 0, newItem );
@@ -115,9 +115,9 @@ public class ChallengesListScript : ChallengeListener {
 		if ( sendUI ) {
 			List<string> selectedPlayerIDs = new List<string>();
 
-			foreach ( ChallengesListItem item in listItems ) {
-				if ( item.IsSelected() ) {
-					selectedPlayerIDs.Add(item.associatedInfo.playerID);
+			foreach ( ChallengesListItem challenger in listItems ) {
+				if ( challenger.IsSelected() ) {
+					selectedPlayerIDs.Add(challenger.associatedInfo.playerID);
 				}
 			}		
 
@@ -176,19 +176,19 @@ public class ChallengesListScript : ChallengeListener {
 					}
 				}
 			}
-			string str = numSelected + " Selected";
-			if ( !string.Equals ( friendsSelected.Text, str ) ) {
-				friendsSelected.Text = str;
+			string selectedLabel = numSelected + " Selected";
+			if ( !string.Equals ( friendsSelected.Text, selectedLabel ) ) {
+				friendsSelected.Text = selectedLabel;
 			}
-			string dataStr = numSelected.ToString();
+			string countLabel = numSelected.ToString();
 			// Only rewritten when the count changes, so materials are not recolored every frame.
-			if ( !string.Equals ( dataStr, sendText.Text ) ) {
+			if ( !string.Equals ( countLabel, sendText.Text ) ) {
 				if ( numSelected == 0 ) {
 					sendText.gameObject.SetActiveRecursively(false);
 				} else {
 					sendText.gameObject.SetActiveRecursively(true);
 				}
-				sendText.Text = dataStr;
+				sendText.Text = countLabel;
 				foreach ( Renderer rend in sendText.gameObject.GetComponentsInChildren<Renderer>() ) {
 					rend.material.color = new Color(0.7294118f, 0.3803922f, 1f);
 				}
