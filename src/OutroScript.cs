@@ -285,7 +285,7 @@ public class OutroScript : MonoBehaviour {
 				foreach (UIInteractivePanel p in statusCards) {
 					p.Dismiss();
 				}
-				if (TimeSlowManager.GetTimeSlowManager().GetLevelType() == 1) {
+				if (TimeSlowManager.GetTimeSlowManager().GetLevelType() == TimeSlowManager.SURIVIVAL_MODE) {
 					foreach (UIInteractivePanel p in cards) {
 						p.BringIn();
 					}
@@ -354,7 +354,7 @@ public class OutroScript : MonoBehaviour {
 		completelyDoneAt = Time.realtimeSinceStartup;
 		xp.ForceRefreshMesh();
 	
-		if ( TimeSlowManager.GetTimeSlowManager().GetLevelType() == 1 && !Social.localUser.authenticated && Application.isEditor) {
+		if ( TimeSlowManager.GetTimeSlowManager().GetLevelType() == TimeSlowManager.SURIVIVAL_MODE && !Social.localUser.authenticated && Application.isEditor) {
 		}
 		
 		foreach (UIInteractivePanel p in doneCards) {
@@ -376,7 +376,7 @@ public class OutroScript : MonoBehaviour {
 	}
 	
 	public void GoToSwordSphere() {
-		if (TimeSlowManager.GetTimeSlowManager().GetLevelType() == 0) {
+		if (TimeSlowManager.GetTimeSlowManager().GetLevelType() == TimeSlowManager.MISSION_LEVEL) {
 			PlayerPrefs.SetInt("toSwordSphereFromMission", 1);
 		}
 		PlayerPrefs.SetString("toLoad", "sword_sphere");
@@ -464,7 +464,7 @@ public class OutroScript : MonoBehaviour {
 		TimeSlowManager.GetTimeSlowManager().EndGame();
 		
 		// This local copy hides the field; level type 0 always counts as success for the buttons.
-		bool didSucceed = succeeded || TimeSlowManager.GetTimeSlowManager().GetLevelType() == 0;
+		bool didSucceed = succeeded || TimeSlowManager.GetTimeSlowManager().GetLevelType() == TimeSlowManager.MISSION_LEVEL;
 		continueButton.SetActiveRecursively(didSucceed);
 		retryButton.SetActiveRecursively(!didSucceed);
 		
@@ -554,7 +554,7 @@ public class OutroScript : MonoBehaviour {
 				status.Text = "A Fierce Gambit";
 			}
 			challengeScore.Text = totScore.ToString("n0");
-			if (TimeSlowManager.GetTimeSlowManager().GetLevelType() == 1) {
+			if (TimeSlowManager.GetTimeSlowManager().GetLevelType() == TimeSlowManager.SURIVIVAL_MODE) {
 				SetSurvivalModeScript mode = FindObjectOfType(typeof(SetSurvivalModeScript)) as SetSurvivalModeScript;
 					if (mode.numVoidchosenKilled > 0) {
 					
@@ -659,7 +659,7 @@ public class OutroScript : MonoBehaviour {
 				p.Dismiss();
 			}
 		}
-		if (TimeSlowManager.GetTimeSlowManager().GetLevelType() == 1 && Social.localUser.authenticated) {
+		if (TimeSlowManager.GetTimeSlowManager().GetLevelType() == TimeSlowManager.SURIVIVAL_MODE && Social.localUser.authenticated) {
 		}
 	}
 	
@@ -678,7 +678,7 @@ public class OutroScript : MonoBehaviour {
 		foreach (UIInteractivePanel p in swordSelect) {
 			p.Dismiss();
 		}
-		if (TimeSlowManager.GetTimeSlowManager().GetLevelType() == 1) {
+		if (TimeSlowManager.GetTimeSlowManager().GetLevelType() == TimeSlowManager.SURIVIVAL_MODE) {
 			PlayerPrefs.SetString("toLoad", "eternal");
 			Application.LoadLevel("loadingscene");
 		} else {

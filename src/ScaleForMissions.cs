@@ -10,7 +10,7 @@ public class ScaleForMissions : MonoBehaviour {
         // gets the mission layout.
         if (!didSet) {
             didSet = true;
-            if (TimeSlowManager.GetTimeSlowManager().GetLevelType() == 0) {
+            if (TimeSlowManager.GetTimeSlowManager().GetLevelType() == TimeSlowManager.MISSION_LEVEL) {
                 transform.localPosition = localPosition;
                 transform.localScale = localScale;
             }

@@ -174,7 +174,7 @@ public class TutorialScript : MonoBehaviour {
 			if (time - stateStart > 0.75f) {
 				TransitionIn(wasPressed);
 				// The spinning slash needs six hits; every other lesson needs three.
-				hitsLeft = currentStrike==2?6:3;
+				hitsLeft = currentStrike==SPIN?6:3;
 			}
 			break;
 		case STRIKES_OUT:
@@ -292,13 +292,13 @@ public class TutorialScript : MonoBehaviour {
 			} else if (currentStrike == DEFEAT) {
 				progressButtons.ResetButtons(0);
 			} else {
-				// Health is refilled after every hit, so each drop below max is one hit. checker
+				// Health is refilled after every hit, so each drop below max is one hit. hitsPerStep
 				// halves progress for the six-hit spin: 6 hits left gives 0, 2 left gives 2.
 				if (strikeDude && strikeDude.health < strikeDude.GetMaxHealth()) {
 					strikeDude.health = strikeDude.GetMaxHealth();
 					hitsLeft--;
-					float checker = currentStrike==2?2:1;
-					progressButtons.SetCompleted((int)(3-hitsLeft/checker),3);
+					float hitsPerStep = currentStrike==SPIN?2:1;
+					progressButtons.SetCompleted((int)(3-hitsLeft/hitsPerStep),3);
 					if (hitsLeft <= 0){
 						currentStrike++;
 						state = STRIKES;
