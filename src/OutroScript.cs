@@ -79,7 +79,7 @@ public class OutroScript : MonoBehaviour {
 	private void SetRevenantData() {
 		revenantData = GameObject.FindGameObjectWithTag("Player").GetComponent<ChallengerScript>();
 		// The XP needed per level grows 10% each level, e.g. level 2 needs 800000 * 1.21 = 968000.
-		TOKEN_AMOUNT = 800000 * Mathf.Pow(1.1f, revenantData.GetLevel());
+		xpPerToken = 800000 * Mathf.Pow(1.1f, revenantData.GetLevel());
 		curXP = revenantData.GetXpTowardNextLevel();
 	}
 	
@@ -120,9 +120,9 @@ public class OutroScript : MonoBehaviour {
 				if (animTime > 1.5f) {
 					// Pulses the token's alpha between 0.5 and 1.0 once its unlock animation has
 					// settled.
-					float p = 0.5f + 0.25f * (Mathf.Sin(Time.realtimeSinceStartup * 3) + 1);
+					float alpha = 0.5f + 0.25f * (Mathf.Sin(Time.realtimeSinceStartup * 3) + 1);
 					Color c = unlockedToken.gameObject.renderer.material.GetColor("_TintColor");
-					c.a = p;
+					c.a = alpha;
 					unlockedToken.gameObject.renderer.material.SetColor("_TintColor", c);
 				}
 			}
@@ -206,7 +206,7 @@ public class OutroScript : MonoBehaviour {
 						float totalAdded = fraction < 0 ? curXP : fraction * addedXP + curXP;
 						// Maps XP progress onto the arc: empty gives 170 degrees (a small gap),
 						// full gives 10, and it never drops below zero.
-						float angle = Mathf.Max(0f, (170f - (totalAdded / TOKEN_AMOUNT) * 160));
+						float angle = Mathf.Max(0f, (170f - (totalAdded / xpPerToken) * 160));
 						xp.startAngle = angle;
 						xp.endAngle = 360 - angle;
 					}
@@ -331,7 +331,7 @@ public class OutroScript : MonoBehaviour {
 		if (maxTokensReached) {
 			xp.fullCircle = true;
 		} else {
-			float angle = (170f - (totXP / TOKEN_AMOUNT) * 160);
+			float angle = (170f - (totXP / xpPerToken) * 160);
 			xp.startAngle = angle;
 			xp.endAngle = 360 - angle;
 		}
@@ -343,7 +343,7 @@ public class OutroScript : MonoBehaviour {
 		if (maxTokensReached) {
 			xp.fullCircle = true;
 		} else {
-			float angle = (170f - (totXP / TOKEN_AMOUNT) * 160);
+			float angle = (170f - (totXP / xpPerToken) * 160);
 			xp.startAngle = angle;
 			xp.endAngle = 360 - angle;
 		}
@@ -425,7 +425,7 @@ public class OutroScript : MonoBehaviour {
 	private float addedXP;
 	private bool didUnlockToken = false;
 	private bool doneDidUnlockToken = false;
-	private float TOKEN_AMOUNT = 800000;
+	private float xpPerToken = 800000;
 	
 	private bool maxTokensReached = false;
 	
@@ -439,7 +439,7 @@ public class OutroScript : MonoBehaviour {
 	/// </summary>
 	public void BringIn(bool succeeded, float score, float kills, float xp) {
 		
-		WeaponHandler handle = FindObjectOfType(typeof(WeaponHandler)) as WeaponHandler;
+		WeaponHandler weaponHandler = FindObjectOfType(typeof(WeaponHandler)) as WeaponHandler;
 		
 		if (revenantMode) {
 			if ( !revenantData ) {
@@ -455,7 +455,7 @@ public class OutroScript : MonoBehaviour {
 			}
 		} else {
 			// XP stops once every unlockable has a token.
-			if (handle.GetNumUnlockable() <= PlayerPrefs.GetInt("numTokens", 0)) {
+			if (weaponHandler.GetNumUnlockable() <= PlayerPrefs.GetInt("numTokens", 0)) {
 				xp = 0;
 				maxTokensReached = true;
 			}
@@ -480,17 +480,17 @@ public class OutroScript : MonoBehaviour {
 		totXP = curXP + addedXP;
 		// Overflow past one token is thrown away: XP is clamped to the threshold and the stored
 		// progress resets to zero.
-		if (totXP >= TOKEN_AMOUNT) {
-			totXP = Mathf.Min(TOKEN_AMOUNT, totXP);
+		if (totXP >= xpPerToken) {
+			totXP = Mathf.Min(xpPerToken, totXP);
 			
 			didUnlockToken = true;
 			addedXP = totXP - curXP;
 			if (revenantMode) {
 				revenantData.SetLevel(revenantData.GetLevel() + 1);
 			} else {
-				int num = PlayerPrefs.GetInt("numTokens", 0);
-				if (num + 1 <= handle.GetNumUnlockable()) {
-					PlayerPrefs.SetInt("numTokens", num + 1);
+				int numTokens = PlayerPrefs.GetInt("numTokens", 0);
+				if (numTokens + 1 <= weaponHandler.GetNumUnlockable()) {
+					PlayerPrefs.SetInt("numTokens", numTokens + 1);
 				}
 			}
 		}
@@ -527,15 +527,15 @@ public class OutroScript : MonoBehaviour {
 			string[] vc1 = versusComponent1.text.Split("\n"[0]);
 			string[] vc3 = versusComponent3.text.Split("\n"[0]);
 			string[] vc4 = versusComponent4.text.Split("\n"[0]);
-			string[] versusC = magazine1.text.Split("\n"[0]);
+			string[] magazineLines = magazine1.text.Split("\n"[0]);
 			
 			status.Text = "Slayer " + (-score) + " wins!";
 			
-			string replaceN = (versusEndSpawns[score == -2 ? 0 : 1] as SpawnPointScript).replacedName;
+			string replaceN = versusEndSpawns[score == -2 ? 0 : 1].replacedName;
 			
 			versusMagazines[(int) kills].enabled = true;
 			versusTexts[(int) kills].renderer.enabled = true;
-			versusTexts[(int) kills].Text = versusC[(int) (Random.value * versusC.Length)] + " " + replaceN;
+			versusTexts[(int) kills].Text = magazineLines[(int) (Random.value * magazineLines.Length)] + " " + replaceN;
 			
 			
 			statusDetail.Text = "''" + vc1[(int) (Random.value * vc1.Length)] + " " + replaceN + " " + vc3[(int) (Random.value * vc3.Length)] + " " + vc4[(int) (Random.value * vc4.Length)] + "''";
