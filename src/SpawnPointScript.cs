@@ -207,28 +207,28 @@ public class SpawnPointScript : PathMover
             }
         }
 
-        GameObject gameObject = ((GameObject)Instantiate(spawn));
-        gameObject.SetActive(true);
-        gameObject.name = (usePrefix ? prefix + " " : string.Empty) + spawn.name;
+        GameObject spawnedObject = (GameObject)Instantiate(spawn);
+        spawnedObject.SetActive(true);
+        spawnedObject.name = (usePrefix ? prefix + " " : string.Empty) + spawn.name;
 
         if (nextSpawnChallengerInfo != null)
         {
-            if (gameObject.GetComponent<ChallengerScript>())
+            if (spawnedObject.GetComponent<ChallengerScript>())
             {
-                gameObject.GetComponent<ChallengerScript>().SetChallengerInfo(nextSpawnChallengerInfo);
+                spawnedObject.GetComponent<ChallengerScript>().SetChallengerInfo(nextSpawnChallengerInfo);
             }
             // A challenger name overrides the prefix name, and the value is cleared so only one
             // spawn gets it. The uniqueName and replacedName settings below can still overwrite
             // it.
-            gameObject.name = nextSpawnChallengerInfo.initial1 + "" + nextSpawnChallengerInfo.initial2 + "" + nextSpawnChallengerInfo.initial3
+            spawnedObject.name = nextSpawnChallengerInfo.initial1 + "" + nextSpawnChallengerInfo.initial2 + "" + nextSpawnChallengerInfo.initial3
                 + " " + ChallengerScript.GetTitle(nextSpawnChallengerInfo.level) + " - LV " + nextSpawnChallengerInfo.level + "";
             
             nextSpawnChallengerInfo = null;
         }
 
-        MovementScript mover = gameObject.GetComponent<MovementScript>();
+        MovementScript mover = spawnedObject.GetComponent<MovementScript>();
 
-        PlayerControlledEnemy playerController = gameObject.GetComponent<PlayerControlledEnemy>();
+        PlayerControlledEnemy playerController = spawnedObject.GetComponent<PlayerControlledEnemy>();
         if (controller > 0 && playerController)
         {
             playerController.controllerNumber = controller;
@@ -252,7 +252,7 @@ public class SpawnPointScript : PathMover
         // is ignored.
         if (GetPath())
         {
-            gameObject.transform.position = transform.position;
+            spawnedObject.transform.position = transform.position;
             if (mover)
             {
                 mover.SetPath(GetPath(), GetPosition());
@@ -263,39 +263,39 @@ public class SpawnPointScript : PathMover
         }
         else
         {
-            gameObject.transform.position = spawnLoc;
-            gameObject.transform.rotation = transform.rotation;
+            spawnedObject.transform.position = spawnLoc;
+            spawnedObject.transform.rotation = transform.rotation;
         }
         if (mover)
         {
             mover.runUpToSpot = true;
         }
 
-        spawned.Add(gameObject);
+        spawned.Add(spawnedObject);
         if (uniqueName)
         {
             // Names are one per line. A trailing newline gives an empty last entry that can be
             // picked.
-            string[] firsts = firstNames.text.Split('\n');
-            string[] secs = secondNames.text.Split('\n');
-            gameObject.name = firsts[(int)(Random.value * firsts.Length)] + " " + secs[(int)(Random.value * secs.Length)];
+            string[] firstNameList = firstNames.text.Split('\n');
+            string[] secondNameList = secondNames.text.Split('\n');
+            spawnedObject.name = firstNameList[(int)(Random.value * firstNameList.Length)] + " " + secondNameList[(int)(Random.value * secondNameList.Length)];
         }
         else if (replacedName != string.Empty)
         {
-            gameObject.name = replacedName;
+            spawnedObject.name = replacedName;
         }
 
-        if (gameObject && gameObject.GetComponentInChildren<SwordFollowerScript>())
+        if (spawnedObject && spawnedObject.GetComponentInChildren<SwordFollowerScript>())
         {
-            gameObject.GetComponentInChildren<SwordFollowerScript>().fireBuffed = fireBuffSpawn || spawnItem.forceFireBuffSpawn;
-            gameObject.GetComponentInChildren<SwordFollowerScript>().extraFireBuffed = extraFireBuffSpawn || spawnItem.extraFireBuff;
+            spawnedObject.GetComponentInChildren<SwordFollowerScript>().fireBuffed = fireBuffSpawn || spawnItem.forceFireBuffSpawn;
+            spawnedObject.GetComponentInChildren<SwordFollowerScript>().extraFireBuffed = extraFireBuffSpawn || spawnItem.extraFireBuff;
         }
 
-        VoidChosenScript scr = gameObject.GetComponent<VoidChosenScript>();
+        VoidChosenScript voidChosen = spawnedObject.GetComponent<VoidChosenScript>();
 
         // Enemies with VoidChosenScript get the first live object from the playerSpawn spawners as
         // their player.
-        if (scr && playerSpawn.Length > 0)
+        if (voidChosen && playerSpawn.Length > 0)
         {
             GameObject found = null;
 
@@ -318,7 +318,7 @@ public class SpawnPointScript : PathMover
 
             if (found)
             {
-                scr.SetPlayer(found);
+                voidChosen.SetPlayer(found);
             }
         }
     }
@@ -613,8 +613,8 @@ public class SpawnPointScript : PathMover
             {
                 troops = GameObject.FindGameObjectWithTag("TroopsRemaining" + (controller == 1 ? "" : "Right")).GetComponent<SpriteText>();
             }
-            VoidChosenScript spButton = GetSpawnedObjects()[0].GetComponent<VoidChosenScript>();
-            if (spButton)
+            VoidChosenScript voidChosen = GetSpawnedObjects()[0].GetComponent<VoidChosenScript>();
+            if (voidChosen)
             {
                 foreach (Renderer r in troops.GetComponentsInChildren<Renderer>())
                 {
