@@ -33,7 +33,7 @@ public class EelCaveSkullExplode : BasicObjective {
 				// Resetting doneAt keeps the replacement from spawning again on later steps.
 				doneAt = Mathf.Infinity;
 				GameObject g = (GameObject) Instantiate(broken, skull.transform.position, skull.transform.rotation);
-				g.transform.transform.parent = transform;
+				g.transform.parent = transform;
 				g.transform.localScale = skull.transform.localScale;
 				foreach (Rigidbody r in g.GetComponentsInChildren<Rigidbody>()) {
 					// Explodes the broken skull's pieces from where the original skull stood.

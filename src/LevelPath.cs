@@ -37,11 +37,11 @@ public class LevelPath : MonoBehaviour {
 	/// Two nodes with pathIndex set are ordered by index, and any other pair by x position truncated
 	/// to whole units, so nodes less than one unit apart compare equal.
 	/// </summary>
-	int CompareControlPoints(PathNode leftMost, PathNode rightMost) {
-		if (leftMost.pathIndex > -1 && rightMost.pathIndex > -1) {
-			return leftMost.pathIndex - rightMost.pathIndex;
+	int CompareControlPoints(PathNode first, PathNode second) {
+		if (first.pathIndex > -1 && second.pathIndex > -1) {
+			return first.pathIndex - second.pathIndex;
 		} else {
-			return (int) (leftMost.transform.position.x - rightMost.transform.position.x);
+			return (int) (first.transform.position.x - second.transform.position.x);
 		}
 	}
 	/// <summary>

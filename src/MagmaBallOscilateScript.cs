@@ -5,10 +5,10 @@ public class MagmaBallOscilateScript : MonoBehaviour {
     void Start ()
     {
         // The four random phase offsets keep several balls out of step with one another.
-        off = new float[4];
+        phaseOffsets = new float[4];
         for (int i = 0; i < 4; i++)
         {
-            off[i] = Random.value;
+            phaseOffsets[i] = Random.value;
         }
         startTime = Time.time;
         randomRot = Random.value * 360;
@@ -29,20 +29,20 @@ public class MagmaBallOscilateScript : MonoBehaviour {
         }
 
         // The ends move between about 1.1 and 1.5 units from the center.
-        float near = -1.5f + Mathf.Abs(Mathf.Cos(Time.time * 5 + off[0])/2.5f);
-        float far = 1.5f - Mathf.Abs(Mathf.Cos(Time.time * 3 + off[1])/2.5f);
+        float near = -1.5f + Mathf.Abs(Mathf.Cos(Time.time * 5 + phaseOffsets[0])/2.5f);
+        float far = 1.5f - Mathf.Abs(Mathf.Cos(Time.time * 3 + phaseOffsets[1])/2.5f);
 
         render.SetPosition(0, Vector3.up * near);
         render.SetPosition(1, Vector3.up * far);
 
         // The width swings about 1/6 either side of 0.45.
-        float startThick = 0.45f + Mathf.Cos(Time.time * 6 + off[2])/6;
-        float endThick = 0.45f + Mathf.Sin(Time.time * 8 + off[3])/6;
+        float startThick = 0.45f + Mathf.Cos(Time.time * 6 + phaseOffsets[2])/6;
+        float endThick = 0.45f + Mathf.Sin(Time.time * 8 + phaseOffsets[3])/6;
 
         render.SetWidth(startThick, endThick);
 	}
 
-    private float[] off;
+    private float[] phaseOffsets;
 
     private float startTime;
 

@@ -49,9 +49,9 @@ public class MissionScript : PathNode {
 			Physics.gravity = gravity;
 		}
 		if (!allowCameraMove) {
-			MainPlayerCameraScript wtf = Camera.mainCamera.GetComponent<MainPlayerCameraScript>();
-			if (wtf) {
-				wtf.canMoveCamera = false;
+			MainPlayerCameraScript cameraScript = Camera.mainCamera.GetComponent<MainPlayerCameraScript>();
+			if (cameraScript) {
+				cameraScript.canMoveCamera = false;
 			}
 		}
 		started = true;

@@ -6,12 +6,12 @@ using UnityEngine;
 /// </summary>
 public class ParticleSystemFix : MonoBehaviour {
 
-	private Transform p;
+	private Transform formerParent;
 	private Vector3 localPos;
 	private Quaternion localRot;
 	
 	void Start () {
-		p = transform.parent;
+		formerParent = transform.parent;
 		localPos = transform.localPosition;
 		localRot = transform.localRotation;
 		transform.parent = null;
@@ -23,7 +23,7 @@ public class ParticleSystemFix : MonoBehaviour {
 	void Update () {
 		transform.position = Vector3.zero;
 		transform.position = Vector3.zero;
-		transform.position = p.transform.position;
-		transform.rotation = p.transform.rotation;
+		transform.position = formerParent.transform.position;
+		transform.rotation = formerParent.transform.rotation;
 	}
 }

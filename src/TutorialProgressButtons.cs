@@ -35,17 +35,17 @@ public class TutorialProgressButtons : MonoBehaviour {
        SetCompleted( 0, total );
     }
 
-    GameObject createButton( GameObject obj, int idx, int total )
+    GameObject createButton( GameObject prefab, int idx, int total )
     {
         // Integer halving centres odd counts exactly; with 4 dots x runs 2, 1, 0, -1 times
         // spacing, and dots run from positive x toward negative.
         float x = (total / 2 - idx) * spacing;
-        Vector3 off = new Vector3( x, 0, 0 );
-        GameObject button = (GameObject)GameObject.Instantiate( obj );
+        Vector3 position = new Vector3( x, 0, 0 );
+        GameObject button = (GameObject)GameObject.Instantiate( prefab );
         button.transform.parent = transform;
         button.transform.localScale = new Vector3( 1, 1, 1 );
         button.transform.localRotation = Quaternion.identity;
-        button.transform.localPosition = off;
+        button.transform.localPosition = position;
 
         return button;
     }

@@ -26,16 +26,16 @@ public class WaterFloatScript : UnityEngine.MonoBehaviour
 		if(other.rigidbody && !other.rigidbody.isKinematic){
 			// Lift factor: 1 at the collider's centre and 0 at one vertical extent away or more.
 			// For example, halfway out gives sqrt(0.5) ≈ 0.71.
-			float sqrt = UnityEngine.Mathf.Sqrt(UnityEngine.Mathf.Clamp(1.0f - (other.rigidbody.position - collider.bounds.center).magnitude / collider.bounds.extents.y, 0.0f, 1.0f)) ;
+			float lift = UnityEngine.Mathf.Sqrt(UnityEngine.Mathf.Clamp(1.0f - (other.rigidbody.position - collider.bounds.center).magnitude / collider.bounds.extents.y, 0.0f, 1.0f)) ;
 			// Per-frame damping. At 60 fps this keeps about 92% of the velocity each frame.
 			float floatScale = 1.0f - UnityEngine.Mathf.Max(UnityEngine.Time.deltaTime * 5.0f, 0.0f) ;
 			
 			other.rigidbody.velocity *= floatScale ;
 			
 			if(other.rigidbody.name == "root"){
-				other.rigidbody.AddForce(UnityEngine.Vector3.up * 5000.0f * sqrt * other.rigidbody.mass * UnityEngine.Time.deltaTime) ;
+				other.rigidbody.AddForce(UnityEngine.Vector3.up * 5000.0f * lift * other.rigidbody.mass * UnityEngine.Time.deltaTime) ;
 			}else{
-				other.rigidbody.AddForce(UnityEngine.Vector3.up * 500.0f * sqrt * other.rigidbody.mass * UnityEngine.Time.deltaTime) ;
+				other.rigidbody.AddForce(UnityEngine.Vector3.up * 500.0f * lift * other.rigidbody.mass * UnityEngine.Time.deltaTime) ;
 			}
 		}
 	}
