@@ -19,7 +19,7 @@ public class CinematicEndLevel : MonoBehaviour {
 	
 	public float startNextLevelAfter;
 	private float transitionAt = Mathf.Infinity;
-	private float knowRealTimeTransitionOn;
+	private float realTimeTransitionAt;
 	public float pauseAfter;
 	private float pauseAt = Mathf.Infinity;
 	public string nextScene;
@@ -63,7 +63,7 @@ public class CinematicEndLevel : MonoBehaviour {
 		
 		// Both clocks must pass: scaled time gives the slowed duration, real time guards against a
 		// near-zero timeSlow stalling the transition.
-		if (Time.time > transitionAt && Time.realtimeSinceStartup > knowRealTimeTransitionOn){
+		if (Time.time > transitionAt && Time.realtimeSinceStartup > realTimeTransitionAt){
 			PlayerPrefs.SetString("toLoad",nextScene);
 			Application.LoadLevel("loadingscene");
 		}
@@ -125,7 +125,7 @@ public class CinematicEndLevel : MonoBehaviour {
 		
 		// Scaled deadlines multiply by timeSlow, e.g. startNextLevelAfter 4 and timeSlow 0.25 give
 		// 1 scaled second, while the real-time guard stays 4 seconds.
-		knowRealTimeTransitionOn = Time.realtimeSinceStartup + startNextLevelAfter;
+		realTimeTransitionAt = Time.realtimeSinceStartup + startNextLevelAfter;
 		transitionAt = Time.time + startNextLevelAfter * timeSlow;
 		fadeInAt = Time.time + fadeInDelay * timeSlow;
 		

@@ -16,21 +16,21 @@ public class MaxCameraPosScript : MonoBehaviour {
 	}
 	
 	private void LateUpdate () {
-		Vector3 lastPos = toStop.transform.position;
+		Vector3 cameraPos = toStop.transform.position;
 		// dist is the room left before the camera would reach the limit, measured with the
 		// camera's starting offset from the player.
 		float dist = transform.position.x - (player.transform.position.x + cameraOffset.x);
 		if (dist < startEasingAt) {
 			if (dist <= 0) {
-				lastPos.x = transform.position.x;
+				cameraPos.x = transform.position.x;
 			} else {
 				// Normalised dist raised to easingPow. With startEasingAt 10, pow 2 and dist 5,
 				// the camera sits 2.5 short of the limit.
 				float diff = Mathf.Pow (dist / startEasingAt, easingPow) * startEasingAt;
-				lastPos.x = transform.position.x - diff;
+				cameraPos.x = transform.position.x - diff;
 			}
 			
-			toStop.transform.position = lastPos;
+			toStop.transform.position = cameraPos;
 		}
 	}
 }

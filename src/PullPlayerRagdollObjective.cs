@@ -12,7 +12,7 @@ public class PullPlayerRagdollObjective : BasicObjective {
 	public Rigidbody[] prePull;
 	public GameObject emissary;
 	
-	private RagdollScript player;
+	private RagdollScript playerRagdoll;
 	private bool achievedDistance;
 	private bool firstTime = true;
 	private float pullAt = Mathf.Infinity;
@@ -20,7 +20,7 @@ public class PullPlayerRagdollObjective : BasicObjective {
 	public override bool Completed () {
 		// The object must be active, because the first LateUpdate turns it off until something
 		// enables it again.
-		return player && player.torso && gameObject.active && achievedDistance;
+		return playerRagdoll && playerRagdoll.torso && gameObject.active && achievedDistance;
 	}
 	
 	private void FixedUpdate () {
@@ -28,25 +28,25 @@ public class PullPlayerRagdollObjective : BasicObjective {
 			if (pullAt == Mathf.Infinity) {
 				pullAt = Time.time + delayPull;
 			} else if (Time.time > pullAt && ply) {
-				if (!player && !ply.IsDead ()) {
+				if (!playerRagdoll && !ply.IsDead ()) {
 					ply.CancelOutro ();
 					// An infinite hit turns the player into a ragdoll. Clearing the player flag
 					// stops normal player handling of it.
-					player = ply.Hit (Mathf.Infinity, 0, 0);
-					player.player = false;
+					playerRagdoll = ply.Hit (Mathf.Infinity, 0, 0);
+					playerRagdoll.player = false;
 				}
-				if (player && player.torso) {
-					Vector3 desiredDir = pointToApproach.transform.position - player.torso.rigidbody.position;
+				if (playerRagdoll && playerRagdoll.torso) {
+					Vector3 desiredDir = pointToApproach.transform.position - playerRagdoll.torso.rigidbody.position;
 					// Steers the body to cover desiredDir within a couple of steps. The force is
 					// capped at 50 per unit of mass and the speed at 15.
-					Vector3 desiredVelocity = 2 * desiredDir / Time.deltaTime - player.torso.rigidbody.velocity;
-					Vector3 deltaVelocity = (desiredVelocity - player.torso.rigidbody.velocity) / Time.deltaTime / 2;
+					Vector3 desiredVelocity = 2 * desiredDir / Time.deltaTime - playerRagdoll.torso.rigidbody.velocity;
+					Vector3 deltaVelocity = (desiredVelocity - playerRagdoll.torso.rigidbody.velocity) / Time.deltaTime / 2;
 					float force = Mathf.Min (deltaVelocity.magnitude, 50);
 					if (desiredDir.magnitude < distanceToActivate) {
 						achievedDistance = true;
 					}
-					player.torso.AddForce (player.torso.mass * deltaVelocity.normalized * force);
-					player.torso.velocity = player.torso.velocity.normalized * Mathf.Min (player.torso.velocity.magnitude, 15);
+					playerRagdoll.torso.AddForce (playerRagdoll.torso.mass * deltaVelocity.normalized * force);
+					playerRagdoll.torso.velocity = playerRagdoll.torso.velocity.normalized * Mathf.Min (playerRagdoll.torso.velocity.magnitude, 15);
 				}
 			}
 			if (pullAt != Mathf.Infinity) {

@@ -13,7 +13,7 @@ public class TimeSlowManager : MonoBehaviour {
 		private int levelType = 0;
 		private bool gameStarted = false;
 		private bool gameOver = false;
-		private float ts = 1.0f;
+		private float timeScale = 1.0f;
 		private bool paused = false;
 		private bool locked = false;
 		
@@ -27,8 +27,8 @@ public class TimeSlowManager : MonoBehaviour {
 			gameOver = true;
 		}
 		
-		public void SetLevelType (int l) {
-			levelType = l;
+		public void SetLevelType (int type) {
+			levelType = type;
 		}
 		
 		public int GetLevelType () {
@@ -48,16 +48,16 @@ public class TimeSlowManager : MonoBehaviour {
 		/// </summary>
 		public void SetSpeed (float speed) {
 			if (!locked) {
-				ts = speed;
+				timeScale = speed;
 			}
 		}
 		
 		public void Continue () {
 			paused = false;
-			Time.timeScale = ts;
+			Time.timeScale = timeScale;
 			// Physics step scales with time scale, so slow motion keeps the same number of physics
 			// steps per real second.
-			Time.fixedDeltaTime = ts * physicsInterpolation;
+			Time.fixedDeltaTime = timeScale * physicsInterpolation;
 		}
 		
 		public void Pause () {
@@ -83,17 +83,17 @@ public class TimeSlowManager : MonoBehaviour {
 		/// </summary>
 		public void Reset () {
 			if (!locked) {
-				ts = 1.0f;
+				timeScale = 1.0f;
 				paused = false;
-				Time.timeScale = ts;
-				Time.fixedDeltaTime = ts * physicsInterpolation;
+				Time.timeScale = timeScale;
+				Time.fixedDeltaTime = timeScale * physicsInterpolation;
 			}
 		}
 		
 		public void Update () {
 			if (!paused) {
-				Time.timeScale = ts;
-				Time.fixedDeltaTime = ts * physicsInterpolation;
+				Time.timeScale = timeScale;
+				Time.fixedDeltaTime = timeScale * physicsInterpolation;
 			}
 		}
 	}
