@@ -59,9 +59,9 @@ public class CinematicRun : MonoBehaviour {
 		// dieAfter counts from Start, and zero or negative disables the death.
 		if (dieAfter > 0 && Time.time > dieAfter) {
 			// die
-			RagdollScript result = GetComponent<HealthScript>().Hit(1000, 0, -1);
-			Destroy(result.audio);
-			result.torso.AddForce(new Vector3(-(Random.value - 0.2f), Random.value + 1, (Random.value - .5f)) * dieStrength);
+			RagdollScript ragdoll = GetComponent<HealthScript>().Hit(1000, 0, -1);
+			Destroy(ragdoll.audio);
+			ragdoll.torso.AddForce(new Vector3(-(Random.value - 0.2f), Random.value + 1, (Random.value - .5f)) * dieStrength);
 			this.enabled = false;
 		}
 		

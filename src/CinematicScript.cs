@@ -22,9 +22,9 @@ public class CinematicScript : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		float deltaTime = Time.time - startTime;
+		float elapsed = Time.time - startTime;
 			
-		if (deltaTime >= animationTime) {
+		if (elapsed >= animationTime) {
 			Done();	
 		}
 	}

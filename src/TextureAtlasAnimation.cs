@@ -30,8 +30,8 @@ public class TextureAtlasAnimation : MonoBehaviour {
     public bool playOnce;
 
     public void PlayOnce() { PlayOnce(false); }
-    public void PlayOnce(bool randoff) {
-        if (randoff) {
+    public void PlayOnce(bool randomOffset) {
+        if (randomOffset) {
             // The random offset is drawn only once, so later replays keep the same start frame.
             if (offset == 0)
                 offset = Random.Range(0, numFrames); 

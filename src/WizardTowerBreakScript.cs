@@ -63,10 +63,10 @@ public class WizardTowerBreakScript : DeathListener {
 		if (!hascreature) {
 			// Only the first spawned object with health is tracked, and this object is registered
 			// for its death.
-			foreach (GameObject spawns in toDeplete.GetSpawnedObjects()) {
-				if (spawns.GetComponent<HealthScript>()) {
-					spawns.GetComponent<HealthScript>().AddDeathListener(this);
-					creature = spawns;
+			foreach (GameObject spawn in toDeplete.GetSpawnedObjects()) {
+				if (spawn.GetComponent<HealthScript>()) {
+					spawn.GetComponent<HealthScript>().AddDeathListener(this);
+					creature = spawn;
 					hascreature = true;
 					break;
 				}
