@@ -21,10 +21,10 @@ public class AnimationChooser : MonoBehaviour {
     // atTime must be ascending and at least as long as toPlay; at most one cue fires per frame, so
     // cues that are due together play on successive frames.
     if (Time.time - startTime > atTime[current]) {
-      // The name "Ragdoll" is special: it switches the body to state 5 instead of playing a clip
-      // by that name.
+      // The name "Ragdoll" is special: it switches the body to the ragdoll state instead of
+      // playing a clip by that name.
       if (toPlay[current] == "Ragdoll")
-	body.StartNewAnimation(5);
+	body.StartNewAnimation(UpperBodyPhysics.RAGDOLL);
       else {
 	body.animation.Stop();
 	body.animation.Play(toPlay[current]);

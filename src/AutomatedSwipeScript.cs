@@ -62,7 +62,7 @@ public class AutomatedSwipeScript : MonoBehaviour
 			if (tricky)
 			{
 				numTricksy++;
-				swipes.StartNewAnimation(2);
+				swipes.StartNewAnimation(UpperBodyPhysics.SLIDEBACK);
 				endTricksy = Time.time + Random.value * .125f + .25f;
 			}
 			else
@@ -70,23 +70,23 @@ public class AutomatedSwipeScript : MonoBehaviour
 				// Any non-tricky swipe resets the chain count.
 				numTricksy = 0;
 				if (isMinion)
-					swipes.StartNewAnimation(6, telegraph);
+					swipes.StartNewAnimation(UpperBodyPhysics.STAB, telegraph);
 				else if (Time.time < defensiveUntil)
 				{
-					// While defensive the spin chance is 5% and swipe 3 is picked only 5% of the
-					// time.
+					// While defensive the spin chance is 5% and the down swipe is picked only 5% of
+					// the time.
 					if (canSpin && Random.value < .05f)
-						swipes.StartNewAnimation(7);
+						swipes.StartNewAnimation(UpperBodyPhysics.SWIPEHORIZONTAL);
 					else
-						swipes.StartNewAnimation(Random.value > .95f ? 3 : 4, telegraph);
+						swipes.StartNewAnimation(Random.value > .95f ? UpperBodyPhysics.SWIPEDOWN : UpperBodyPhysics.SWIPEUP, telegraph);
 				}
 				else
 				{
-					// Otherwise spin is 20% and swipes 3 and 4 are even odds.
+					// Otherwise spin is 20% and the down and up swipes are even odds.
 					if (canSpin && Random.value < .2f)
-						swipes.StartNewAnimation(7);
+						swipes.StartNewAnimation(UpperBodyPhysics.SWIPEHORIZONTAL);
 					else
-						swipes.StartNewAnimation(Random.value > .5f ? 3 : 4, telegraph);
+						swipes.StartNewAnimation(Random.value > .5f ? UpperBodyPhysics.SWIPEDOWN : UpperBodyPhysics.SWIPEUP, telegraph);
 				}
 			}
 		}

@@ -41,7 +41,7 @@ public class DefensiveShieldScript : MonoBehaviour {
                 if (hs.ubp)
                 {
                     lastHitSwipe = sword.GetSwipeID();
-                    hs.ubp.StartNewAnimation(5, 0.5f);
+                    hs.ubp.StartNewAnimation(UpperBodyPhysics.RAGDOLL, 0.5f);
                     strength--;
                     foreach (Rigidbody r in parts)
                     {

@@ -55,7 +55,7 @@ public class PhysicalHurtObject : MonoBehaviour {
 			}
 			else {
 				//apply a small force since we don't actually kill them
-				other.GetComponentInChildren<UpperBodyPhysics>().StartNewAnimation(5, 1f, true);
+				other.GetComponentInChildren<UpperBodyPhysics>().StartNewAnimation(UpperBodyPhysics.RAGDOLL, 1f, true);
 			}
 		}
 	}

@@ -82,7 +82,7 @@ public class PlayerControlledEnemy : MonoBehaviour {
             }
         }
         UpperBodyPhysics ubp = GetComponentInChildren<UpperBodyPhysics>();
-        if (ubp != (UpperBodyPhysics) null) {
+        if (ubp != null) {
             float x = Input.GetAxis("HorizontalController" + controllerNumber);
             float y = Input.GetAxis("VerticalController" + controllerNumber);
 
@@ -91,14 +91,13 @@ public class PlayerControlledEnemy : MonoBehaviour {
                 // back under 0.25 before the next one.
                 if (y > 0.65f) {
                     if (canUp) {
-                        // Up starts animation 4 and down starts 3; left blocks with 2 and right
-                        // spins with 7.
-                        ubp.StartNewAnimation(4);
+                        // Up swipes up and down swipes down; left blocks and right spins.
+                        ubp.StartNewAnimation(WeaponAnimType.UP);
                     }
                     resetVert = false;
                 } else if (y < -0.65f) {
                     if (canDown) {
-                        ubp.StartNewAnimation(3);
+                        ubp.StartNewAnimation(WeaponAnimType.DOWN);
                     }
                     resetVert = false;
                 }
@@ -112,12 +111,12 @@ public class PlayerControlledEnemy : MonoBehaviour {
             if (resetHoriz) {
                 if (x < -0.65f) {
                     if (canBlock) {
-                        ubp.StartNewAnimation(2);
+                        ubp.StartNewAnimation(WeaponAnimType.BLOCK);
                     }
                     resetHoriz = false;
                 } else if (x > 0.65f) {
                     if (canSpin) {
-                        ubp.StartNewAnimation(7);
+                        ubp.StartNewAnimation(WeaponAnimType.SPIN);
                     }
                     resetHoriz = false;
                 }

@@ -239,7 +239,7 @@ public class PlayerScript : DeathListener
                     mr.enabled = false;
             }
             body.enabled = false;
-            GetComponentInChildren<UpperBodyPhysics>().StartNewAnimation(8);
+            GetComponentInChildren<UpperBodyPhysics>().StartNewAnimation(UpperBodyPhysics.START_ANIM);
         }
 
         init = false;

@@ -30,9 +30,9 @@ public class SableKingScript : MonoBehaviour {
 
         if (Time.time > orbAt) {
             orbAt = Mathf.Infinity;
-            // An orb is fired only if the casting animation 9 is still playing, so being
-            // interrupted cancels the shot.
-            if (ubp.GetAnimation() == 9) {
+            // An orb is fired only if the casting animation, the sword point, is still playing, so
+            // being interrupted cancels the shot.
+            if (ubp.GetAnimation() == UpperBodyPhysics.SWORD_POINT) {
                 SableKingOrbScript o = Instantiate(orb, spawnPosition.position, Quaternion.identity) as SableKingOrbScript;
                 foreach (Collider c in sfs.GetComponentsInChildren<Collider>()) {
                     if (c && c.enabled) {
@@ -45,15 +45,15 @@ public class SableKingScript : MonoBehaviour {
         } else if (Time.time > pointAt) {
             pointAt = Mathf.Infinity;
             orbAt = Time.time + 0.5f;
-            ubp.StartNewAnimation(9);
+            ubp.StartNewAnimation(UpperBodyPhysics.SWORD_POINT);
         } else if (pointAt < Mathf.Infinity) {
             cam.transform.localPosition = Vector3.Slerp(cam.transform.localPosition, moveCameraTo, Time.deltaTime * 5);
         } else if (orbAt == Mathf.Infinity) {
             cam.transform.localPosition = Vector3.Slerp(cam.transform.localPosition, Vector3.zero, Time.deltaTime * 2);
         }
-        // Counters the player's animation 7 once per swipe, shortly after it passes 44% of its
-        // length.
-        if (ubp.GetAnimation() == 7 && lastShot != swipe && ubp.GetAnimationTime() > 0.44) {
+        // Counters the player's horizontal swipe once per swipe, shortly after it passes 44% of
+        // its length.
+        if (ubp.GetAnimation() == UpperBodyPhysics.SWIPEHORIZONTAL && lastShot != swipe && ubp.GetAnimationTime() > 0.44) {
     	    lastShot = swipe;
             player.SetVelocity(-10);
             pointAt = Time.time + 0.5f;

@@ -39,7 +39,7 @@ public class ShieldScript : MonoBehaviour {
             mainPiece.rigidbody.isKinematic = false;
             // At zero health, every piece is loosened and the owner staggers for longer before the
             // shield is destroyed after 4 seconds.
-            owner.bodyRig.StartNewAnimation(5, 0.75f, true);
+            owner.bodyRig.StartNewAnimation(UpperBodyPhysics.RAGDOLL, 0.75f, true);
             owner.bodyRig.movement.SetVelocity(-5);
             Destroy(gameObject,4);
             return false;
@@ -55,7 +55,7 @@ public class ShieldScript : MonoBehaviour {
             unbrokenPieces.RemoveAt(id);
             breakablePieces[pieceId].transform.parent = null;
             breakablePieces[pieceId].rigidbody.isKinematic = false;
-            owner.bodyRig.StartNewAnimation(5, 0.35f, true);
+            owner.bodyRig.StartNewAnimation(UpperBodyPhysics.RAGDOLL, 0.35f, true);
             owner.bodyRig.movement.SetVelocity(-5);
             return true;
         }

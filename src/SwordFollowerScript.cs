@@ -354,14 +354,14 @@ public class SwordFollowerScript : MonoBehaviour {
 	private void OnCollisionEnter (Collision collision) {
 		SwordFollowerScript otherSword = SwordDescription.GetSwordHolderFromCollider(collision.collider);
 		bool alreadyParried = false;
-		// Only a swing without strength gets knocked into recoil animation 5, and only on an
+		// Only a swing without strength gets knocked into the ragdoll recoil, and only on an
 		// impact harder than 4 against a moving or unknown blade.
 		if (strength <= 0 && bodyRig && IsSwiping() && !bodyRig.IsSmoothingAnimation()) {
 			if (collision.impactForceSum.magnitude > 4) {
 				// When knocked back here, grind parry below is skipped and this swipe is no longer
 				// marked parried.
 				if (!otherSword || otherSword.GetState() != STOPPED) {
-					bodyRig.StartNewAnimation(5, 0.5f);
+					bodyRig.StartNewAnimation(UpperBodyPhysics.RAGDOLL, 0.5f);
 					swipeParried = -1;
 					alreadyParried = true;
 				}

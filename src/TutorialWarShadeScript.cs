@@ -24,34 +24,34 @@ public class TutorialWarShadeScript : MonoBehaviour {
 			case TutorialScript.DOWN:
 				break;
 			case TutorialScript.UP:
-				if (playerAnim > 1 && playerAnim != 4) {
+				if (playerAnim > UpperBodyPhysics.RUN && playerAnim != UpperBodyPhysics.SWIPEUP) {
 					GetComponentInChildren<SwordFollowerScript>().ParrySwipe((player.GetComponentInChildren<SwordFollowerScript>().GetSwipeID()));
 					// Hit reaction restarts at most every 0.25s so continuous parries do not
 					// restart it each physics step.
 					if (Time.time > invincible) {
 						invincible = Time.time + 0.25f;
-						ourBody.StartNewAnimation(2);
+						ourBody.StartNewAnimation(UpperBodyPhysics.SLIDEBACK);
 					}
 				}
 				break;
 			case TutorialScript.SPIN:
-				if (playerAnim > 1 && playerAnim != 7) {
+				if (playerAnim > UpperBodyPhysics.RUN && playerAnim != UpperBodyPhysics.SWIPEHORIZONTAL) {
 					GetComponentInChildren<SwordFollowerScript>().ParrySwipe((player.GetComponentInChildren<SwordFollowerScript>().GetSwipeID()));
 					if (Time.time > invincible) {
 						invincible = Time.time + 0.25f;
-						ourBody.StartNewAnimation(2);
+						ourBody.StartNewAnimation(UpperBodyPhysics.SLIDEBACK);
 					}
 				}
 				break;
 			case TutorialScript.BLOCK:
-				if (playerAnim > 1 && playerAnim != 2 && playerAnim != 5) {
+				if (playerAnim > UpperBodyPhysics.RUN && playerAnim != UpperBodyPhysics.SLIDEBACK && playerAnim != UpperBodyPhysics.RAGDOLL) {
 					GetComponentInChildren<SwordFollowerScript>().ParrySwipe((player.GetComponentInChildren<SwordFollowerScript>().GetSwipeID()));
 					if (Time.time > invincible) {
 						invincible = Time.time + 0.25f;
-						ourBody.StartNewAnimation(2);
+						ourBody.StartNewAnimation(UpperBodyPhysics.SLIDEBACK);
 					}
-				} else if ((player.transform.position - transform.position).magnitude < 6f && ourBody.GetAnimation() != 3) {
-					ourBody.StartNewAnimation(3);
+				} else if ((player.transform.position - transform.position).magnitude < 6f && ourBody.GetAnimation() != UpperBodyPhysics.SWIPEDOWN) {
+					ourBody.StartNewAnimation(UpperBodyPhysics.SWIPEDOWN);
 				}
 				break;
 			default:

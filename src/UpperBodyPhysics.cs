@@ -120,26 +120,26 @@ public class UpperBodyPhysics : MonoBehaviour {
 		// and timing, so either index plays the allowed swipe.
 		if (!canSwipeUp) {
 			//change the speed of slash down
-			animSpeeds[3] = 0.2f;
-			animAcc[3] = 0.4f;
-			animVelo[3] = 0.0001f;
+			animSpeeds[SWIPEDOWN] = 0.2f;
+			animAcc[SWIPEDOWN] = 0.4f;
+			animVelo[SWIPEDOWN] = 0.0001f;
 			
-			anims[4] = anims[3];
-			animSpeeds[4] = animSpeeds[3];
-			animVelo[4] = animVelo[3];
-			animAcc[4] = animAcc[3];
-			swordDamage[4] = swordDamage[3];
+			anims[SWIPEUP] = anims[SWIPEDOWN];
+			animSpeeds[SWIPEUP] = animSpeeds[SWIPEDOWN];
+			animVelo[SWIPEUP] = animVelo[SWIPEDOWN];
+			animAcc[SWIPEUP] = animAcc[SWIPEDOWN];
+			swordDamage[SWIPEUP] = swordDamage[SWIPEDOWN];
 		} else if (!canSwipeDown) {
 			//change the speed of slash down
-			animSpeeds[4] = 0.8f;
-			animAcc[4] = 0.4f;
-			animVelo[4] = 0.001f;
+			animSpeeds[SWIPEUP] = 0.8f;
+			animAcc[SWIPEUP] = 0.4f;
+			animVelo[SWIPEUP] = 0.001f;
 			
-			anims[3] = anims[4];
-			animSpeeds[3] = animSpeeds[4];
-			animVelo[3] = animVelo[4];
-			animAcc[3] = animAcc[4];
-			swordDamage[3] = swordDamage[4];
+			anims[SWIPEDOWN] = anims[SWIPEUP];
+			animSpeeds[SWIPEDOWN] = animSpeeds[SWIPEUP];
+			animVelo[SWIPEDOWN] = animVelo[SWIPEUP];
+			animAcc[SWIPEDOWN] = animAcc[SWIPEUP];
+			swordDamage[SWIPEDOWN] = swordDamage[SWIPEUP];
 		}
 		torso = transform.Find ("Armann_SKEL_group/origin/root").rigidbody;
 		torso.isKinematic = true;

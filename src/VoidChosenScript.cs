@@ -66,7 +66,7 @@ public class VoidChosenScript : MonoBehaviour {
 			this.player = player;
 			// Player is pushed back and put into a set animation while the entrance plays.
 			player.GetComponent<MovementScript>().SetVelocity(-10);
-			player.GetComponentInChildren<UpperBodyPhysics>().StartNewAnimation(5, 2, true);
+			player.GetComponentInChildren<UpperBodyPhysics>().StartNewAnimation(UpperBodyPhysics.RAGDOLL, 2, true);
 		}
 		// Void effect is placed 12 units behind the enemy in its own frame and 4 more along world
 		// back.
@@ -89,7 +89,7 @@ public class VoidChosenScript : MonoBehaviour {
 	public void SetPlayer(GameObject ply) {
 		this.player = ply;
 		player.GetComponent<MovementScript>().SetVelocity(-10);
-		player.GetComponentInChildren<UpperBodyPhysics>().StartNewAnimation(5, 2, true);
+		player.GetComponentInChildren<UpperBodyPhysics>().StartNewAnimation(UpperBodyPhysics.RAGDOLL, 2, true);
 	}
 	private float chantAt = float.PositiveInfinity;
 

@@ -1,6 +1,6 @@
 /// <summary>
 /// The player's strikes as UpperBodyPhysics animations: the same stick mapping that
-/// PlayerControlledEnemy writes as 4, 3, 2 and 7.
+/// PlayerControlledEnemy uses.
 /// </summary>
 public static class WeaponAnimType {
 	public const int UP = UpperBodyPhysics.SWIPEUP;
