@@ -3,7 +3,7 @@ using Prime31;
 
 /// <summary>
 /// Drives the player's appear intro, the end-of-level outro with its currency award, and the head
-/// toss on swipe-type-4 kills.
+/// toss on upward-swipe kills.
 /// </summary>
 public class PlayerScript : DeathListener
 {
@@ -248,9 +248,9 @@ public class PlayerScript : DeathListener
     public override void OnBeingDead(RagdollScript being, int swipeType, string name)
     {
         SwordFollowerScript sword = GetComponentInChildren<SwordFollowerScript>();
-        // Swipe type 4 tosses the head of a dying enemy, except ragdolls carrying
+        // An upward swipe tosses the head of a dying enemy, except ragdolls carrying
         // VoidChosenRagdollScript.
-        if (swipeType == 4 && being && !being.gameObject.GetComponent<VoidChosenRagdollScript>())
+        if (swipeType == UpperBodyPhysics.SWIPEUP && being && !being.gameObject.GetComponent<VoidChosenRagdollScript>())
         {
             bool allow = true;
             if (allow)

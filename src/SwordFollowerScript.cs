@@ -471,9 +471,9 @@ public class SwordFollowerScript : MonoBehaviour {
 	
 	public void Hit (HealthScript toHit, bool otherDefending, int swipeType) {
 		if (!otherDefending) {
-			// A player's swipe type 3 also adds bleeding totalling half the sword's damage over 3
+			// A player's downward swipe also adds bleeding totalling half the sword's damage over 3
 			// parts.
-			if (swipeType == 3 && isPlayer) {
+			if (swipeType == UpperBodyPhysics.SWIPEDOWN && isPlayer) {
 				toHit.Bleed(sword.damage * .5f / 3, 3);
 			}
 			toHit.Hit(sword.damage, owner.GetComponent<HealthScript>().enemyType, swipeType);

@@ -52,7 +52,7 @@ public class SwordTriggerScript : MonoBehaviour {
     }
     weaponName = weaponPrefab;
 
-    swipeState = 0;
+    swipeState = AT_REST;
 
     // Any previous weapon is destroyed first. The prefab is loaded from Resources by name and must
     // have a SwordInfo and a rigidbody.

@@ -44,7 +44,7 @@ public class VoidChosenRagdollScript : MonoBehaviour {
 			TimeSlowManager.GetTimeSlowManager().Reset();
 		}else if (state == 1 && Time.time > startedAt + 0.5f) {
 			//add players health
-			if (TimeSlowManager.GetTimeSlowManager().GetLevelType() == 1) {
+			if (TimeSlowManager.GetTimeSlowManager().GetLevelType() == TimeSlowManager.SURIVIVAL_MODE) {
 				GameObject player = GameObject.FindGameObjectWithTag("Player");
 				if (player) {
 					player.GetComponent<HealthScript>().AddHealth(10);

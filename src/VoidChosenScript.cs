@@ -80,8 +80,8 @@ public class VoidChosenScript : MonoBehaviour {
 			panel.BringIn();
 		}
 
-		if (addToProclaim && TimeSlowManager.GetTimeSlowManager().GetLevelType() == 1) {
-			// In level type 1 the survival-mode script is told when this enemy dies.
+		if (addToProclaim && TimeSlowManager.GetTimeSlowManager().GetLevelType() == TimeSlowManager.SURIVIVAL_MODE) {
+			// In survival mode the survival-mode script is told when this enemy dies.
 			GetComponent<HealthScript>().AddDeathListener(FindObjectOfType(typeof(SetSurvivalModeScript)) as SetSurvivalModeScript);
 		}
 	}
