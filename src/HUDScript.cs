@@ -32,7 +32,7 @@ public class HUDScript : MonoBehaviour {
 			float dist = (o.transform.position - transform.position).magnitude;
 			if(dist < closestDistance) {
 				closestDistance = dist;
-				closestEnemy = o as HealthScript;
+				closestEnemy = o;
 			}
 		}
 		return closestEnemy;

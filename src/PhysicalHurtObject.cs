@@ -49,7 +49,7 @@ public class PhysicalHurtObject : MonoBehaviour {
 					CharacterSpeedTrails[] trails = rs.torso.rigidbody.GetComponentsInChildren<CharacterSpeedTrails>();
 
                     for(int i = 0; i < trails.Length; i++) {
-						((CharacterSpeedTrails)trails[i]).SetMaterial(null);
+						trails[i].SetMaterial(null);
 					}
 				}	
 			}

@@ -205,8 +205,8 @@ public class PlayerScript : DeathListener
 
                     foreach (Transform t in body.bones)
                     {
-                        GameObject GO = (GameObject)Instantiate(appearEmitter, t.position, Quaternion.identity);
-                        GO.transform.parent = appear.transform;
+                        GameObject emitter = (GameObject)Instantiate(appearEmitter, t.position, Quaternion.identity);
+                        emitter.transform.parent = appear.transform;
                     }
 
                     Destroy(appear, 5f);
@@ -252,23 +252,19 @@ public class PlayerScript : DeathListener
         // VoidChosenRagdollScript.
         if (swipeType == UpperBodyPhysics.SWIPEUP && being && !being.gameObject.GetComponent<VoidChosenRagdollScript>())
         {
-            bool allow = true;
-            if (allow)
-            {
-                being.headForce = Vector3.zero;
-                being.headTorque = Vector3.zero;
-            }
+            being.headForce = Vector3.zero;
+            being.headTorque = Vector3.zero;
             RagdollTossHurtEnemyScript toss = being.GetComponent<RagdollTossHurtEnemyScript>();
             foreach (Rigidbody rb in being.torso.gameObject.GetComponentsInChildren<Rigidbody>())
             {
                 if (rb.isKinematic)
                     continue;
                 // Moving colliders to "NoWeapon" keeps the falling body from being struck again.
-                if (allow && rb.collider)
+                if (rb.collider)
                     rb.gameObject.layer = LayerMask.NameToLayer("NoWeapon");
                 if (rb.name == "head")
                 {
-                    if (toss && allow)
+                    if (toss)
                         rb.AddForce(toss.force + 1000f * new Vector3(Random.value - 0.5f, Random.value - 0.5f, Random.value - 0.5f));
                     else
                         rb.AddForce(new Vector3(8000f, 4000f, -3000f));
