@@ -130,11 +130,11 @@ public class ChallengerScript : DeathListener {
 		if ( setTransformName ) {
 			transform.name = nameStr;
 		}
-		foreach ( SpriteText toSet in setName ) {
-			toSet.text = nameStr;
+		foreach ( SpriteText label in setName ) {
+			label.text = nameStr;
 		}
-		foreach ( SpriteText toSet in setLevel ) {
-			toSet.text = "Level " + info.level;
+		foreach ( SpriteText label in setLevel ) {
+			label.text = "Level " + info.level;
 		}
 
 		if ( healthBarScale ) {

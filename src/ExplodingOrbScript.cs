@@ -44,7 +44,7 @@ public class ExplodingOrbScript : ReleaseOnKill
 		}
 		
 		// Compared squared, so the threshold of 3 is a distance of about 1.73 units.
-		float dist2 = (player.transform.position - transform.position).sqrMagnitude;
+		float sqrDist = (player.transform.position - transform.position).sqrMagnitude;
 		// No parent means the orb has been released and now flies on its own.
 		if(transform.parent == null)
 		{	
@@ -69,7 +69,7 @@ public class ExplodingOrbScript : ReleaseOnKill
 			rigidbody.MovePosition(rigidbody.position + transform.TransformDirection(Vector3.back) * velocity * Time.deltaTime );
 			
 		}
-		else if(Time.time - lastExplodeAt > 1.0f && dist2 < 3)
+		else if(Time.time - lastExplodeAt > 1.0f && sqrDist < 3)
 		{
 			lastExplodeAt = Time.time;
 			Camera.mainCamera.GetComponent<CameraShake>().Shake(0.5f, 1);

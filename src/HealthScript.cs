@@ -246,12 +246,12 @@ public class HealthScript : MonoBehaviour {
 
         if (gashPieces.Length > 0 && plySword)
         {
-            float dm = plySword.sword.damage;
+            float damage = plySword.sword.damage;
             for (int i = 0; i < gashPieces.Length; i++)
             {
                 // Piece i shows once health has dropped to i sword hits or fewer; with damage 10
                 // and health 25, pieces 0 to 2 show.
-                gashPieces[i].SetActiveRecursively(health <= dm * i);
+                gashPieces[i].SetActiveRecursively(health <= damage * i);
             }
         }
 
@@ -426,13 +426,13 @@ public class HealthScript : MonoBehaviour {
             lastHurtSwipe[sword] = sword.GetSwipeID();
 
 
-            SwordFollowerScript this_sword = this.sword;
+            SwordFollowerScript ownSword = this.sword;
             // When this fighter has already parried the swipe, no damage is dealt.
-            if (!this_sword || (this_sword && !this_sword.SwipeParried(sword.GetSwipeID())))
+            if (!ownSword || (ownSword && !ownSword.SwipeParried(sword.GetSwipeID())))
             {
                 if (sword.IsSwiping())
                 {
-                    bool parried = this_sword && this_sword.IsDefending();
+                    bool parried = ownSword && ownSword.IsDefending();
 
                     // Enemies parry only in the middle 20% to 80% of their defending animation.
                     if (!player && ubp)
@@ -457,14 +457,14 @@ public class HealthScript : MonoBehaviour {
 
     private void OnTriggerStay(Collider other)
     {
-            SwordFollowerScript score = SwordDescription.GetSwordHolderFromCollider(other);
-            if (score && score.owner && score.owner != gameObject)
+            SwordFollowerScript otherSword = SwordDescription.GetSwordHolderFromCollider(other);
+            if (otherSword && otherSword.owner && otherSword.owner != gameObject)
             {
-                if (movement && score.owner && score.owner.GetComponent<MovementScript>())
+                if (movement && otherSword.owner && otherSword.owner.GetComponent<MovementScript>())
             {
                     // Pushes this fighter back, opposite to the touching fighter's velocity plus
                     // 2.
-                    movement.SetVelocity(-(score.owner.GetComponent<MovementScript>().GetVelocity() + 2f));
+                    movement.SetVelocity(-(otherSword.owner.GetComponent<MovementScript>().GetVelocity() + 2f));
             }
         }
     }
@@ -764,8 +764,8 @@ public class HealthScript : MonoBehaviour {
 
         if (GameObject.FindGameObjectWithTag("Player"))
         {
-            HealthBarScript hps = GameObject.FindGameObjectWithTag("Player").GetComponent<HUDComponents>().enemyBar;
-            hps.BreakPiece(0f, 0f);
+            HealthBarScript bar = GameObject.FindGameObjectWithTag("Player").GetComponent<HUDComponents>().enemyBar;
+            bar.BreakPiece(0f, 0f);
         }
 
         // Every remaining armor piece flies off on death.
@@ -823,23 +823,23 @@ public class HealthScript : MonoBehaviour {
                 }
             }
 
-            RagdollScript team = onDeath.GetComponent<RagdollScript>();
+            RagdollScript spawnedRagdoll = onDeath.GetComponent<RagdollScript>();
 
-            team.headForce = deathForceOnHead * UnityEngine.Random.value;
-            team.deathSound = hitClip;
-            team.hurtEmitter = hurtEmitter;
+            spawnedRagdoll.headForce = deathForceOnHead * UnityEngine.Random.value;
+            spawnedRagdoll.deathSound = hitClip;
+            spawnedRagdoll.hurtEmitter = hurtEmitter;
             GameObject ply = GameObject.FindGameObjectWithTag("Player");
             if (!voidChosen && ply && ply.GetComponentInChildren<SwordFollowerScript>() && ply.GetComponentInChildren<SwordFollowerScript>().sword.killDisappearImmediately)
-                team.lifeTime = 0f;
+                spawnedRagdoll.lifeTime = 0f;
             else
-                team.lifeTime = performance ? performance.ragdollTime : 4f;
+                spawnedRagdoll.lifeTime = performance ? performance.ragdollTime : 4f;
 
-            CharacterSpeedTrails speed = GetComponentInChildren<CharacterSpeedTrails>();
-            if (speed && speed.IsEnabled())
+            CharacterSpeedTrails trails = GetComponentInChildren<CharacterSpeedTrails>();
+            if (trails && trails.IsEnabled())
             {
-                foreach (CharacterSpeedTrails spee in team.torso.GetComponentsInChildren<CharacterSpeedTrails>())
+                foreach (CharacterSpeedTrails ragdollTrails in spawnedRagdoll.torso.GetComponentsInChildren<CharacterSpeedTrails>())
                 {
-                    spee.SetMaterial(speed.GetMaterial());
+                    ragdollTrails.SetMaterial(trails.GetMaterial());
                 }
             }
 
@@ -854,12 +854,12 @@ public class HealthScript : MonoBehaviour {
             {
                 bomb.gameObject.transform.parent = onDeath.transform;
 
-                bomb.AddedToRagdoll(team);
+                bomb.AddedToRagdoll(spawnedRagdoll);
             }
 
-            if (team.GetComponent<ChallengerScript>() && GetComponent<ChallengerScript>())
+            if (spawnedRagdoll.GetComponent<ChallengerScript>() && GetComponent<ChallengerScript>())
             {
-                team.GetComponent<ChallengerScript>().SetChallengerInfo(GetComponent<ChallengerScript>().GetChallengerInfo(), false, true, false);
+                spawnedRagdoll.GetComponent<ChallengerScript>().SetChallengerInfo(GetComponent<ChallengerScript>().GetChallengerInfo(), false, true, false);
             }
 
             if (ubp)
@@ -874,7 +874,7 @@ public class HealthScript : MonoBehaviour {
                         continue;
 
                     string path = ubp.GetPathUpTo(point.transform, dudeFolder.transform);
-                    Transform attached = team.torso.transform.parent.Find(path);
+                    Transform attached = spawnedRagdoll.torso.transform.parent.Find(path);
 
                     if (attached)
                     {
@@ -925,12 +925,12 @@ public class HealthScript : MonoBehaviour {
                 plySword = ply.GetComponentInChildren<SwordFollowerScript>();
 
 
-                int kill_type = enemyType;
+                int killType = enemyType;
                 if (sword && sword.extraFireBuffed)
-                    kill_type += 200;
+                    killType += 200;
                 else if (sword && sword.fireBuffed)
-                    kill_type += 100;
-                PlayerStats.GetPlayerStats().RegisterKill(kill_type, plySword.GetSwipeID());
+                    killType += 100;
+                PlayerStats.GetPlayerStats().RegisterKill(killType, plySword.GetSwipeID());
             }
         }
         RagdollScript ragdoll = onDeath ? onDeath.GetComponent<RagdollScript>() : null;

@@ -95,11 +95,11 @@ public class MovementScript : PathMover {
 		if(leftFoot && rightFoot) {
 			// Foot height above the body drives steps: below the low mark plays a sound once; the
 			// foot must rise to the higher mark before it can play again.
-			float distance = leftFoot.transform.position.y - transform.position.y;
+			float distanceLeft = leftFoot.transform.position.y - transform.position.y;
 			float distanceRight = rightFoot.transform.position.y - transform.position.y;
 			float dustDistance = giant ? 0.05f : 0.03f;
 			float dustDistanceMin = giant ? 0.06f : 0.05f;
-			if(distance < dustDistance && resetLeft) {
+			if(distanceLeft < dustDistance && resetLeft) {
 				//sound
 				AudioSource aud = leftFoot.audio;
 				if(aud && !aud.isPlaying) {
@@ -107,13 +107,13 @@ public class MovementScript : PathMover {
 				}
 				resetLeft = false;
 			}
-			else if(distance >= dustDistanceMin) {
+			else if(distanceLeft >= dustDistanceMin) {
 				resetLeft = true;
 			}
 			
 			//set the dust
 			//make sure the kick dust isn't too high up
-			if(dustKickL && distance < dustDistanceMin && Mathf.Abs(GetVelocity()) > 0.5) {
+			if(dustKickL && distanceLeft < dustDistanceMin && Mathf.Abs(GetVelocity()) > 0.5) {
 				dustKickL.transform.position = leftFoot.transform.position;
 				dustKickL.particleEmitter.emit = true;
 			}
@@ -261,8 +261,8 @@ public class MovementScript : PathMover {
 			//normal forward movements
 			_velocity = Mathf.Min(maxVelocity, _velocity);
 			//then, check if backwards
-			float me = Vector3.Dot(startPosition - transform.position, GetDirection());
-			if(me > 0) {
+			float startAhead = Vector3.Dot(startPosition - transform.position, GetDirection());
+			if(startAhead > 0) {
 				float distToStart = (transform.position - startPosition).magnitude;
 				if(slowDownDist > 0 && _velocity >= 0 && distToStart < maxVelocity) {
 					// Near the start point, speed scales down with the remaining distance, so the

@@ -14,8 +14,8 @@ public class NamelessKingShadeSetSword : MonoBehaviour {
 		GameObject weaponHandler = GameObject.FindGameObjectWithTag("WeaponHandler");
 		if (weaponHandler) {
 			var weapons = weaponHandler.GetComponent<WeaponHandler>().GetAvailableWeapons();
-			int num = Random.Range (0, weapons.Count);
-			toSet = Instantiate (weapons[num].weapon) as SwordDescription;
+			int index = Random.Range (0, weapons.Count);
+			toSet = Instantiate (weapons[index].weapon) as SwordDescription;
 			toSet.power = null;
 			transform.parent.name = toSet.name;
 		}

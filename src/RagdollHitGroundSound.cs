@@ -26,8 +26,8 @@ public class RagdollHitGroundSound : MonoBehaviour {
                 flying = false;
 
                 if (Time.time - lastPlay > 1.0f) {
-                    AudioClip toPlay = hitGround[Random.Range(0, hitGround.Length)];
-                    this.toPlay.PlayOneShot(toPlay);
+                    AudioClip clip = hitGround[Random.Range(0, hitGround.Length)];
+                    toPlay.PlayOneShot(clip);
                     lastPlay = Time.time;
                 }
             }

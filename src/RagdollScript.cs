@@ -115,20 +115,20 @@ public class RagdollScript : MonoBehaviour {
       // The particles are parented to a temporary object at the bones' average position, and it is
       // destroyed with them after 2 s.
       GameObject center = new GameObject();
-      Vector3 offset = Vector3.zero;
+      Vector3 sum = Vector3.zero;
       foreach (Transform t in ragdollmesh.bones) {
-	offset += t.position;
+	sum += t.position;
       }
 
-      center.transform.position = offset / ragdollmesh.bones.Length;
+      center.transform.position = sum / ragdollmesh.bones.Length;
 
       foreach (Transform t in ragdollmesh.bones) {
-	GameObject g = (GameObject)Instantiate(deathEmit, t.position, Quaternion.identity);
+	GameObject emitter = (GameObject)Instantiate(deathEmit, t.position, Quaternion.identity);
         if (useTorso) {
 	  // The particles inherit the torso's motion so they keep moving with the falling body.
-	  g.particleEmitter.worldVelocity += torso.velocity;   
+	  emitter.particleEmitter.worldVelocity += torso.velocity;   
         }
-	g.transform.parent = center.transform;
+	emitter.transform.parent = center.transform;
       }
 
       Destroy(center, 2);

@@ -116,8 +116,8 @@ public class SwordFollowerScript : MonoBehaviour {
 		}
 		if(transform.parent && transform.parent.GetComponent<PlayerControlledEnemy>()) {
 			int number = transform.parent.GetComponent<PlayerControlledEnemy>().controllerNumber;
-			foreach(VersusSwapMaterial mat in sword.mesh.GetComponentsInChildren<VersusSwapMaterial>()) {
-				mat.SetTeam(number);
+			foreach(VersusSwapMaterial swap in sword.mesh.GetComponentsInChildren<VersusSwapMaterial>()) {
+				swap.SetTeam(number);
 			}
 		}
 	}

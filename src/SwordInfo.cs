@@ -43,12 +43,12 @@ public class SwordInfo : MonoBehaviour
 			{
 				broken = true;
 				// get the sword
-				GameObject b = (GameObject) GameObject.Instantiate((GameObject) Resources.Load(brokenObject));
+				GameObject brokenSword = (GameObject) GameObject.Instantiate((GameObject) Resources.Load(brokenObject));
 				
-				b.transform.position = transform.position;
-				b.transform.rotation = transform.rotation;
+				brokenSword.transform.position = transform.position;
+				brokenSword.transform.rotation = transform.rotation;
 				
-				Destroy(b, 5);
+				Destroy(brokenSword, 5);
 				
 				
 				Destroy(gameObject);
@@ -62,11 +62,11 @@ public class SwordInfo : MonoBehaviour
 			// Only unbreakable swords spark, and only against another sword with a flare name set.
 			if (otherSword && collisionFlare != string.Empty)
 			{
-				GameObject prefab = (GameObject) Instantiate((GameObject) Resources.Load(collisionFlare));
-				if (prefab)
+				GameObject flare = (GameObject) Instantiate((GameObject) Resources.Load(collisionFlare));
+				if (flare)
 				{
-					prefab.transform.position = collision.contacts[0].point;
-					Destroy(prefab, 1);
+					flare.transform.position = collision.contacts[0].point;
+					Destroy(flare, 1);
 				}
 			}
 		}
@@ -78,16 +78,16 @@ public class SwordInfo : MonoBehaviour
 			return;
 		
  		// this is to prevent the double-taps when you hit someone placed badly
-		SwordInfo otherThing = collision.collider.gameObject.GetComponent<SwordInfo>();
-		if (otherThing)
+		SwordInfo otherSword = collision.collider.gameObject.GetComponent<SwordInfo>();
+		if (otherSword)
 		{
-			if (otherThing.owner)
+			if (otherSword.owner)
 			{
-				MovementScript movment = otherThing.owner.GetComponent<MovementScript>();
-				if (movment)
+				MovementScript movement = otherSword.owner.GetComponent<MovementScript>();
+				if (movement)
 				{
 					// Pushes the other sword's owner back while blades stay in contact.
-					movment.SetVelocity(-4f);
+					movement.SetVelocity(-4f);
 				}
 			}
 		}
