@@ -247,7 +247,6 @@ public class PlayerScript : DeathListener
 
     public override void OnBeingDead(RagdollScript being, int swipeType, string name)
     {
-        SwordFollowerScript sword = GetComponentInChildren<SwordFollowerScript>();
         // An upward swipe tosses the head of a dying enemy, except ragdolls carrying
         // VoidChosenRagdollScript.
         if (swipeType == UpperBodyPhysics.SWIPEUP && being && !being.gameObject.GetComponent<VoidChosenRagdollScript>())

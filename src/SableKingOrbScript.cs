@@ -52,7 +52,7 @@ public class SableKingOrbScript : MonoBehaviour {
                     audio.PlayOneShot(deflectSound);
                     follow = false;
                 } else {
-                    RagdollScript rs = hit.Hit(10, 0, -1);
+                    hit.Hit(10, 0, -1);
                     doDestroy = true;
                 }
             }

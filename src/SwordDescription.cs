@@ -72,26 +72,26 @@ public class SwordDescription : MonoBehaviour {
       // With no dropped prefab, the visible mesh itself is detached and given physics as the
       // falling sword.
       if (!dropped) {
-	GameObject g = mesh.GetComponentInChildren<MeshRenderer>().gameObject;
-	g.AddComponent<Rigidbody>();
-	g.AddComponent<BoxCollider>();
-	g.layer = LayerMask.NameToLayer("Default");
-	g.transform.parent = null;
+	GameObject fallen = mesh.GetComponentInChildren<MeshRenderer>().gameObject;
+	fallen.AddComponent<Rigidbody>();
+	fallen.AddComponent<BoxCollider>();
+	fallen.layer = LayerMask.NameToLayer("Default");
+	fallen.transform.parent = null;
 	if (fireBuff) {
 	  // The fire effect moves to the falling piece and stops emitting, so it is not destroyed with
 	  // this sword.
-	  fireBuff.transform.parent = g.transform;
+	  fireBuff.transform.parent = fallen.transform;
 	  fireBuff.enableEmission = false;
 	}
 
-	Destroy(g, 4);
+	Destroy(fallen, 4);
       } else if (dropped) {
-	GameObject g = (GameObject)Instantiate(dropped, transform.position, transform.rotation);
+	GameObject fallen = (GameObject)Instantiate(dropped, transform.position, transform.rotation);
 	if (fireBuff) {
-	  fireBuff.transform.parent = g.transform;
+	  fireBuff.transform.parent = fallen.transform;
 	  fireBuff.enableEmission = false;
 	}
-	Destroy(g, 4);
+	Destroy(fallen, 4);
       }
 
       // Break and drop are deferred to Update, then this sword object is removed.
