@@ -49,13 +49,13 @@ public class PhysicalHurtObject : MonoBehaviour {
 					CharacterSpeedTrails[] trails = rs.torso.rigidbody.GetComponentsInChildren<CharacterSpeedTrails>();
 
                     for(int i = 0; i < trails.Length; i++) {
-						((CharacterSpeedTrails)trails[i]).SetMaterial(null);
+						trails[i].SetMaterial(null);
 					}
 				}	
 			}
 			else {
 				//apply a small force since we don't actually kill them
-				other.GetComponentInChildren<UpperBodyPhysics>().StartNewAnimation(5, 1f, true);
+				other.GetComponentInChildren<UpperBodyPhysics>().StartNewAnimation(UpperBodyPhysics.RAGDOLL, 1f, true);
 			}
 		}
 	}

@@ -116,8 +116,8 @@ public class SwordFollowerScript : MonoBehaviour {
 		}
 		if(transform.parent && transform.parent.GetComponent<PlayerControlledEnemy>()) {
 			int number = transform.parent.GetComponent<PlayerControlledEnemy>().controllerNumber;
-			foreach(VersusSwapMaterial mat in sword.mesh.GetComponentsInChildren<VersusSwapMaterial>()) {
-				mat.SetTeam(number);
+			foreach(VersusSwapMaterial swap in sword.mesh.GetComponentsInChildren<VersusSwapMaterial>()) {
+				swap.SetTeam(number);
 			}
 		}
 	}
@@ -354,14 +354,14 @@ public class SwordFollowerScript : MonoBehaviour {
 	private void OnCollisionEnter (Collision collision) {
 		SwordFollowerScript otherSword = SwordDescription.GetSwordHolderFromCollider(collision.collider);
 		bool alreadyParried = false;
-		// Only a swing without strength gets knocked into recoil animation 5, and only on an
+		// Only a swing without strength gets knocked into the ragdoll recoil, and only on an
 		// impact harder than 4 against a moving or unknown blade.
 		if (strength <= 0 && bodyRig && IsSwiping() && !bodyRig.IsSmoothingAnimation()) {
 			if (collision.impactForceSum.magnitude > 4) {
 				// When knocked back here, grind parry below is skipped and this swipe is no longer
 				// marked parried.
 				if (!otherSword || otherSword.GetState() != STOPPED) {
-					bodyRig.StartNewAnimation(5, 0.5f);
+					bodyRig.StartNewAnimation(UpperBodyPhysics.RAGDOLL, 0.5f);
 					swipeParried = -1;
 					alreadyParried = true;
 				}
@@ -471,9 +471,9 @@ public class SwordFollowerScript : MonoBehaviour {
 	
 	public void Hit (HealthScript toHit, bool otherDefending, int swipeType) {
 		if (!otherDefending) {
-			// A player's swipe type 3 also adds bleeding totalling half the sword's damage over 3
+			// A player's downward swipe also adds bleeding totalling half the sword's damage over 3
 			// parts.
-			if (swipeType == 3 && isPlayer) {
+			if (swipeType == UpperBodyPhysics.SWIPEDOWN && isPlayer) {
 				toHit.Bleed(sword.damage * .5f / 3, 3);
 			}
 			toHit.Hit(sword.damage, owner.GetComponent<HealthScript>().enemyType, swipeType);
